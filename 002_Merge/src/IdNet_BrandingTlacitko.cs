@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Druhova vrstva na tlačítka, která slouží k reklamní propagaci ostatních služeb IDNETu.
+/// </summary>
+public class IdNet_BrandingTlacitko : MonoBehaviour {
+
+    /// <summary>
+    /// Which service the button promotes.
+    /// </summary>
+    public enum TypTlacitka {
+        IdNet,
+        Y8,
+        MoreGames
+    }
+
+    public TypTlacitka typTlacitka;
+
+    /// <summary>
+    /// Called by the button; right now it does nothing.
+    /// </summary>
+    public void Proved() {
+    }
+}
