@@ -537,7 +537,7 @@ public class Engine : MonoBehaviour
 
 		// Steps the carousel one aircraft per call; "posunuto" counts steps and stays within
 		// 0..litatka.Length-1.
-		if (GUIDragVyberLitatka.vyslednaStrana != GUIDrag.VyslednaStrana.Stred ||
+		if (GUIDragVyberLitatka.vyslednaStrana != GUIDrag.VyslednaStrana.Zadna ||
 			gamepadPosunLevy || gamepadPosunPravy)
 		{
 			bool posunDopravaMuze = false;

@@ -58,7 +58,7 @@ public class IdNetManager : MonoBehaviour {
  /// </summary>
  public void PosliAchievementNaServer(string jmenoAchievementu, string klic)
     {
-        if (!PlatformyManager.instance.TestPlatformy(PlatformyManager.WebPlatforma.IDNet))
+        if (!PlatformyManager._IDNet)
         {
             return;
         }

@@ -63,6 +63,8 @@ public class OvladaniJoystickMys : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		MysOvladani ();
+		NastaveniHodnotJoysticku ();
 	}
 
 	void MysOvladani(){

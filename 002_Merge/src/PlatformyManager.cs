@@ -3,7 +3,7 @@ using UnityEngine;
 [RequireComponent(typeof(KonfigurujJoystickyNastaveni))]
 public class PlatformyManager : MonoBehaviour {
 
-    public enum Platforma { Vypnuto, IDNet, Kongregate, SuperHry };
+    public enum Platforma { Vypnuto, IDNet, Kongregate, SuperHry, TV };
 
     [Header("Debug")]
     public bool debugVynutTV;

@@ -29,7 +29,7 @@ public class TutorialVypnuti : MonoBehaviour
 
 		if (pocitaniCasu < minimalniCas) return;
 
-		if (VR_System.MamVR() && VR_Kamera.instance.StisknutiVRTlacitka && opusteno == false)
+		if (VR_System.MamVR() && (VR_System.VratVR() == VR_System.VR.SyvoNo ? Merge.MergeInputCardboard.GetInputDown(0) : FindObjectOfType<GvrViewer>().Triggered) && opusteno == false)
 		{
 			opusteno = true;
 			tutorialManager.OpustTutorial();
@@ -38,7 +38,7 @@ public class TutorialVypnuti : MonoBehaviour
 		// opusteno stops a second OpustTutorial call in the frame where the VR button has already
 		// closed it.
 		if (opusteno == false)
-			if (KonfigurujJoystickyNastaveni.instance.TestStiskuTlacitka(true) || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began || Input.GetMouseButtonDown(0))
+			if (FindObjectOfType<KonfigurujJoysticky>().TestStiskuKlavesy() || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began || Input.GetMouseButtonDown(0))
 			{
 				opusteno = true;
 				tutorialManager.OpustTutorial();

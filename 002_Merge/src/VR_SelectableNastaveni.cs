@@ -35,7 +35,7 @@ public class VR_SelectableNastaveni : MonoBehaviour
     private void Start()
     {
         // Gaze activation applies in buttonless VR, or in any mode when vynut is set.
-        if (VR_System.MamBeztlacitkoveVR() || bezTlacitek.vynut)
+        if (PlayerPrefs.GetInt("vrBezTlacitek") == 1 || bezTlacitek.vynut)
         {
             if (bezTlacitek.deaktivuj)
             {

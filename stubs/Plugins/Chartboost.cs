@@ -1,0 +1,83 @@
+// Stand-in of the Chartboost SDK (not the real plugin): ads cached and shown in memory; fill and visibility set by the host.
+using System.Collections.Generic;
+
+namespace ChartboostSDK
+{
+    public class CBLocation
+    {
+        public static readonly CBLocation Default = new CBLocation("Default");
+        public static readonly CBLocation MainMenu = new CBLocation("Main Menu");
+
+        readonly string name;
+
+        CBLocation(string name)
+        {
+            this.name = name;
+        }
+
+        public override string ToString()
+        {
+            return name;
+        }
+    }
+
+    public static class Chartboost
+    {
+        // Settings for the host and tests: whether the network has an ad to give, whether one is on screen now.
+        public static bool HasFill = true;
+        public static bool ImpressionVisible;
+
+        // Every ad shown, as "interstitial:<location>" or "rewarded:<location>".
+        public static readonly List<string> Shown = new List<string>();
+
+        static readonly HashSet<string> cachedInterstitials = new HashSet<string>();
+        static readonly HashSet<string> cachedRewardedVideos = new HashSet<string>();
+
+        public static void cacheInterstitial(CBLocation location)
+        {
+            if (HasFill) cachedInterstitials.Add(location.ToString());
+        }
+
+        public static bool hasInterstitial(CBLocation location)
+        {
+            return cachedInterstitials.Contains(location.ToString());
+        }
+
+        public static void showInterstitial(CBLocation location)
+        {
+            // A cached ad is used up; without one the SDK loads one on the spot if there is fill.
+            if (cachedInterstitials.Remove(location.ToString()) || HasFill)
+                Shown.Add("interstitial:" + location);
+        }
+
+        public static void cacheRewardedVideo(CBLocation location)
+        {
+            if (HasFill) cachedRewardedVideos.Add(location.ToString());
+        }
+
+        public static bool hasRewardedVideo(CBLocation location)
+        {
+            return cachedRewardedVideos.Contains(location.ToString());
+        }
+
+        public static void showRewardedVideo(CBLocation location)
+        {
+            if (cachedRewardedVideos.Remove(location.ToString()) || HasFill)
+                Shown.Add("rewarded:" + location);
+        }
+
+        public static bool isImpressionVisible()
+        {
+            return ImpressionVisible;
+        }
+
+        // Forgets cached ads and recorded shows (for tests).
+        public static void Reset()
+        {
+            cachedInterstitials.Clear();
+            cachedRewardedVideos.Clear();
+            Shown.Clear();
+            ImpressionVisible = false;
+        }
+    }
+}

@@ -1,0 +1,145 @@
+// Stand-in of Unity's scene management and events (not the engine): scenes are registered by the
+// host with a name and a builder, in build order; a load completes at the end of the frame.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single, Additive }
+
+	public struct Scene
+	{
+		public string name { get; internal set; }
+		public int buildIndex { get; internal set; }
+		public bool isLoaded { get { return name != null && SceneManager.loaded.Contains(name); } }
+		public bool IsValid() { return name != null; }
+	}
+
+	public static class SceneManager
+	{
+		internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
+		internal static readonly List<string> loaded = new List<string>();
+		static readonly List<KeyValuePair<int, LoadSceneMode>> pending = new List<KeyValuePair<int, LoadSceneMode>>();
+		static string active;
+		internal static string loadingScene;
+		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+		internal static void Register(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
+		internal static void ResetAll() { scenes.Clear(); loaded.Clear(); pending.Clear(); active = null; loadingScene = null; sceneLoaded = null; }
+
+		public static int sceneCountInBuildSettings { get { return scenes.Count; } }
+		public static int sceneCount { get { return loaded.Count; } }
+		public static Scene GetActiveScene() { return GetSceneByName(active); }
+		public static Scene GetSceneByName(string name)
+		{
+			int i = scenes.FindIndex(s => s.Key == name);
+			return i < 0 ? new Scene { buildIndex = -1 } : new Scene { name = name, buildIndex = i };
+		}
+		public static Scene GetSceneByBuildIndex(int index) { return index >= 0 && index < scenes.Count ? GetSceneByName(scenes[index].Key) : new Scene { buildIndex = -1 }; }
+
+		static int IndexOf(string sceneName)
+		{
+			int i = scenes.FindIndex(s => s.Key == sceneName || s.Key.EndsWith("/" + sceneName));
+			if (i < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
+			return i;
+		}
+		public static void LoadScene(string sceneName) { LoadScene(IndexOf(sceneName), LoadSceneMode.Single); }
+		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(IndexOf(sceneName), mode); }
+		public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
+		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
+		{
+			if (sceneBuildIndex < 0 || sceneBuildIndex >= scenes.Count) { Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded."); return; }
+			pending.Add(new KeyValuePair<int, LoadSceneMode>(sceneBuildIndex, mode));
+		}
+		public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation { isDone = true }; }
+
+		internal static void ProcessPending()
+		{
+			while (pending.Count > 0)
+			{
+				var p = pending[0];
+				pending.RemoveAt(0);
+				LoadNow(p.Key, p.Value);
+			}
+		}
+
+		internal static void LoadNow(int index, LoadSceneMode mode)
+		{
+			string name = scenes[index].Key;
+			if (mode == LoadSceneMode.Single)
+			{
+				foreach (GameObject g in Runtime.Live().Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToArray())
+					Runtime.DestroyNow(g);
+				loaded.Clear();
+				active = name;
+			}
+			loaded.Add(name);
+			loadingScene = name;
+			Runtime.BeginDefer();
+			try { scenes[index].Value(); }
+			finally { Runtime.EndDefer(); loadingScene = null; }
+			Runtime.levelLoadTime = Time.time;
+			Runtime.BroadcastAll("OnLevelWasLoaded", index);
+			sceneLoaded?.Invoke(GetSceneByName(name), mode);
+		}
+	}
+}
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+	// A call that a scene wires in the inspector: copied with its target when the object is cloned.
+	[Serializable]
+	public class PersistentCall
+	{
+		public Object target;
+		public string methodName;
+		public object argument;
+		public bool hasArgument;
+		internal void Invoke(object dynamicArg)
+		{
+			if (target == null) return;
+			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == (hasArgument || dynamicArg != null ? 1 : 0));
+			if (m == null) { Debug.LogError("Method " + methodName + " not found on " + target); return; }
+			m.Invoke(target, m.GetParameters().Length == 1 ? new[] { hasArgument ? argument : dynamicArg } : null);
+		}
+	}
+
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+		public List<PersistentCall> persistentCalls = new List<PersistentCall>();
+		// Host side: what a scene wires in the inspector (kept when cloned, remapped to the clone).
+		public void AddPersistentListener(Object target, string methodName) { persistentCalls.Add(new PersistentCall { target = target, methodName = methodName }); }
+		public void AddPersistentListener(Object target, string methodName, object argument) { persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, hasArgument = true }); }
+		public int GetPersistentEventCount() { return persistentCalls.Count; }
+		protected void InvokePersistent(object arg) { foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(arg); }
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		[NonSerialized] List<UnityAction> calls = new List<UnityAction>();
+		public void AddListener(UnityAction call) { (calls ?? (calls = new List<UnityAction>())).Add(call); }
+		public void RemoveListener(UnityAction call) { calls?.Remove(call); }
+		public void RemoveAllListeners() { calls?.Clear(); }
+		public void Invoke() { InvokePersistent(null); if (calls != null) foreach (UnityAction c in calls.ToArray()) c(); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		[NonSerialized] List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) { (calls ?? (calls = new List<UnityAction<T0>>())).Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { calls?.Remove(call); }
+		public void RemoveAllListeners() { calls?.Clear(); }
+		public void Invoke(T0 arg0) { InvokePersistent(arg0); if (calls != null) foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
+	}
+}
