@@ -38,7 +38,7 @@ namespace UnityEngine
 			finally { Runtime.assetMode--; }
 		}
 
-		public static void StartGame() { SceneManager.LoadNow(0, LoadSceneMode.Single); }
+		public static void StartGame() { SceneManager.LoadNow(0, LoadSceneMode.Single, true); }
 		public static void Frame() { Runtime.Frame(FrameTime); }
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 		public static void Seconds(float s) { for (int i = 0, n = (int)Math.Ceiling(s / FrameTime - 1e-4); i < n; i++) Frame(); }
@@ -133,14 +133,16 @@ namespace UnityEngine
 			else if (g.GetComponent<Toggle>() is Toggle tg) what = "[toggle " + (tg.isOn ? "on" : "off") + "]";
 			else if (g.GetComponent<Slider>() is Slider s) what = "[slider " + s.value + "]";
 			if (text != null && text.enabled) what = (what == null ? "" : what + " ") + "\"" + text.text.Replace("\n", " / ") + "\"";
-			bool container = t.childCount > 0;
+			bool control = g.GetComponent<Selectable>() != null;
+			if (control) foreach (Text label in g.GetComponentsInChildren<Text>()) if (label != text) what += " \"" + label.text.Replace("\n", " / ") + "\"";
+			bool container = t.childCount > 0 && !control;
 			if (what != null || container)
 			{
 				sb.Append(new string(' ', depth * 2)).Append(g.name);
 				if (what != null) sb.Append(' ').Append(what);
 				sb.AppendLine();
 			}
-			foreach (Transform c in t.children.ToArray()) Print(c, depth + 1, sb);
+			if (!control) foreach (Transform c in t.children.ToArray()) Print(c, depth + 1, sb);
 		}
 	}
 }

@@ -62,6 +62,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool isAsset;
 		[NonSerialized] internal bool dontDestroyOnLoad;
 		[NonSerialized] internal string sceneName;
+		[NonSerialized] readonly HashSet<Type> adding = new HashSet<Type>();
 		Transform tr;
 		public string tag = "Untagged";
 		public int layer;
@@ -111,10 +112,16 @@ namespace UnityEngine
 				tr = rt;
 				return rt;
 			}
-			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (r != null && GetComponent(r) == null) AddComponent(r);
+			adding.Add(type);
+			try
+			{
+				foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+					foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+						if (r != null && !adding.Contains(r) && GetComponent(r) == null) AddComponent(r);
+			}
+			finally { adding.Remove(type); }
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Runtime.FillSerializedDefaults(c, 0);
 			c.gameObject = this;
 			components.Add(c);
 			Runtime.Refresh(this);

@@ -179,6 +179,7 @@ namespace UnityEngine
 			if (--deferDepth > 0) return;
 			GameObject[] list = deferred.ToArray();
 			deferred.Clear();
+			foreach (GameObject g in list) foreach (Component c in g.components) if (!(c is Transform)) FillSerializedDefaults(c, 0);
 			foreach (GameObject g in list) if (g.transform.parent == null || !list.Contains(g.transform.parent.gameObject)) Refresh(g);
 		}
 
@@ -455,6 +456,32 @@ namespace UnityEngine
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
 			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract) return false;
 			return t.IsSerializable || t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
+		}
+
+		// As Unity's serializer does: serialized strings, arrays, lists and [Serializable] classes are never null.
+		internal static void FillSerializedDefaults(object o, int depth)
+		{
+			if (depth > 7 || o.GetType().Assembly == typeof(Runtime).Assembly) return;
+			foreach (FieldInfo f in SerializedFields(o.GetType()))
+			{
+				Type t = f.FieldType;
+				object cur = f.GetValue(o);
+				if (cur != null)
+				{
+					if (cur is Array arr && !typeof(Object).IsAssignableFrom(t.GetElementType())) { foreach (object e in arr) if (e != null && e.GetType().IsClass && e.GetType().IsSerializable && !(e is string)) FillSerializedDefaults(e, depth + 1); }
+					else if (t.IsClass && !(cur is Object) && !(cur is string) && t.IsSerializable && !(cur is System.Collections.IList)) FillSerializedDefaults(cur, depth + 1);
+					continue;
+				}
+				if (t == typeof(string)) f.SetValue(o, "");
+				else if (t.IsArray) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(t));
+				else if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && t.IsSerializable && t.GetConstructor(Type.EmptyTypes) != null)
+				{
+					object v = Activator.CreateInstance(t);
+					FillSerializedDefaults(v, depth + 1);
+					f.SetValue(o, v);
+				}
+			}
 		}
 
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)

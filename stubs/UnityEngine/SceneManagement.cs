@@ -66,7 +66,7 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		internal static void LoadNow(int index, LoadSceneMode mode)
+		internal static void LoadNow(int index, LoadSceneMode mode, bool first = false)
 		{
 			string name = scenes[index].Key;
 			if (mode == LoadSceneMode.Single)
@@ -82,7 +82,7 @@ namespace UnityEngine.SceneManagement
 			try { scenes[index].Value(); }
 			finally { Runtime.EndDefer(); loadingScene = null; }
 			Runtime.levelLoadTime = Time.time;
-			Runtime.BroadcastAll("OnLevelWasLoaded", index);
+			if (!first) Runtime.BroadcastAll("OnLevelWasLoaded", index);
 			sceneLoaded?.Invoke(GetSceneByName(name), mode);
 		}
 	}
@@ -105,10 +105,14 @@ namespace UnityEngine.Events
 		internal void Invoke(object dynamicArg)
 		{
 			if (target == null) return;
+			object arg = hasArgument ? argument : dynamicArg;
 			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == (hasArgument || dynamicArg != null ? 1 : 0));
+				.Where(x => x.Name == methodName)
+				.OrderBy(x => x.GetParameters().Length == 1 && arg != null && x.GetParameters()[0].ParameterType.IsInstanceOfType(arg) ? 0 : x.GetParameters().Length == 0 ? 1 : 2)
+				.FirstOrDefault();
 			if (m == null) { Debug.LogError("Method " + methodName + " not found on " + target); return; }
-			m.Invoke(target, m.GetParameters().Length == 1 ? new[] { hasArgument ? argument : dynamicArg } : null);
+			try { m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : null); }
+			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
 		}
 	}
 
