@@ -328,6 +328,7 @@ namespace Example
 			GameObject tutDesktop = Label(tutorial.transform, "Tutorial desktop", "USE THE ARROWS TO STEER").gameObject;
 			GameObject tutVR = Label(tutorial.transform, "Tutorial VR", "TURN YOUR HEAD TO STEER").gameObject;
 			GameObject tutSyvoNo = Label(tutorial.transform, "Tutorial SyvoNo", "TURN YOUR HEAD TO STEER").gameObject;
+			foreach (GameObject t in new[] { tutMobil, tutOvladac, tutDesktop, tutVR, tutSyvoNo }) t.SetActive(false);
 			GameObject ingame = Go("Ingame", ct, true);
 			Text vzdalenost = Label(ingame.transform, "Vzdalenost", "0");
 			GameObject ikonkaPodklad = Go("Past ikonka podklad", ingame.transform, true);
@@ -343,7 +344,8 @@ namespace Example
 			Text skore = Label(konec.transform, "Skore", "");
 			Text nejlepsiKonec = Label(konec.transform, "Nejlepsi", "");
 			Text novyRekord = Label(konec.transform, "Novy rekord", "NEW RECORD!");
-			GUIAnimaceTransform rekordAnimace = Add<GUIAnimaceTransform>(novyRekord.gameObject, a => { a.animuj = false; a.typAnimace = GUIAnimaceTransform.TypAnimace.Scale; });
+			GUIAnimaceTransform rekordAnimace = Add<GUIAnimaceTransform>(novyRekord.gameObject, a => { a.animuj = false; a.typAnimace = GUIAnimaceTransform.TypAnimace.Scale; a.offsetHodnoty = 1; });
+			novyRekord.transform.localScale = Vector3.zero;
 			Button playAgain = Btn(konec.transform, "Play Again", "PLAY AGAIN", engine, "PlayAgain");
 			Add<GUIJoystickHighlight>(playAgain.gameObject, h => h.highlightSoucasnemuObjektu = true);
 			Add<GUIOnClickTlacitko>(konec, g => { g.volejKlavesou = true; g.klavesaZavolani = KeyCode.Space; g.tlacitko = playAgain; });

@@ -126,7 +126,7 @@ namespace UnityEngine
 		static void Print(Transform t, int depth, StringBuilder sb)
 		{
 			GameObject g = t.gameObject;
-			if (!g.activeInHierarchy) return;
+			if (!g.activeInHierarchy || t.localScale.x == 0 || t.localScale.y == 0) return;
 			string what = null;
 			Text text = g.GetComponent<Text>();
 			if (g.GetComponent<Button>() is Button b) what = "[button" + (b.interactable ? "" : ", disabled") + "]";
