@@ -12,7 +12,20 @@ using Object = UnityEngine.Object;
 
 namespace Example
 {
-	public static class GameScenes
+	// The Menu scene's main parts, handed to the builder of each area (one file per area) to extend.
+	public class MenuParts
+	{
+		public Canvas canvas;
+		public PanelManager panelManager;
+		public GameObject hlavni, garaz, nastaveni, tutorial, ingame, pauza, konec, systemy, kamera, mainCam, eventSystem;
+		public StandaloneInputModule modul;
+		public Engine engine;
+		public EngineMadness madness;
+		public VR_Nastaveni vrNastaveni;
+		public VR_Ovladani vrOvladani;
+	}
+
+	public static partial class GameScenes
 	{
 		// The garage, in carousel order; the madness machine is last.
 		public static readonly string[] Aircraft = { "Letadlo", "Quadroptera", "Rogalo", "Helikoptera", "Balon", "Vzducholod", "Stihacka", "Raketa", "Drak", "Ufo", "Ptak", "Madness" };
@@ -450,6 +463,21 @@ namespace Example
 				new VR_Nastaveni.GUITransformaceTyp { nazevGUIPozice = "Menu", position = new Vector3(0, 3.15f, -3), widthHeight = new Vector2(600, 500), scale = 0.003f },
 				new VR_Nastaveni.GUITransformaceTyp { nazevGUIPozice = "Gameplay", parentJeGyroObjekt = true, position = new Vector3(0, 0, 3), widthHeight = new Vector2(600, 500), scale = 0.003f },
 			};
+
+			MenuParts m = new MenuParts
+			{
+				canvas = canvas, panelManager = panelManager, hlavni = hlavni, garaz = garaz, nastaveni = nastaveni, tutorial = tutorial, ingame = ingame,
+				pauza = pauza, konec = konec, systemy = systemy, kamera = kamera, mainCam = mainCam, eventSystem = es, modul = modul,
+				engine = engine, madness = madness, vrNastaveni = vrNastaveni, vrOvladani = vrOvladani,
+			};
+			// Each area's builder adds its parts here.
+		}
+
+		// Adds a panel to the PanelManager's list, as the inspector list would hold it.
+		public static void AddPanel(MenuParts m, GameObject panel, PanelManager.Panely.Pauza pauza, GameObject highlight, Button escape)
+		{
+			var list = new List<PanelManager.Panely>(m.panelManager.panely) { Panel(panel, pauza, highlight, escape) };
+			m.panelManager.panely = list.ToArray();
 		}
 
 		static void Trigger(EventTrigger t, EventTriggerType type, Object target, string method)
