@@ -115,6 +115,7 @@ namespace Example
 			Add<PlatformyManager>(sys, p => { p.platforma = PlatformyManager.Platforma.Vypnuto; p.konfigurujJoysticky = kj; });
 			sys.GetComponent<PlatformyManager>().konfigurujJoystickyNastaveni = sys.GetComponent<KonfigurujJoystickyNastaveni>();
 			Add<VR_System>(sys, v => { v.autoOrientace = true; v.vynucenaVR = VR_System.VR.Vypnuto; v.nactiScenuInit = nsi; });
+			InitVR(sys.GetComponent<VR_System>());
 			Add<KvalitaSystem>(sys, k =>
 			{
 				k.unityQualitySettings = true;
@@ -471,6 +472,7 @@ namespace Example
 				engine = engine, madness = madness, vrNastaveni = vrNastaveni, vrOvladani = vrOvladani,
 			};
 			// Each area's builder adds its parts here.
+			MenuVR(m);
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.

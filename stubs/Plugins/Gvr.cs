@@ -1,4 +1,7 @@
-// Stand-in of the Google VR (Cardboard) SDK components (not the real plugin): GvrViewer's trigger is set by the host, recentering is counted.
+// Stand-in of the Google VR (Cardboard) SDK components (not the real plugin): GvrViewer turns the
+// device's gyro into the rotation of its child "Head", its trigger is a tap on the screen (or a
+// click), and recentering is counted.
+using System.Linq;
 using UnityEngine;
 
 public class GvrViewer : MonoBehaviour
@@ -17,8 +20,11 @@ public class GvrViewer : MonoBehaviour
         }
     }
 
-    // The viewer's trigger was pressed this frame: set by the host's input before the frame, cleared after it.
-    public bool Triggered { get; set; }
+    // The viewer's trigger was pulled this frame: a touch that began or a click, from the host's input.
+    public bool Triggered
+    {
+        get { return Input.GetMouseButtonDown(0) || Input.touches.Any(t => t.phase == TouchPhase.Began); }
+    }
 
     public void Recenter()
     {
@@ -30,9 +36,12 @@ public class GvrViewer : MonoBehaviour
         if (instance == null) instance = this;
     }
 
-    void LateUpdate()
+    // Head tracking: the gyro's attitude, from its right-handed axes into Unity's left-handed ones.
+    void Update()
     {
-        Triggered = false;
+        Transform head = transform.Find("Head");
+        Quaternion q = Input.gyro.attitude;
+        if (head != null) head.localRotation = new Quaternion(q.x, q.y, -q.z, -q.w);
     }
 
     void OnDestroy()

@@ -68,11 +68,12 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Looking at (or pointing at) a control: what a scene's pointer-enter and -exit triggers do.
+		// Looking at (or pointing at) a control: what a scene's pointer-enter and -exit triggers do; a
+		// graphic that is no raycast target is never hit.
 		public static bool Pointer(string name, bool enter)
 		{
 			GameObject go = FindActive(name);
-			if (go == null) return false;
+			if (go == null || go.GetComponent<Graphic>() is Graphic g && !g.raycastTarget) return false;
 			PointerEventData data = new PointerEventData { pointerEnter = go };
 			Raise(go, enter ? EventTriggerType.PointerEnter : EventTriggerType.PointerExit, data);
 			if (enter) foreach (IPointerEnterHandler h in go.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(data);
@@ -118,7 +119,7 @@ namespace UnityEngine
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("== scene " + SceneManager.GetActiveScene().name);
-			foreach (GameObject g in Runtime.Live().Where(g => g.transform.parent == null && g.activeInHierarchy && g.GetComponent<Canvas>() != null))
+			foreach (GameObject g in Runtime.Live().Where(g => g.activeInHierarchy && g.GetComponent<Canvas>() != null && (g.transform.parent == null || g.transform.parent.GetComponentInParent<Canvas>() == null)))
 				Print(g.transform, 0, sb);
 			return sb.ToString();
 		}

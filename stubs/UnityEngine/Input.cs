@@ -18,6 +18,7 @@ namespace UnityEngine
 		JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9, JoystickButton10
 	}
 
+	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
@@ -50,6 +51,7 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; } = new Vector3(0, 0, -1);
+		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
 		public static Gyroscope gyro { get { return gyroscope; } }
 		public static string[] joystickNames = new string[0];
 		public static string[] GetJoystickNames() { return joystickNames; }

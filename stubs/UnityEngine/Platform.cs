@@ -41,7 +41,20 @@ namespace UnityEngine
 	{
 		public static int width = 1920, height = 1080;
 		public static float dpi = 440;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+		// Set to AutoRotation, the screen turns to the device's own orientation (Input.deviceOrientation)
+		// where its autorotateTo flag allows, else stays as it is, as in Unity.
+		static ScreenOrientation nastavena = ScreenOrientation.LandscapeLeft, zobrazena = ScreenOrientation.LandscapeLeft;
+		public static ScreenOrientation orientation
+		{
+			get
+			{
+				if (nastavena != ScreenOrientation.AutoRotation) return zobrazena = nastavena;
+				DeviceOrientation d = Input.deviceOrientation;
+				if (d == DeviceOrientation.Portrait ? autorotateToPortrait : d == DeviceOrientation.PortraitUpsideDown ? autorotateToPortraitUpsideDown : d == DeviceOrientation.LandscapeLeft ? autorotateToLandscapeLeft : d == DeviceOrientation.LandscapeRight && autorotateToLandscapeRight) zobrazena = (ScreenOrientation)d;
+				return zobrazena;
+			}
+			set { nastavena = value; }
+		}
 		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
 		public static int sleepTimeout;
 	}
