@@ -39,6 +39,93 @@ public class LevelTests
 		return Add<NactiScenu>(Go(name), n => { n.scenaNactena = new string[0]; set(n); });
 	}
 
+	// ---- J29: scene loaders ----
+
+	// J29: an automatic, once-per-session, delayed NactiScenu loads only the first time; one that
+	// loads only when missing adds its scene additively, and does nothing where the object is.
+	[Fact]
+	public void NactiScenuLoadsOncePerSessionDelayedAndOnlyWhenMissing()
+	{
+		TestHost.Start();
+		Host.RegisterScene("Start", () => Loader("Nacitani", n => { n.autoProvadeni = NactiScenu.AutoProvadeni.Start; n.provedPouzeJednou = true; n.provedSeSpozdenim = true; n.casSpozdeni = 1; n.scenaNactena = new[] { "Cil" }; }));
+		Host.RegisterScene("Cil", () => Go("Obsah cile"));
+		Action chybi = () => Loader("Pridani", n => { n.autoProvadeni = NactiScenu.AutoProvadeni.Awake; n.provedPouzeKdyzChybi = true; n.hledanyObjekt = "Obsah cile"; n.scenaPridana = new[] { "Cil" }; });
+		Host.RegisterScene("Chybi", chybi);
+		Host.RegisterScene("Nechybi", () => { chybi(); Go("Obsah cile"); });
+
+		Load("Start", 0.5f);
+		Assert.Equal("Start", Active);
+		Host.Seconds(0.6f);
+		Assert.Equal("Cil", Active);
+		Load("Start", 2);
+		Assert.Equal("Start", Active);
+
+		Load("Chybi");
+		Assert.Equal("Chybi", Active);
+		Assert.NotNull(GameObject.Find("Pridani"));
+		Assert.NotNull(GameObject.Find("Obsah cile"));
+		Load("Nechybi");
+		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Obsah cile");
+		TestHost.NoErrors();
+	}
+
+	// J29: NactiScenuManager runs its loaders; the one-time scene loads on the first time only,
+	// then the next scene by build index, and the last scene falls back to posledniScena.
+	[Fact]
+	public void NactiScenuManagerLoadsTheOneTimeSceneThenTheNextAndTheLastFallsBack()
+	{
+		TestHost.Start();
+		Host.RegisterScene("Uvod", () =>
+		{
+			NactiScenu n = Loader("Nacitani", x => { x.nactiDalsiScenu = true; x.akceJednou = NactiScenu.AkceJednou.NactiScenu; x.nactenaScenaJednou = "Jednou"; });
+			Add<NactiScenuManager>(n.gameObject, m => { m.autoProvadeni = NactiScenuManager.AutoProvadeni.Start; m.nactiScenu = new[] { n }; });
+		});
+		Host.RegisterScene("Dalsi", () => Go("Obsah"));
+		Host.RegisterScene("Jednou", () =>
+		{
+			UiCanvas("Canvas");
+			Btn(GameObject.Find("Canvas").transform, "Zpet", null, Loader("Nacitani", n => n.nactiDalsiScenu = true), "Proved");
+		});
+
+		Load("Uvod");
+		Assert.Equal("Jednou", Active);
+		Assert.Equal(1, PlayerPrefs.GetInt("Uvod_Nacitani"));
+		Assert.True(Host.Click("Zpet"));
+		Host.Frames(2);
+		Assert.Equal("Menu", Active);
+		Load("Uvod");
+		Assert.Equal("Dalsi", Active);
+		TestHost.NoErrors();
+	}
+
+	// J29: NactiScenuInit runs its one-time first-launch action (here a scene) and afterwards loads
+	// the normal scene.
+	[Fact]
+	public void NactiScenuInitRunsItsOneTimeActionOnTheFirstLaunchOnly()
+	{
+		string data = null;
+		for (int launch = 0; launch < 2; launch++)
+		{
+			data = TestHost.Start(data);
+			NactiScenuInit.init = false; // the game's own Init just ran it: start again as a fresh process
+			Host.Reset(data);
+			Host.RegisterScene("Init", () =>
+			{
+				BuildInit();
+				NactiScenuInit n = GameObject.Find("SYSTEM").GetComponent<NactiScenuInit>();
+				n.akceJednou = NactiScenuInit.AkceJednou.NactiScenu;
+				n.nactenaScenaJednou = "Uvod VR";
+			});
+			Host.RegisterScene("Menu", BuildMenu);
+			Host.RegisterScene("Uvod VR", () => Go("Obsah"));
+			Host.StartGame();
+			Host.Seconds(0.2f);
+			Assert.Equal(launch == 0 ? "Uvod VR" : "Menu", Active);
+			PlayerPrefs.Save();
+		}
+		TestHost.NoErrors();
+	}
+
 	// ---- J30: the level menu and the levels ----
 	static void RegisterLevels()
 	{
