@@ -192,6 +192,7 @@ namespace Example
 			Add<UnityAnalyticsManager>(analytika, u => { u.spusteniSceny = true; u.vylouceneSceny = new[] { "Init" }; });
 			Add<Kongregate_System>(Go("Kongregate"));
 			Add<KurzorManager>(Go("Kurzor"));
+			Add<DontDestroy>(Add<garter>(Go("GameArter_api")).gameObject);
 		}
 
 		public static AchievementyManager.Achievement[] Achievements()
@@ -471,6 +472,7 @@ namespace Example
 				engine = engine, madness = madness, vrNastaveni = vrNastaveni, vrOvladani = vrOvladani,
 			};
 			// Each area's builder adds its parts here.
+			MenuWeb(m);
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.

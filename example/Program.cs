@@ -75,6 +75,7 @@ namespace Example
 				case "drag":
 					Host.Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), 10, a.Length > 5 ? a[5] : null);
 					return "";
+				case "page": return GameScenes.Page(a);
 				default: return "? unknown command: " + a[0] + "\n";
 			}
 		}

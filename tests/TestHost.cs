@@ -44,22 +44,24 @@ public static class TestHost
 		if (!f.IsInitOnly) f.SetValue(null, saved is Array a ? a.Clone() : saved);
 	}
 
-	// Starts the game at its Init scene and runs until the Menu scene has started.
-	public static string Start(string dataPath = null)
+	// Starts the game at its Init scene and runs until the Menu scene has started. server: the
+	// server stand-in's address for WWW.redirectTo; scenes: another scene set to register (the library's).
+	public static string Start(string dataPath = null, string server = null, Action scenes = null)
 	{
 		if (snapshot == null) snapshot = Statics().ToDictionary(f => f, f => Copy(f.GetValue(null)));
 		else foreach (var kv in snapshot) Restore(kv.Key, kv.Value);
 		dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "merge-tests", Guid.NewGuid().ToString("N"));
 		Debug.toConsole = false;
 		Host.Reset(dataPath);
-		GameScenes.Register();
+		if (server != null) WWW.redirectTo = server;
+		(scenes ?? GameScenes.Register)();
 		Host.StartGame();
 		Host.Seconds(0.5f);
 		return dataPath;
 	}
 
 	// The same data folder, started again as a new process would.
-	public static void Restart(string dataPath) { PlayerPrefs.Save(); Start(dataPath); }
+	public static void Restart(string dataPath, string server = null, Action scenes = null) { PlayerPrefs.Save(); Start(dataPath, server, scenes); }
 
 	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 

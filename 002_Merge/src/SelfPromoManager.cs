@@ -304,8 +304,6 @@ public class SelfPromoManager : MonoBehaviour
 
 	IEnumerator VytvorIkonku (int jakaPolozka)
 	{
-		textLoading.text = "LOADING";
-
 		//parsovno manualne
 		string[] sloupce = radky [jakaPolozka].Split (char.Parse(";"));
 
@@ -318,6 +316,7 @@ public class SelfPromoManager : MonoBehaviour
             // The row is counted before its icon downloads, so sizing can use the count while
             // downloads are still pending.
             pocetZobrazenychPolozek++;
+			textLoading.text = "LOADING";
 
 			WWW www = new WWW (sloupce [0]);
 			// Wait for response

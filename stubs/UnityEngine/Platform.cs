@@ -231,7 +231,8 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { if (!finished && request.IsCompleted) Complete(); return finished; } }
-		public override bool keepWaiting { get { return !isDone; } }
+		// A coroutine waiting on it resumes once the response is in (the next frame), so runs don't race the network.
+		public override bool keepWaiting { get { Complete(); return false; } }
 		public string error { get { Complete(); return err; } }
 		public byte[] bytes { get { Complete(); return data ?? new byte[0]; } }
 		public string text { get { Complete(); return Encoding.UTF8.GetString(bytes); } }
