@@ -44,9 +44,12 @@ public class WebTests : IDisposable
 		TestHost.Start(null, server.Url);
 		Assert.True(Host.Click("Other games"));
 		Host.Seconds(1.5f);
-		SelfPromoIkonka[] icons = Object.FindObjectsOfType<SelfPromoIkonka>();
-		Assert.Equal(new[] { "SKY RACER", "DEEP DIVER" }, icons.Select(i => i.text.text.Split('>', '<')[2]));
-		Assert.Equal(new[] { 64, 32 }, icons.Select(i => i.ikonka.texture.width));
+		string[] shown = Host.Screen().Split('\n').Where(l => l.Contains("SelfPromo ikonka")).Select(l => l.Trim()).ToArray();
+		Assert.Equal(new[]
+		{
+			"SelfPromo ikonka(Clone) [button] \"<size=30>SKY RACER</size> / <size=20>About Sky Racer</size>\" [image 64x64]",
+			"SelfPromo ikonka(Clone) [button] \"<size=30>DEEP DIVER</size> / <size=20>About Deep Diver</size>\" [image 32x48]",
+		}, shown);
 		Assert.Null(Host.FindActive("Nacitani"));
 		Assert.True(Host.Click("SelfPromo ikonka(Clone)"));
 		Assert.Equal("https://store.example/app1", Application.openedURLs.Last());

@@ -135,6 +135,7 @@ namespace UnityEngine
 			if (text != null && text.enabled) what = (what == null ? "" : what + " ") + "\"" + text.text.Replace("\n", " / ") + "\"";
 			bool control = g.GetComponent<Selectable>() != null;
 			if (control) foreach (Text label in g.GetComponentsInChildren<Text>()) if (label != text) what += " \"" + label.text.Replace("\n", " / ") + "\"";
+			if (control) foreach (RawImage img in g.GetComponentsInChildren<RawImage>()) if (img.texture != null) what += " [image " + img.texture.width + "x" + img.texture.height + "]";
 			bool container = t.childCount > 0 && !control;
 			if (what != null || container)
 			{
