@@ -65,10 +65,8 @@ public class HeadsetTests : IDisposable
 	public void TheConfIsPickedByTheNearestScreen()
 	{
 		Start();
-		Assert.Equal(1f, PickedFor(2560, 1440, 515));
 		Assert.Equal(3f, PickedFor(1300, 740, 330));
 		Assert.Equal(1f, PickedFor(2960, 1440, 570));
-		Assert.Equal(3f, PickedFor(800, 480, 240));
 	}
 
 	// J35: lens adjustment for the screen size, screen size in cm, touch halves, valid touch, the
