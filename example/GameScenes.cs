@@ -193,6 +193,7 @@ namespace Example
 			Add<UnityAnalyticsManager>(analytika, u => { u.spusteniSceny = true; u.vylouceneSceny = new[] { "Init" }; });
 			Add<Kongregate_System>(Go("Kongregate"));
 			Add<KurzorManager>(Go("Kurzor"));
+			Add<DontDestroy>(Add<garter>(Go("GameArter_api")).gameObject);
 		}
 
 		public static AchievementyManager.Achievement[] Achievements()
@@ -473,6 +474,7 @@ namespace Example
 			};
 			// Each area's builder adds its parts here.
 			MenuVR(m);
+			MenuWeb(m);
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.
