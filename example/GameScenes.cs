@@ -38,6 +38,7 @@ namespace Example
 			foreach (string id in Products) UnityPurchasing.Catalogue[id] = new StoreItem { Title = "Remove ads", Price = 0.99m, CurrencyCode = "USD" };
 			Host.RegisterScene("Init", BuildInit);
 			Host.RegisterScene("Menu", BuildMenu);
+			Host.RegisterScene("VRAds", BuildVRAds);
 		}
 
 		// ---- helpers: what the editor does ----
@@ -471,6 +472,7 @@ namespace Example
 				engine = engine, madness = madness, vrNastaveni = vrNastaveni, vrOvladani = vrOvladani,
 			};
 			// Each area's builder adds its parts here.
+			MenuAds(m);
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.

@@ -44,14 +44,16 @@ public static class TestHost
 		if (!f.IsInitOnly) f.SetValue(null, saved is Array a ? a.Clone() : saved);
 	}
 
-	// Starts the game at its Init scene and runs until the Menu scene has started.
-	public static string Start(string dataPath = null)
+	// Starts the game at its Init scene and runs until the Menu scene has started; setup sets the
+	// device (platform, TV, joysticks) as it is before the start.
+	public static string Start(string dataPath = null, Action setup = null)
 	{
 		if (snapshot == null) snapshot = Statics().ToDictionary(f => f, f => Copy(f.GetValue(null)));
 		else foreach (var kv in snapshot) Restore(kv.Key, kv.Value);
 		dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "merge-tests", Guid.NewGuid().ToString("N"));
 		Debug.toConsole = false;
 		Host.Reset(dataPath);
+		setup?.Invoke();
 		GameScenes.Register();
 		Host.StartGame();
 		Host.Seconds(0.5f);
@@ -59,7 +61,7 @@ public static class TestHost
 	}
 
 	// The same data folder, started again as a new process would.
-	public static void Restart(string dataPath) { PlayerPrefs.Save(); Start(dataPath); }
+	public static void Restart(string dataPath, Action setup = null) { PlayerPrefs.Save(); Start(dataPath, setup); }
 
 	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 

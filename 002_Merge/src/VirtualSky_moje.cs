@@ -159,8 +159,10 @@ public class VirtualSky_moje : MonoBehaviour
                 yield return 0;
             }
 
-            // Handlers are added each caching run without removing the old ones, so OnDestroy
-            // removes only one copy.
+            // Removed first, so each caching run leaves one copy of each handler.
+            m_AdListener.OnAdDestroyed -= AdDestroyed;
+            m_AdListener.OnAdStarted -= AdStarted;
+            m_AdListener.OnErrorOccurred -= AdError;
             m_AdListener.OnAdDestroyed += AdDestroyed;
             m_AdListener.OnAdStarted += AdStarted;
             m_AdListener.OnErrorOccurred += AdError;
