@@ -12,7 +12,7 @@ namespace Example
 		{
 			GameObject kamera = Go("Main Camera");
 			kamera.tag = "MainCamera";
-			Add<Camera>(kamera, c => c.nearClipPlane = 0.01f);
+			Add<Camera>(kamera);
 			Canvas loading = UiCanvas("Canvas VirtualSky");
 			Label(loading.transform, "Loading", "LOADING ...");
 		}

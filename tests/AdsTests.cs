@@ -97,8 +97,7 @@ public class AdsTests
 	}
 
 	// J23: in VR, Play on a locked aircraft plays a rewarded VirtualSky ad in the VRAds scene
-	// behind its loading canvas; the game comes back to Menu and the aircraft is unlocked. A second
-	// ad comes back once too.
+	// behind its loading canvas; the game comes back to Menu and the aircraft is unlocked.
 	[Fact]
 	public void VirtualSkyAdPlaysInItsSceneAndReturnsWithTheReward()
 	{
@@ -122,12 +121,17 @@ public class AdsTests
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("litatko_Raketa"));
 		Assert.Equal(1, menuLoads);
 
+		// The next ad is an interstitial, on the third counted load: it comes back once, with no reward.
 		Host.Seconds(2.5f);
 		Assert.True(CallAdManager.AdCached);
-		TestHost.Find<ReklamaRewardManager>().ZobrazRewardReklamu();
+		EncryptedPlayerPrefs.SetInt("litatko_Raketa", 0);
+		SceneManager.LoadScene("Menu");
+		Host.Seconds(0.5f);
+		TestHost.Find<ReklamaManager>().ZobrazReklamu();
 		Host.Seconds(3.5f);
 		Assert.Equal(2, CallAdManager.Calls.Count(c => c == "ShowCachedAd"));
-		Assert.Equal(2, menuLoads);
+		Assert.Equal(3, menuLoads);
+		Assert.Equal(0, EncryptedPlayerPrefs.GetInt("litatko_Raketa"));
 	}
 
 	// J24: the purchase button shows the store's title and price; the store refuses to be paid, so
