@@ -38,6 +38,7 @@ namespace Example
 			foreach (string id in Products) UnityPurchasing.Catalogue[id] = new StoreItem { Title = "Remove ads", Price = 0.99m, CurrencyCode = "USD" };
 			Host.RegisterScene("Init", BuildInit);
 			Host.RegisterScene("Menu", BuildMenu);
+			Host.RegisterScene("VRAds", BuildVRAds);
 		}
 
 		// ---- helpers: what the editor does ----
@@ -475,6 +476,7 @@ namespace Example
 			// Each area's builder adds its parts here.
 			MenuVR(m);
 			MenuWeb(m);
+			MenuAds(m);
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.

@@ -45,8 +45,9 @@ public static class TestHost
 	}
 
 	// Starts the game at its Init scene and runs until the Menu scene has started. server: the
-	// server stand-in's address for WWW.redirectTo; scenes: another scene set to register (the library's).
-	public static string Start(string dataPath = null, string server = null, Action scenes = null)
+	// server stand-in's address for WWW.redirectTo; scenes: another scene set to register (the
+	// library's); setup sets the device (platform, TV, joysticks) as it is before the start.
+	public static string Start(string dataPath = null, string server = null, Action scenes = null, Action setup = null)
 	{
 		if (snapshot == null) snapshot = Statics().ToDictionary(f => f, f => Copy(f.GetValue(null)));
 		else foreach (var kv in snapshot) Restore(kv.Key, kv.Value);
@@ -54,6 +55,7 @@ public static class TestHost
 		Debug.toConsole = false;
 		Host.Reset(dataPath);
 		if (server != null) WWW.redirectTo = server;
+		setup?.Invoke();
 		(scenes ?? GameScenes.Register)();
 		Host.StartGame();
 		Host.Seconds(0.5f);
@@ -61,7 +63,7 @@ public static class TestHost
 	}
 
 	// The same data folder, started again as a new process would.
-	public static void Restart(string dataPath, string server = null, Action scenes = null) { PlayerPrefs.Save(); Start(dataPath, server, scenes); }
+	public static void Restart(string dataPath, string server = null, Action scenes = null, Action setup = null) { PlayerPrefs.Save(); Start(dataPath, server, scenes, setup); }
 
 	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
