@@ -257,7 +257,7 @@ namespace Example
 			mainCam.tag = "MainCamera";
 			Add<Camera>(mainCam, c => c.fieldOfView = 60);
 			Animator kameraAnimator = Add<Animator>(mainCam);
-			Add<KvalitaManager>(mainCam, k => k.stupne = new[] { new KvalitaManager.Stupne(), new KvalitaManager.Stupne { antialiasingOverride = KvalitaManager.Stupne.AntialiasingOverride.x2 }, new KvalitaManager.Stupne { antialiasingOverride = KvalitaManager.Stupne.AntialiasingOverride.x4 } });
+			Add<KvalitaManager>(mainCam); // its levels: MenuSettings
 			GameObject kameraKolize = Go("Kamera kolize", kamera.transform);
 			kameraKolize.tag = "KameraChovani";
 			Add<BoxCollider>(kameraKolize, b => { b.isTrigger = true; b.size = new Vector3(2, 2, 2); });
@@ -471,6 +471,7 @@ namespace Example
 				engine = engine, madness = madness, vrNastaveni = vrNastaveni, vrOvladani = vrOvladani,
 			};
 			// Each area's builder adds its parts here.
+			MenuSettings(m);
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.

@@ -180,8 +180,7 @@ public class KvalitaOvladani : MonoBehaviour
             muzuNastavit = true;
         }
 
-        // kvalitaSystem is found only through NajdiKomponenty, so on the first enable it is still
-        // null and the slider range and value are not set.
+        NajdiKomponenty();
         if (sliderNastaveni && kvalitaSystem != null)
         {
             kvalitaSlider.maxValue = kvalitaSystem.pocetStupnuGrafiky;

@@ -200,11 +200,12 @@ namespace UnityEngine
 			}
 		}
 
+		// As Unity: a behaviour enabled during the pass gets its first call in the next pass.
 		static void Broadcast(string message)
 		{
-			foreach (GameObject g in Live())
-				foreach (Component c in g.components.ToArray())
-					if (c is MonoBehaviour mb && mb.live && mb.started && !mb.destroyed && FindMethod(mb.GetType(), message) != null) Call(mb, message);
+			List<MonoBehaviour> due = Live().SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().Where(mb => mb.live && mb.started && !mb.destroyed && FindMethod(mb.GetType(), message) != null).ToList();
+			foreach (MonoBehaviour mb in due)
+				if (mb.live && !mb.destroyed) Call(mb, message);
 		}
 
 		internal static void BroadcastAll(string message, params object[] args)
