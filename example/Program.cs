@@ -75,6 +75,9 @@ namespace Example
 				case "drag":
 					Host.Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), 10, a.Length > 5 ? a[5] : null);
 					return "";
+				case "joystick": Input.joystickNames = line.Length > 8 ? new[] { line.Substring(9).Trim() } : new string[0]; return "";
+				case "orientation": Screen.orientation = (ScreenOrientation)Enum.Parse(typeof(ScreenOrientation), a[1], true); return "";
+				case "recording": Everyplay.Supported = a[1] == "on"; return "";
 				default: return "? unknown command: " + a[0] + "\n";
 			}
 		}

@@ -165,7 +165,8 @@ public class SettingsTests
 	}
 
 	// J16: no controller removes the highlights and the last input picks key or touch mode; a
-	// joystick named with NVIDIA is a Shield and keeps key mode and highlights; keys press buttons.
+	// joystick named with NVIDIA is a Shield and keeps key mode and highlights; keys press buttons
+	// (an arrow steps the garage, Space on the game-over panel plays again).
 	[Fact]
 	public void ControllersKeyModeHighlightsAndShortcuts()
 	{
@@ -200,6 +201,15 @@ public class SettingsTests
 		Host.Frame();
 		Input.SetKey(KeyCode.RightArrow, false);
 		Assert.Equal(posunuto + 1, PlayerPrefs.GetInt("posunuto"));
+
+		PlayerPrefs.SetInt("Tutorial ovladac_tutorial", 1);
+		TestHost.Find<PanelManager>().ZobrazPanel("Konec hry");
+		Host.Frame();
+		Input.SetKey(KeyCode.Space, true);
+		Host.Frame();
+		Input.SetKey(KeyCode.Space, false);
+		Host.Frames(3);
+		Assert.True(TestHost.Find<Engine>().startHry);
 		TestHost.NoErrors();
 	}
 
