@@ -76,6 +76,9 @@ namespace Example
 					Host.Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), 10, a.Length > 5 ? a[5] : null);
 					return "";
 				case "page": return GameScenes.Page(a);
+				case "joystick": Input.joystickNames = line.Length > 8 ? new[] { line.Substring(9).Trim() } : new string[0]; return "";
+				case "orientation": Screen.orientation = (ScreenOrientation)Enum.Parse(typeof(ScreenOrientation), a[1], true); return "";
+				case "recording": Everyplay.Supported = a[1] == "on"; return "";
 				default: return "? unknown command: " + a[0] + "\n";
 			}
 		}
