@@ -6,6 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Example.GameScenes;
 using Object = UnityEngine.Object;
 
 public class ScreenTests
@@ -18,7 +19,12 @@ public class ScreenTests
 	static int Dialogs { get { return Object.FindObjectsOfType<DialogOkno>().Length; } }
 
 	// A small scene of the test's own, loaded after the game started (the Init systems live on).
-	static void Scene(Action build) { Host.RegisterScene("Screens", build); SceneManager.LoadScene("Screens"); Host.Frames(2); }
+	static void Scene(Action build) { Host.RegisterScene("Screens", build); Reload(); }
+	static void Reload() { SceneManager.LoadScene("Screens"); Host.Frames(2); }
+	// What every scene with controls holds: the event system and the input-type watcher.
+	static void Systems() { GameObject es = Go("EventSystem"); Add<EventSystem>(es); Add<KonfigurujJoysticky>(es, k => k.inputModul = Add<StandaloneInputModule>(es)); }
+	static GameObject Ui(string name, bool active = true) { GameObject g = Go(name, null, true); g.SetActive(active); return g; }
+	static bool On(string name) { return Host.FindActive(name) != null; }
 
 	// J17: the menu shows one panel at a time with its highlight and sound; Cancel presses the
 	// panel's escape button, which goes back to the previous panel; nothing switches while an ad shows.
@@ -218,6 +224,155 @@ public class ScreenTests
 		Host.Click("Play");
 		Host.Seconds(1);
 		Assert.Equal(new[] { "Ingame" }, Shown(Panels));
+		TestHost.NoErrors();
+	}
+
+	// J20: GUISchovejKdyz hides with OR on any condition, with AND only when the platform condition
+	// and the saved value both hold; it counts scene loads, shows a tip once and pauses until a press.
+	[Fact]
+	public void GuiSchovejKdyzCombinesCountsShowsOnceAndPauses()
+	{
+		TestHost.Start();
+		Scene(() =>
+		{
+			Systems();
+			Add<GUISchovejKdyz>(Ui("Bez gamepadu OR"), k => { k.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; k.nemamGamepad = true; k.testujPlayerPrefs = true; k.testovanyKlic = "hodnoceno"; k.testovanaHodnota = 1; });
+			Add<GUISchovejKdyz>(Ui("Bez gamepadu AND"), k => { k.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; k.kombinace = GUISchovejKdyz.Kombinace.AND; k.nemamGamepad = true; k.testujPlayerPrefs = true; k.testovanyKlic = "hodnoceno"; k.testovanaHodnota = 1; });
+			Add<GUISchovejKdyz>(Ui("Pocitadlo"), k => { k.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Awake; k.testujPocetNacteni = true; k.pocetNacteni = 2; });
+			GameObject tip = Ui("Tip", false);
+			Add<GUISchovejKdyz>(Ui("Tip spoustec"), k => { k.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; k.nemamGamepad = true; k.zobrazGameObject = new[] { new GUISchovejKdyz.ZobrazGameObject { guiPrvek = tip, provedJednou = true, zapauzuj = true } }; });
+		});
+		Assert.False(On("Bez gamepadu OR"));
+		Assert.True(On("Bez gamepadu AND"));
+		Assert.True(On("Pocitadlo"));
+		Assert.True(On("Tip"));
+		Assert.Equal(0, Time.timeScale);
+		Host.Seconds(0.5f);
+		Assert.Equal(0, Time.timeScale);
+		Tap();
+		Assert.Equal(1, Time.timeScale);
+
+		PlayerPrefs.SetInt("hodnoceno", 1);
+		Reload();
+		Assert.False(On("Bez gamepadu AND"));
+		Assert.False(On("Pocitadlo"));
+		Assert.False(On("Tip"));
+		Tap();
+
+		Input.joystickNames = new[] { "Gamepad" };
+		Reload();
+		Assert.True(On("Bez gamepadu AND"));
+		Assert.False(On("Bez gamepadu OR"));
+		TestHost.NoErrors();
+	}
+
+	// J20: GUIZobrazSchovej ORs its groups of ANDed (optionally negated) conditions, acts on the met
+	// or the unmet lists, and only from the set scene load on.
+	[Fact]
+	public void GuiZobrazSchovejActsOnItsConditionGroupsFromTheSetLoad()
+	{
+		TestHost.Start();
+		Scene(() =>
+		{
+			Systems();
+			GameObject ovladac = Ui("Ovladac"), dotyk = Ui("Dotyk", false), pozde = Ui("Pozde", false);
+			Button b = Add<Button>(Ui("Tlacitko"));
+			Add<GUIZobrazSchovej>(Go("Podle ovladace"), z =>
+			{
+				z.autoProvadeni = GUIZobrazSchovej.AutoProvadeni.Start;
+				z.podminky = new[]
+				{
+					new GUIZobrazSchovej.PodminkyKombinace { podminky = new[] { new GUIZobrazSchovej.PodminkyNegace { podminka = GUIZobrazSchovej.Podminky.Ovladac } } },
+					new GUIZobrazSchovej.PodminkyKombinace { podminky = new[] { new GUIZobrazSchovej.PodminkyNegace { podminka = GUIZobrazSchovej.Podminky.TV }, new GUIZobrazSchovej.PodminkyNegace { podminka = GUIZobrazSchovej.Podminky.VR, negace = true } } },
+				};
+				z.zobraz.Add(ovladac); z.deinteraktivuj.Add(b);
+				z.schovejNesplneno.Add(ovladac); z.zobrazNesplneno.Add(dotyk);
+			});
+			Add<GUIZobrazSchovej>(Go("Od druheho"), z => { z.autoProvadeni = GUIZobrazSchovej.AutoProvadeni.Start; z.testujNacteni = true; z.pocetNacteni = 2; z.zobraz.Add(pozde); });
+		});
+		Assert.False(On("Ovladac"));
+		Assert.True(On("Dotyk"));
+		Assert.True(Host.FindActive("Tlacitko").GetComponent<Button>().interactable);
+		Assert.False(On("Pozde"));
+
+		PlatformyManager._TV = true; // what Init finds on a TV
+		Reload();
+		Assert.True(On("Ovladac"));
+		Assert.False(Host.FindActive("Tlacitko").GetComponent<Button>().interactable);
+		Assert.True(On("Pozde"));
+		VR_System._normalniVR = VR_System.VR.Cardboard;
+		Reload();
+		Assert.False(On("Ovladac"));
+		Input.joystickNames = new[] { "Gamepad" };
+		Reload();
+		Assert.True(On("Ovladac"));
+		TestHost.NoErrors();
+	}
+
+	// J20: GUIZobrazJednou shows only on the first launch: it pauses and hides helper objects until
+	// a press, or hides by itself after its time; the next launch hides it at once.
+	[Fact]
+	public void GuiZobrazJednouShowsOnlyOnTheFirstLaunch()
+	{
+		string data = TestHost.Start();
+		Action build = () =>
+		{
+			Systems();
+			GameObject pozadi = Ui("Pozadi");
+			Add<GUIZobrazJednou>(Ui("Napoveda"), z => { z.zapauzuj = true; z.pomocneObjekty = new[] { new GUIZobrazJednou.PomocneObjekty { priZobrazeni = GUIZobrazJednou.PomocneObjekty.Zobrazeni.Schovej, priSchovani = GUIZobrazJednou.PomocneObjekty.Zobrazeni.Zobraz, objekty = { pozadi } } }; });
+			Add<GUIZobrazJednou>(Ui("Tip"), z => { z.automatickySchovej = true; z.casSchovani = 1; });
+		};
+		Scene(build);
+		Assert.True(On("Napoveda"));
+		Assert.False(On("Pozadi"));
+		Assert.Equal(0, Time.timeScale);
+		Host.Seconds(1.1f);
+		Assert.False(On("Tip"));
+		Assert.True(On("Napoveda"));
+		Tap();
+		Assert.False(On("Napoveda"));
+		Assert.True(On("Pozadi"));
+		Assert.Equal(1, Time.timeScale);
+
+		TestHost.Restart(data);
+		Scene(build);
+		Assert.False(On("Napoveda"));
+		Assert.False(On("Tip"));
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	// J20: GUITransform and GUIPozicePlatforma move, size or rotate a control only on their platform
+	// (always when GUITransform has none).
+	[Fact]
+	public void GuiTransformAndPozicePlatformaMoveControlsOnTheirPlatform()
+	{
+		TestHost.Start();
+		Scene(() =>
+		{
+			Add<GUITransform>(Ui("Vzdy"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.Start; t.pozice = new Vector2(10, 20); t.sirka = 300; });
+			Add<GUITransform>(Ui("TV panel"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.Start; t.TV = true; t.typAnchoru = GUITransform.TypAnchoru.Stretched; t.pozice = new Vector2(20, 10); });
+			Add<GUITransform>(Ui("Gamepad"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.OnEnable; t.ovladac = true; t.typAnchoru = GUITransform.TypAnchoru.AbsoluteWithOffset; t.pozice = new Vector2(5, 0); });
+			Add<GUIPozicePlatforma>(Ui("VR popis"), t => { t.autoProvadeni = GUIPozicePlatforma.AutoProvadeni.Start; t.platforma = GUIPozicePlatforma.Platforma.VR; t.pozice = new Vector2(0, -50); t.poziceZ = 7; t.nastavRotaci = true; t.rotace = new Vector3(0, 30, 0); });
+		});
+		Func<string, RectTransform> rt = n => Host.FindActive(n).GetComponent<RectTransform>();
+		Assert.Equal(new Vector2(10, 20), rt("Vzdy").anchoredPosition);
+		Assert.Equal(300, rt("Vzdy").sizeDelta.x);
+		Assert.Equal(new Vector2(100, 100), rt("TV panel").sizeDelta);
+		Assert.Equal(Vector2.zero, rt("Gamepad").anchoredPosition);
+		Assert.Equal(Vector3.zero, rt("VR popis").anchoredPosition3D);
+
+		PlatformyManager._TV = true; // what Init finds on a TV (its gamepad is forced)
+		KonfigurujJoystickyNastaveni.gamepad = true;
+		VR_System._normalniVR = VR_System.VR.Cardboard;
+		Reload();
+		Assert.Equal(new Vector2(-40, -20), rt("TV panel").sizeDelta);
+		Assert.Equal(new Vector2(5, 0), rt("Gamepad").anchoredPosition);
+		GameObject gamepad = Host.FindActive("Gamepad");
+		gamepad.SetActive(false);
+		gamepad.SetActive(true);
+		Assert.Equal(new Vector2(10, 0), rt("Gamepad").anchoredPosition);
+		Assert.Equal(new Vector3(0, -50, 7), rt("VR popis").anchoredPosition3D);
+		Assert.Equal(30, rt("VR popis").eulerAngles.y, 3);
 		TestHost.NoErrors();
 	}
 }
