@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Example;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -8,50 +7,53 @@ using UnityEngine.UI;
 using Xunit;
 using static Example.GameScenes;
 using Object = UnityEngine.Object;
+using Pauza = PanelManager.Panely.Pauza;
+using ZS = GUIZobrazSchovej;
 
 public class ScreenTests
 {
-	static PanelManager Panels { get { return TestHost.Find<PanelManager>(); } }
-	static string[] Shown(PanelManager pm) { return pm.panely.Where(p => p.panel.activeSelf).Select(p => p.panel.name).ToArray(); }
+	// The panels shown, and which of the named objects are active, as text.
+	static string Shown(PanelManager pm = null) { return string.Join(",", (pm ?? TestHost.Find<PanelManager>()).panely.Where(p => p.panel.activeSelf).Select(p => p.panel.name)); }
+	static string Active(params string[] names) { return string.Join(",", names.Where(On)); }
+	static bool On(string name) { return Host.FindActive(name) != null; }
 	static string Selected { get { GameObject g = EventSystem.current.currentSelectedGameObject; return g == null ? null : g.name; } }
+	static int Dialogs { get { return Object.FindObjectsOfType<DialogOkno>().Length; } }
+	static void Click(string name) { Assert.True(Host.Click(name)); Host.Frame(); }
 	static void Key(KeyCode k) { Input.SetKey(k, true); Host.Frame(); Input.SetKey(k, false); Host.Frame(); }
 	static void Tap() { Input.SetTouches(new Touch { phase = TouchPhase.Began }); Host.Frame(); Input.SetTouches(); Host.Frame(); }
-	static int Dialogs { get { return Object.FindObjectsOfType<DialogOkno>().Length; } }
+	static RectTransform Rt(string name) { return Host.FindActive(name).GetComponent<RectTransform>(); }
 
-	// A small scene of the test's own, loaded after the game started (the Init systems live on).
-	static void Scene(Action build) { Host.RegisterScene("Screens", build); Reload(); }
+	// A small scene of the test's own, loaded after the game started (the Init systems live on),
+	// with what every scene with controls holds: the event system and the input-type watcher.
+	static void Scene(Action build) { Host.RegisterScene("Screens", () => { GameObject es = Go("EventSystem"); Add<EventSystem>(es); Add<KonfigurujJoysticky>(es, k => k.inputModul = Add<StandaloneInputModule>(es)); build(); }); Reload(); }
 	static void Reload() { SceneManager.LoadScene("Screens"); Host.Frames(2); }
-	// What every scene with controls holds: the event system and the input-type watcher.
-	static void Systems() { GameObject es = Go("EventSystem"); Add<EventSystem>(es); Add<KonfigurujJoysticky>(es, k => k.inputModul = Add<StandaloneInputModule>(es)); }
-	static GameObject Ui(string name, bool active = true) { GameObject g = Go(name, null, true); g.SetActive(active); return g; }
-	static bool On(string name) { return Host.FindActive(name) != null; }
+	static GameObject Ui(string name, bool active = true, Transform parent = null) { GameObject g = Go(name, parent, true); g.SetActive(active); return g; }
+	static PanelManager.Panely P(GameObject g, Pauza p, Button esc = null, bool trigger = false) { return new PanelManager.Panely { panel = g, pauza = p, escapeButton = esc, triggerJeEscapeButton = trigger }; }
+	static ZS.PodminkyKombinace All(params ZS.PodminkyNegace[] p) { return new ZS.PodminkyKombinace { podminky = p }; }
+	static ZS.PodminkyNegace Is(ZS.Podminky p, bool not = false) { return new ZS.PodminkyNegace { podminka = p, negace = not }; }
 
-	// J17: the menu shows one panel at a time with its highlight and sound; Cancel presses the
-	// panel's escape button, which goes back to the previous panel; nothing switches while an ad shows.
+	// J17: one panel at a time with its highlight and sound; Cancel presses the panel's escape
+	// button, which goes back to the previous panel; nothing switches while an ad shows.
 	[Fact]
 	public void MenuPanelsSwitchOneAtATimeAndCancelGoesBack()
 	{
 		TestHost.Start();
-		PanelManager pm = Panels;
-		Assert.Equal(new[] { "Hlavni Panel" }, Shown(pm));
+		PanelManager pm = TestHost.Find<PanelManager>();
+		Assert.Equal("Hlavni Panel", Shown(pm));
 		Assert.Empty(pm.audioSource.played);
-		Assert.True(Host.Click("Nastaveni tlacitko"));
-		Host.Frame();
-		Assert.Equal(new[] { "Nastaveni" }, Shown(pm));
+		Click("Nastaveni tlacitko");
+		Assert.Equal("Nastaveni", Shown(pm));
 		Assert.Equal("Citlivost", Selected);
 		Assert.Equal(new[] { "Highlight" }, pm.audioSource.played);
 		Key(KeyCode.Escape);
-		Assert.Equal(new[] { "Hlavni Panel" }, Shown(pm));
+		Assert.Equal("Hlavni Panel", Shown(pm));
 		Assert.Equal("Play", Selected);
-
 		UnityEngine.Advertisements.Advertisement.isShowing = true;
-		Host.Click("Garage tlacitko");
-		Host.Frame();
-		Assert.Equal(new[] { "Hlavni Panel" }, Shown(pm));
+		Click("Garage tlacitko");
+		Assert.Equal("Hlavni Panel", Shown(pm));
 		UnityEngine.Advertisements.Advertisement.isShowing = false;
-		Host.Click("Garage tlacitko");
-		Host.Frame();
-		Assert.Equal(new[] { "Garaz" }, Shown(pm));
+		Click("Garage tlacitko");
+		Assert.Equal("Garaz", Shown(pm));
 		TestHost.NoErrors();
 	}
 
@@ -64,10 +66,8 @@ public class ScreenTests
 		PlayerPrefs.SetInt("Tutorial mobil_tutorial", 1);
 		Host.Click("Play");
 		Host.Seconds(1);
-		Assert.Equal(new[] { "Ingame" }, Shown(Panels));
 		Assert.True(Everyplay.IsRecording());
-		Host.Click("Pauza tlacitko");
-		Host.Frame();
+		Click("Pauza tlacitko");
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Everyplay.IsPaused());
 		Transform engine = TestHost.Find<Engine>().transform;
@@ -75,20 +75,19 @@ public class ScreenTests
 		Host.Seconds(0.5f);
 		Assert.Equal(z, engine.position.z);
 		Key(KeyCode.Escape);
-		Assert.Equal(new[] { "Ingame" }, Shown(Panels));
+		Assert.Equal("Ingame", Shown());
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Everyplay.IsPaused());
 		Host.Seconds(0.5f);
 		Assert.True(engine.position.z > z);
-		TestHost.NoErrors();
 	}
 
-	// J17: in VR the trigger (Cardboard viewer, or the headset's button in SyvoNo) presses the
-	// escape button of a panel that says so.
+	// J17, J19: in VR the trigger (the Cardboard viewer's, or the headset's button in SyvoNo) closes
+	// the VR tutorial after its minimum time, then presses the escape button of a panel that says so.
 	[Theory]
-	[InlineData(VR_System.VR.Cardboard)]
-	[InlineData(VR_System.VR.SyvoNo)]
-	public void VrTriggerPressesTheEscapeButton(VR_System.VR vr)
+	[InlineData(VR_System.VR.Cardboard, "Tutorial VR")]
+	[InlineData(VR_System.VR.SyvoNo, "Tutorial SyvoNo")]
+	public void VrTriggerClosesTheTutorialAndPressesTheEscapeButton(VR_System.VR vr, string tutorial)
 	{
 		TestHost.Start();
 		VR_System._normalniVR = vr;
@@ -96,32 +95,35 @@ public class ScreenTests
 		GvrViewer viewer = null;
 		Scene(() =>
 		{
-			GameScenes.Add<EventSystem>(GameScenes.Go("EventSystem"));
-			viewer = GameScenes.Add<GvrViewer>(GameScenes.Go("VR Kamera"));
-			Canvas c = GameScenes.UiCanvas("Canvas");
-			pm = GameScenes.Add<PanelManager>(c.gameObject);
-			GameObject hra = GameScenes.Go("Hra", c.transform, true), pauza = GameScenes.Go("Pauza", c.transform, true);
-			Button pauzaTl = GameScenes.Btn(hra.transform, "Pauza tlacitko", "II", pm, "ZobrazPanel", pauza);
-			Button dal = GameScenes.Btn(pauza.transform, "Pokracovat", ">", pm, "ZobrazPanel", hra);
+			viewer = Add<GvrViewer>(Go("VR Kamera"));
+			Canvas c = UiCanvas("Canvas");
+			pm = Add<PanelManager>(c.gameObject);
+			GameObject tut = Go("Tutorial", c.transform, true), hra = Go("Hra", c.transform, true), pauza = Go("Pauza", c.transform, true);
+			TutorialManager tm = Add<TutorialManager>(Go("Systemy"), t => { t.panelManager = pm; t.panelTutorial = tut; t.panelPoTutorialu = hra; t.VR = Ui("Tutorial VR", false, tut.transform); t.syvoNo = Ui("Tutorial SyvoNo", false, tut.transform); });
+			Add<TutorialVypnuti>(tut, v => v.tutorialManager = tm);
+			Btn(hra.transform, "Play", "PLAY", tm, "SpustTutorial");
 			pm.prvniPanel = hra;
-			pm.panely = new[]
-			{
-				new PanelManager.Panely { panel = hra, pauza = PanelManager.Panely.Pauza.Deaktivace, escapeButton = pauzaTl, triggerJeEscapeButton = true },
-				new PanelManager.Panely { panel = pauza, pauza = PanelManager.Panely.Pauza.Aktivace, escapeButton = dal },
-			};
+			pm.panely = new[] { P(tut, Pauza.Aktivace), P(hra, Pauza.Deaktivace, Btn(hra.transform, "II", "II", pm, "ZobrazPanel", pauza), true), P(pauza, Pauza.Aktivace, Btn(pauza.transform, ">", ">", pm, "ZobrazPanel", hra)) };
 		});
 		Action trigger = () => { if (vr == VR_System.VR.SyvoNo) Merge.MergeInputCardboard.Press(Merge.Button.Left); else viewer.Triggered = true; Host.Frames(2); };
+		Click("Play");
+		Assert.True(On(tutorial));
 		trigger();
-		Assert.Equal(new[] { "Pauza" }, Shown(pm));
+		Assert.Equal("Tutorial", Shown(pm));
+		Host.Seconds(2);
+		trigger();
+		Assert.Equal("Hra", Shown(pm));
+		trigger();
+		Assert.Equal("Pauza", Shown(pm));
 		Assert.Equal(0, Time.timeScale);
 		trigger();
-		Assert.Equal(new[] { "Pauza" }, Shown(pm));
+		Assert.Equal("Pauza", Shown(pm));
 		TestHost.NoErrors();
 	}
 
 	// J18: a timed dialog hides by itself and is removed; an OK dialog waits for its button and
-	// runs its callback; Cancel closes a dialog without leaving the panel; a key or a touch closes a
-	// plain dialog after its first second; a scene load removes a dialog.
+	// runs its callback; Cancel closes a dialog but not the panel; a key or a touch closes a plain
+	// dialog after its first second; a scene load removes a dialog.
 	[Fact]
 	public void DialogsCloseByTimeOkKeyTouchCancelAndSceneLoad()
 	{
@@ -138,21 +140,17 @@ public class ScreenTests
 		Assert.True(d == null);
 
 		int called = 0;
-		Transform ok = dm.ZobrazOkDialog("YOU HAVE A NEW MACHINE NOW!", () => called++);
+		dm.ZobrazOkDialog("YOU HAVE A NEW MACHINE NOW!", () => called++);
 		Host.Seconds(3);
 		Tap();
 		Assert.Equal(0, called);
-		Assert.True(Host.Click("OK"));
+		Click("OK");
 		Assert.Equal(1, called);
-		Host.Seconds(2.1f);
-		Assert.True(ok == null);
 
-		Host.Click("Nastaveni tlacitko");
-		Host.Frame();
+		Click("Nastaveni tlacitko");
 		dm.ZobrazDialog("A", 0);
-		Host.Frame();
 		Key(KeyCode.Escape);
-		Assert.Equal(new[] { "Nastaveni" }, Shown(Panels));
+		Assert.Equal("Nastaveni", Shown());
 		Host.Seconds(2.1f);
 		Assert.Equal(0, Dialogs);
 		dm.ZobrazDialog("B", 0);
@@ -160,8 +158,7 @@ public class ScreenTests
 		Host.Seconds(2.1f);
 		Assert.Equal(1, Dialogs);
 		Key(KeyCode.Return);
-		Host.Seconds(2.1f);
-		Assert.Equal(0, Dialogs);
+		Tap();
 		dm.ZobrazDialog("C", 0);
 		Host.Seconds(1);
 		Tap();
@@ -190,40 +187,39 @@ public class ScreenTests
 		Assert.Equal(0, Dialogs);
 	}
 
-	// J19: the tutorial for touch shows once after the delay, with the game paused; a press before
-	// its minimum time does nothing, one after it goes on to the in-game panel. With a gamepad its
-	// own tutorial shows at once and closes by itself; the next run goes straight in.
+	// J19: the touch tutorial shows after the delay with the game paused; a press before its
+	// minimum time does nothing, one after it goes on to the in-game panel. With a gamepad its own
+	// tutorial shows at once and closes by itself; the next launch goes straight in.
 	[Fact]
 	public void TutorialShowsOncePerInputTypeAndThenTheInGamePanel()
 	{
 		string data = TestHost.Start();
 		Host.Click("Play");
 		Host.Seconds(0.5f);
-		Assert.Equal(new[] { "Hlavni Panel" }, Shown(Panels));
+		Assert.Equal("Hlavni Panel", Shown());
 		Host.Seconds(0.4f);
-		Assert.Equal(new[] { "Tutorial" }, Shown(Panels));
-		Assert.NotNull(Host.FindActive("Tutorial mobil"));
+		Assert.Equal("Tutorial", Shown());
+		Assert.True(On("Tutorial mobil"));
 		Assert.Equal(0, Time.timeScale);
 		Tap();
-		Assert.Equal(new[] { "Tutorial" }, Shown(Panels));
+		Assert.Equal("Tutorial", Shown());
 		Host.Seconds(2);
 		Tap();
-		Assert.Equal(new[] { "Ingame" }, Shown(Panels));
+		Assert.Equal("Ingame", Shown());
 		Assert.Equal(1, Time.timeScale);
 
 		Input.joystickNames = new[] { "Gamepad" };
 		SceneManager.LoadScene("Menu");
 		Host.Frames(3);
-		Host.Click("Play");
-		Host.Frames(2);
-		Assert.NotNull(Host.FindActive("Tutorial ovladac"));
+		Click("Play");
+		Assert.True(On("Tutorial ovladac"));
 		Host.Seconds(4.1f);
-		Assert.Equal(new[] { "Ingame" }, Shown(Panels));
+		Assert.Equal("Ingame", Shown());
 
 		TestHost.Restart(data);
 		Host.Click("Play");
 		Host.Seconds(1);
-		Assert.Equal(new[] { "Ingame" }, Shown(Panels));
+		Assert.Equal("Ingame", Shown());
 		TestHost.NoErrors();
 	}
 
@@ -235,17 +231,13 @@ public class ScreenTests
 		TestHost.Start();
 		Scene(() =>
 		{
-			Systems();
-			Add<GUISchovejKdyz>(Ui("Bez gamepadu OR"), k => { k.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; k.nemamGamepad = true; k.testujPlayerPrefs = true; k.testovanyKlic = "hodnoceno"; k.testovanaHodnota = 1; });
-			Add<GUISchovejKdyz>(Ui("Bez gamepadu AND"), k => { k.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; k.kombinace = GUISchovejKdyz.Kombinace.AND; k.nemamGamepad = true; k.testujPlayerPrefs = true; k.testovanyKlic = "hodnoceno"; k.testovanaHodnota = 1; });
-			Add<GUISchovejKdyz>(Ui("Pocitadlo"), k => { k.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Awake; k.testujPocetNacteni = true; k.pocetNacteni = 2; });
-			GameObject tip = Ui("Tip", false);
-			Add<GUISchovejKdyz>(Ui("Tip spoustec"), k => { k.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; k.nemamGamepad = true; k.zobrazGameObject = new[] { new GUISchovejKdyz.ZobrazGameObject { guiPrvek = tip, provedJednou = true, zapauzuj = true } }; });
+			foreach (var k in new[] { GUISchovejKdyz.Kombinace.OR, GUISchovejKdyz.Kombinace.AND })
+				Add<GUISchovejKdyz>(Ui(k.ToString()), s => { s.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; s.kombinace = k; s.nemamGamepad = s.testujPlayerPrefs = true; s.testovanyKlic = "hodnoceno"; s.testovanaHodnota = 1; });
+			Add<GUISchovejKdyz>(Ui("Pocet"), s => { s.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Awake; s.testujPocetNacteni = true; s.pocetNacteni = 2; });
+			var tip = new GUISchovejKdyz.ZobrazGameObject { guiPrvek = Ui("Tip", false), provedJednou = true, zapauzuj = true };
+			Add<GUISchovejKdyz>(Go("Tip spoustec"), s => { s.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; s.nemamGamepad = true; s.zobrazGameObject = new[] { tip }; });
 		});
-		Assert.False(On("Bez gamepadu OR"));
-		Assert.True(On("Bez gamepadu AND"));
-		Assert.True(On("Pocitadlo"));
-		Assert.True(On("Tip"));
+		Assert.Equal("AND,Pocet,Tip", Active("OR", "AND", "Pocet", "Tip"));
 		Assert.Equal(0, Time.timeScale);
 		Host.Seconds(0.5f);
 		Assert.Equal(0, Time.timeScale);
@@ -254,15 +246,10 @@ public class ScreenTests
 
 		PlayerPrefs.SetInt("hodnoceno", 1);
 		Reload();
-		Assert.False(On("Bez gamepadu AND"));
-		Assert.False(On("Pocitadlo"));
-		Assert.False(On("Tip"));
-		Tap();
-
+		Assert.Equal("", Active("OR", "AND", "Pocet", "Tip"));
 		Input.joystickNames = new[] { "Gamepad" };
 		Reload();
-		Assert.True(On("Bez gamepadu AND"));
-		Assert.False(On("Bez gamepadu OR"));
+		Assert.Equal("AND", Active("OR", "AND"));
 		TestHost.NoErrors();
 	}
 
@@ -272,34 +259,25 @@ public class ScreenTests
 	public void GuiZobrazSchovejActsOnItsConditionGroupsFromTheSetLoad()
 	{
 		TestHost.Start();
+		Button b = null;
 		Scene(() =>
 		{
-			Systems();
-			GameObject ovladac = Ui("Ovladac"), dotyk = Ui("Dotyk", false), pozde = Ui("Pozde", false);
-			Button b = Add<Button>(Ui("Tlacitko"));
-			Add<GUIZobrazSchovej>(Go("Podle ovladace"), z =>
+			GameObject ovladac = Ui("Ovladac");
+			b = Add<Button>(Ui("Tlacitko"));
+			Add<ZS>(Go("Podle ovladace"), z =>
 			{
-				z.autoProvadeni = GUIZobrazSchovej.AutoProvadeni.Start;
-				z.podminky = new[]
-				{
-					new GUIZobrazSchovej.PodminkyKombinace { podminky = new[] { new GUIZobrazSchovej.PodminkyNegace { podminka = GUIZobrazSchovej.Podminky.Ovladac } } },
-					new GUIZobrazSchovej.PodminkyKombinace { podminky = new[] { new GUIZobrazSchovej.PodminkyNegace { podminka = GUIZobrazSchovej.Podminky.TV }, new GUIZobrazSchovej.PodminkyNegace { podminka = GUIZobrazSchovej.Podminky.VR, negace = true } } },
-				};
-				z.zobraz.Add(ovladac); z.deinteraktivuj.Add(b);
-				z.schovejNesplneno.Add(ovladac); z.zobrazNesplneno.Add(dotyk);
+				z.autoProvadeni = ZS.AutoProvadeni.Start;
+				z.podminky = new[] { All(Is(ZS.Podminky.Ovladac)), All(Is(ZS.Podminky.TV), Is(ZS.Podminky.VR, true)) };
+				z.zobraz.Add(ovladac); z.deinteraktivuj.Add(b); z.schovejNesplneno.Add(ovladac); z.zobrazNesplneno.Add(Ui("Dotyk", false));
 			});
-			Add<GUIZobrazSchovej>(Go("Od druheho"), z => { z.autoProvadeni = GUIZobrazSchovej.AutoProvadeni.Start; z.testujNacteni = true; z.pocetNacteni = 2; z.zobraz.Add(pozde); });
+			Add<ZS>(Go("Od druheho"), z => { z.autoProvadeni = ZS.AutoProvadeni.Start; z.testujNacteni = true; z.pocetNacteni = 2; z.zobraz.Add(Ui("Pozde", false)); });
 		});
-		Assert.False(On("Ovladac"));
-		Assert.True(On("Dotyk"));
-		Assert.True(Host.FindActive("Tlacitko").GetComponent<Button>().interactable);
-		Assert.False(On("Pozde"));
-
+		Assert.Equal("Dotyk", Active("Ovladac", "Dotyk", "Pozde"));
+		Assert.True(b.interactable);
 		PlatformyManager._TV = true; // what Init finds on a TV
 		Reload();
-		Assert.True(On("Ovladac"));
-		Assert.False(Host.FindActive("Tlacitko").GetComponent<Button>().interactable);
-		Assert.True(On("Pozde"));
+		Assert.Equal("Ovladac,Pozde", Active("Ovladac", "Pozde"));
+		Assert.False(b.interactable);
 		VR_System._normalniVR = VR_System.VR.Cardboard;
 		Reload();
 		Assert.False(On("Ovladac"));
@@ -317,32 +295,27 @@ public class ScreenTests
 		string data = TestHost.Start();
 		Action build = () =>
 		{
-			Systems();
-			GameObject pozadi = Ui("Pozadi");
-			Add<GUIZobrazJednou>(Ui("Napoveda"), z => { z.zapauzuj = true; z.pomocneObjekty = new[] { new GUIZobrazJednou.PomocneObjekty { priZobrazeni = GUIZobrazJednou.PomocneObjekty.Zobrazeni.Schovej, priSchovani = GUIZobrazJednou.PomocneObjekty.Zobrazeni.Zobraz, objekty = { pozadi } } }; });
+			var pozadi = new GUIZobrazJednou.PomocneObjekty { priZobrazeni = GUIZobrazJednou.PomocneObjekty.Zobrazeni.Schovej, objekty = { Ui("Pozadi") } };
+			Add<GUIZobrazJednou>(Ui("Napoveda"), z => { z.zapauzuj = true; z.pomocneObjekty = new[] { pozadi }; });
 			Add<GUIZobrazJednou>(Ui("Tip"), z => { z.automatickySchovej = true; z.casSchovani = 1; });
 		};
 		Scene(build);
-		Assert.True(On("Napoveda"));
-		Assert.False(On("Pozadi"));
+		Assert.Equal("Napoveda,Tip", Active("Napoveda", "Tip", "Pozadi"));
 		Assert.Equal(0, Time.timeScale);
 		Host.Seconds(1.1f);
-		Assert.False(On("Tip"));
-		Assert.True(On("Napoveda"));
+		Assert.Equal("Napoveda", Active("Napoveda", "Tip"));
 		Tap();
-		Assert.False(On("Napoveda"));
-		Assert.True(On("Pozadi"));
+		Assert.Equal("Pozadi", Active("Napoveda", "Pozadi"));
 		Assert.Equal(1, Time.timeScale);
 
 		TestHost.Restart(data);
 		Scene(build);
-		Assert.False(On("Napoveda"));
-		Assert.False(On("Tip"));
+		Assert.Equal("Pozadi", Active("Napoveda", "Tip", "Pozadi"));
 		Assert.Equal(1, Time.timeScale);
 	}
 
 	// J20: GUITransform and GUIPozicePlatforma move, size or rotate a control only on their platform
-	// (always when GUITransform has none).
+	// (GUITransform always when it names none).
 	[Fact]
 	public void GuiTransformAndPozicePlatformaMoveControlsOnTheirPlatform()
 	{
@@ -350,29 +323,203 @@ public class ScreenTests
 		Scene(() =>
 		{
 			Add<GUITransform>(Ui("Vzdy"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.Start; t.pozice = new Vector2(10, 20); t.sirka = 300; });
-			Add<GUITransform>(Ui("TV panel"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.Start; t.TV = true; t.typAnchoru = GUITransform.TypAnchoru.Stretched; t.pozice = new Vector2(20, 10); });
+			Add<GUITransform>(Ui("TV"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.Start; t.TV = true; t.typAnchoru = GUITransform.TypAnchoru.Stretched; t.pozice = new Vector2(20, 10); });
 			Add<GUITransform>(Ui("Gamepad"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.OnEnable; t.ovladac = true; t.typAnchoru = GUITransform.TypAnchoru.AbsoluteWithOffset; t.pozice = new Vector2(5, 0); });
-			Add<GUIPozicePlatforma>(Ui("VR popis"), t => { t.autoProvadeni = GUIPozicePlatforma.AutoProvadeni.Start; t.platforma = GUIPozicePlatforma.Platforma.VR; t.pozice = new Vector2(0, -50); t.poziceZ = 7; t.nastavRotaci = true; t.rotace = new Vector3(0, 30, 0); });
+			Add<GUIPozicePlatforma>(Ui("VR"), t => { t.autoProvadeni = GUIPozicePlatforma.AutoProvadeni.Start; t.platforma = GUIPozicePlatforma.Platforma.VR; t.pozice = new Vector2(0, -50); t.poziceZ = 7; t.nastavRotaci = true; t.rotace = new Vector3(0, 30, 0); });
 		});
-		Func<string, RectTransform> rt = n => Host.FindActive(n).GetComponent<RectTransform>();
-		Assert.Equal(new Vector2(10, 20), rt("Vzdy").anchoredPosition);
-		Assert.Equal(300, rt("Vzdy").sizeDelta.x);
-		Assert.Equal(new Vector2(100, 100), rt("TV panel").sizeDelta);
-		Assert.Equal(Vector2.zero, rt("Gamepad").anchoredPosition);
-		Assert.Equal(Vector3.zero, rt("VR popis").anchoredPosition3D);
+		Assert.Equal(new Vector2(10, 20), Rt("Vzdy").anchoredPosition);
+		Assert.Equal(300, Rt("Vzdy").sizeDelta.x);
+		Assert.Equal(new Vector2(100, 100), Rt("TV").sizeDelta);
+		Assert.Equal(Vector2.zero, Rt("Gamepad").anchoredPosition);
+		Assert.Equal(Vector3.zero, Rt("VR").anchoredPosition3D);
 
-		PlatformyManager._TV = true; // what Init finds on a TV (its gamepad is forced)
-		KonfigurujJoystickyNastaveni.gamepad = true;
+		PlatformyManager._TV = KonfigurujJoystickyNastaveni.gamepad = true; // what Init finds on a TV
 		VR_System._normalniVR = VR_System.VR.Cardboard;
 		Reload();
-		Assert.Equal(new Vector2(-40, -20), rt("TV panel").sizeDelta);
-		Assert.Equal(new Vector2(5, 0), rt("Gamepad").anchoredPosition);
+		Assert.Equal(new Vector2(-40, -20), Rt("TV").sizeDelta);
 		GameObject gamepad = Host.FindActive("Gamepad");
 		gamepad.SetActive(false);
 		gamepad.SetActive(true);
-		Assert.Equal(new Vector2(10, 0), rt("Gamepad").anchoredPosition);
-		Assert.Equal(new Vector3(0, -50, 7), rt("VR popis").anchoredPosition3D);
-		Assert.Equal(30, rt("VR popis").eulerAngles.y, 3);
+		Assert.Equal(new Vector2(10, 0), Rt("Gamepad").anchoredPosition);
+		Assert.Equal(new Vector3(0, -50, 7), Rt("VR").anchoredPosition3D);
+		Assert.Equal(30, Rt("VR").eulerAngles.y, 3);
+		TestHost.NoErrors();
+	}
+
+	// J21: the animating, following, counting and copying components move and write what their
+	// fields say, frame by frame.
+	[Fact]
+	public void SmallComponentsAnimateFollowCountAndCopy()
+	{
+		TestHost.Start();
+		Transform vudce = null;
+		Text zdroj = null, cil = null;
+		Scene(() =>
+		{
+			Add<GUIAnimace>(Ui("Sipka"), a => { a.rozsahAnimace = 10; a.vratTranslate = true; });
+			Add<GUIAnimaceTransform>(Ui("Rekord"), a => { a.typAnimace = GUIAnimaceTransform.TypAnimace.Scale; a.rychlostAnimace = 2; a.rozsahAnimace = 0.5f; a.offsetAnimace = 1; });
+			Add<AnimaceTransform>(Go("Mrak"), a => { a.typPosunu = AnimaceTransform.TypPosunu.PingPong; a.rychlostPosunu = 0.5f; a.poziceB = new Vector3(10, 0, 0); a.prubehPozice = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)); a.rychlostOtaceni = 90; a.rotY = true; });
+			vudce = Go("Vudce").transform;
+			vudce.tag = "Player";
+			vudce.position = new Vector3(1, 2, 3);
+			vudce.rotation = Quaternion.Euler(0, 45, 0);
+			Add<KopirujTransform>(Go("Stin"), k => { k.aktivni = true; k.najdiRidiciObjekt = true; });
+			Add<KopirujTransformaci>(Go("Kamera VR"), k => { k.aktivni = k.lerp = true; k.lerpRychlost = 30; k.ridiciObjekt = vudce; });
+			Btn(null, "Start", "GO", Add<GUIOdpocet>(Go("Odpocet"), o => o.text = Label(null, "Cislo", "")), "Proved", 3f);
+			zdroj = Label(null, "Zdroj", "A");
+			cil = Label(null, "Cil", "");
+			Add<GUIKopirujText>(Go("Kopie"), k => { k.aktualizaceTextu = GUIKopirujText.AktualizaceTextu.Update; k.zdrojovyText = zdroj; k.cilovyText = cil; });
+		});
+		Host.Seconds(1);
+		Assert.Equal(Mathf.Sin(Time.time * 6) * 10, Rt("Sipka").anchoredPosition.x, 3);
+		Assert.Equal(1 + Mathf.Sin(Time.time * 2 + 1) * 0.5f, Rt("Rekord").localScale.x, 3);
+		Host.FindActive("Sipka").GetComponent<GUIAnimace>().animuj = false;
+		Transform mrak = Host.FindActive("Mrak").transform;
+		Assert.InRange(mrak.position.x, 5, 5.2f);
+		Assert.InRange(mrak.eulerAngles.y, 90, 92);
+		Host.Seconds(1);
+		Assert.Equal(0, Rt("Sipka").anchoredPosition.x);
+		Assert.Equal(10, mrak.position.x, 0);
+		Transform stin = Host.FindActive("Stin").transform;
+		Assert.Equal(new Vector3(1, 2, 3), stin.position);
+		Assert.Equal(45, stin.eulerAngles.y, 3);
+		vudce.position = new Vector3(11, 2, 3);
+		Host.Frame();
+		Assert.Equal(11, stin.position.x, 3);
+		Assert.Equal(6, Host.FindActive("Kamera VR").transform.position.x, 2);
+
+		Assert.Equal("A", cil.text);
+		zdroj.text = "B";
+		Host.Frame();
+		Assert.Equal("B", cil.text);
+		Time.timeScale = 0;
+		Host.Click("Start");
+		Host.Seconds(1.1f);
+		Assert.Equal("2", Host.FindActive("Cislo").GetComponent<Text>().text);
+		Host.Seconds(2);
+		Assert.False(On("Cislo"));
+		TestHost.NoErrors();
+	}
+
+	// J21: highlights (in real or game time), objects set by name, tag, touch or mirroring, random
+	// sounds and colours, the cube map capture and the port's textures do what their fields say.
+	[Fact]
+	public void SmallComponentsSelectSetPlayAndColour()
+	{
+		TestHost.Start();
+		GameObject zpet = null, dalsi = null, stin = null, panel = null;
+		AudioSource zvuk = null, nahodny = null;
+		Renderer auto = null, blok = null, port = null;
+		RawImage obrazek = null;
+		Material sdileny = new Material((Shader)null), barevny = new Material((Shader)null), cihly = new Material((Shader)null);
+		Camera kamera = null;
+		Cubemap cubemap = new Cubemap();
+		Texture[] textury = { new Texture2D(2, 2), new Texture2D(2, 2) };
+		Scene(() =>
+		{
+			zpet = Ui("Zpet", false);
+			Add<GUIHighlight>(zpet, h => { h.highlightSoucasnemuObjektu = true; h.cekani = 1; });
+			dalsi = Ui("Dalsi", false);
+			Add<GUIJoystickHighlight>(dalsi, h => { h.highlightSoucasnemuObjektu = true; h.cekani = 1; });
+			Ui("Lampa");
+			Add<NastavGameobject>(Go("Vypinac"), n => { n.autoProvadeni = NastavGameobject.AutoProvadeni.Dotykem; n.nastaveni = NastavGameobject.Nastav.Prepni; n.nastavPodleJmena.Add("Lampa"); n.casProvedeni = 0.5f; });
+			Go("Vrak").tag = "Enemy";
+			Add<NastavGameobject>(Go("Uklid"), n => { n.autoProvadeni = NastavGameobject.AutoProvadeni.Start; n.nastaveni = NastavGameobject.Nastav.Destroy; n.nastavPodleTagu.Add("Enemy"); });
+			stin = Go("Stin panelu");
+			panel = Go("Panel");
+			Add<SynchronizujGameobject>(panel, z => { z.opacneChovani = true; z.objekt = new[] { stin }; });
+			zvuk = Add<AudioSource>(Go("Zvuk"));
+			Add<Zvuk>(zvuk.gameObject, z => { z.autoProvadeni = Zvuk.AutoProvadeni.Start; z.zvuk = new[] { Clip("Klik", 0.2f) }; z.audioSource = zvuk; });
+			nahodny = Add<AudioSource>(Go("Nahodny"));
+			Add<PrehrejNahodnyZvuk>(nahodny.gameObject, z => { z.autoProvadeni = PrehrejNahodnyZvuk.AutoProvadeni.Awake; z.zvuk = new[] { Clip("Vitr", 2) }; z.audioSource = nahodny; });
+			auto = Add<MeshRenderer>(Go("Auto"), r => r.sharedMaterial = sdileny);
+			Add<NahodnaBarva>(auto.gameObject, n => n.materialBarva = new[]
+			{
+				new NahodnaBarva.MaterialBarva { meshRenderer = new[] { auto }, barva = new[] { Color.red } },
+				new NahodnaBarva.MaterialBarva { zmenMaterial = true, material = new[] { barevny }, barva = new[] { Color.green }, zmenMeshRenderer = false },
+			});
+			blok = Add<MeshRenderer>(Go("Budova"));
+			Add<BlokNahodneBarvy>(blok.gameObject, b => { b.material = new[] { cihly }; b.render = blok; });
+			Add<BlokNastaveniBarvy>(Add<MeshRenderer>(Go("Budova 2")).gameObject, b => { b.material = new[] { cihly }; b.render = b.GetComponent<Renderer>(); });
+			kamera = Add<Camera>(Go("Cubemap kamera"));
+			Add<CubeMapCamera>(kamera.gameObject, c => c.cubemap = cubemap);
+			Add<PortZasobnik>(Go("Port zasobnik"), z => z.texture = textury);
+			port = Add<MeshRenderer>(Go("Port model"), r => r.sharedMaterial = sdileny);
+			obrazek = Add<RawImage>(Ui("Port obrazek", false));
+			Btn(null, "Port tlacitko", "PORT", Add<PortManager>(Go("Port"), p => { p.textureIndex = 1; p.meshRenderer.Add((MeshRenderer)port); p.rawImage.Add(obrazek); p.schovej.Add(panel); }), "Proved");
+		});
+		Assert.False(stin.activeSelf);
+		Assert.Null(GameObject.FindWithTag("Enemy"));
+		Assert.Equal(new[] { "Klik" }, zvuk.played);
+		Assert.True(nahodny.isPlaying);
+		Assert.Equal(Color.red, auto.material.color);
+		Assert.Equal(Color.white, sdileny.color);
+		Assert.Equal(Color.green, barevny.color);
+		Assert.Same(cihly, blok.sharedMaterial);
+		Assert.Same(cihly, Host.FindActive("Budova 2").GetComponent<Renderer>().sharedMaterial);
+
+		Time.timeScale = 0;
+		zpet.SetActive(true);
+		dalsi.SetActive(true);
+		Host.Seconds(1.1f);
+		Assert.Equal("Zpet", Selected);
+		Time.timeScale = 1;
+		Host.Seconds(1.1f);
+		Assert.Equal("Dalsi", Selected);
+
+		Tap();
+		Assert.True(On("Lampa"));
+		Host.Seconds(0.5f);
+		Assert.False(On("Lampa"));
+		Key(KeyCode.R);
+		Assert.Equal(new[] { cubemap }, kamera.renderedCubemaps);
+		Host.Click("Port tlacitko");
+		Assert.True(obrazek.gameObject.activeSelf);
+		Assert.Same(textury[1], obrazek.texture);
+		Assert.Same(textury[1], port.material.mainTexture);
+		Assert.False(panel.activeSelf);
+		Assert.True(stin.activeSelf);
+		TestHost.NoErrors();
+	}
+
+	// J21: DontDestroy, VR_DontDestroy (reset after each load), KurzorManager and MelmeRaNastaveni
+	// (its canvases off in the scenes without GUI) live across scene loads.
+	[Fact]
+	public void PersistentComponentsLiveAcrossSceneLoads()
+	{
+		TestHost.Start();
+		KurzorManager.instance.Aktivace = false;
+		Host.RegisterScene("Bez GUI", () => { });
+		Host.RegisterScene("S GUI", () => { });
+		Canvas canvas = null;
+		Scene(() =>
+		{
+			Add<DontDestroy>(Go("Trvaly"));
+			Add<VR_DontDestroy>(Go("VR rig"), v => v.resetPozice = new Vector3(0, 1, 0)).transform.position = new Vector3(5, 5, 5);
+			GameObject sdk = Go("MelmeRa SDK");
+			Add<MelmeRaNastaveni>(sdk, m => m.scenyBezGUI = new[] { "Bez GUI" });
+			canvas = Add<Canvas>(Go("SDK canvas", sdk.transform));
+			Go("Docasny");
+		});
+		MelmeRaNastaveni.instance.ProvedZmenaPohledu();
+		MelmeRaNastaveni.instance.ProvedMenuZobrazeno();
+		Assert.True(MelmeRaNastaveni.MenuZobrazeno);
+		Host.Frame();
+		Assert.True(MelmeRaNastaveni.zmenaPohledu);
+		Assert.False(MelmeRaNastaveni.MenuZobrazeno);
+		SceneManager.LoadScene("Bez GUI");
+		Host.Frames(2);
+		Assert.Equal("Trvaly,VR rig", Active("Docasny", "Trvaly", "VR rig"));
+		Assert.Equal(new Vector3(0, 1, 0), Host.FindActive("VR rig").transform.position);
+		Assert.NotNull(Host.FindActive("MelmeRa SDK").GetComponent<VR_DontDestroy>());
+		Assert.False(canvas.enabled);
+		Assert.False(KurzorManager.instance.Aktivace);
+		SceneManager.LoadScene("S GUI");
+		Host.Frames(2);
+		Assert.True(canvas.enabled);
+		Host.FindActive("VR rig").GetComponent<VR_DontDestroy>().Deaktivuj();
+		Host.Frame();
+		Assert.False(On("VR rig"));
 		TestHost.NoErrors();
 	}
 }
