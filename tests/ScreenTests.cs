@@ -105,7 +105,7 @@ public class ScreenTests
 			pm.prvniPanel = hra;
 			pm.panely = new[] { P(tut, Pauza.Aktivace), P(hra, Pauza.Deaktivace, Btn(hra.transform, "II", "II", pm, "ZobrazPanel", pauza), true), P(pauza, Pauza.Aktivace, Btn(pauza.transform, ">", ">", pm, "ZobrazPanel", hra)) };
 		});
-		Action trigger = () => { if (vr == VR_System.VR.SyvoNo) Merge.MergeInputCardboard.Press(Merge.Button.Left); else viewer.Triggered = true; Host.Frames(2); };
+		Action trigger = () => { if (vr == VR_System.VR.SyvoNo) Merge.MergeInputCardboard.Press(Merge.Button.Left); else Input.SetMouseButton(0, true); Host.Frame(); Input.SetMouseButton(0, false); Host.Frame(); };
 		Click("Play");
 		Assert.True(On(tutorial));
 		trigger();
