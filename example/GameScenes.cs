@@ -112,7 +112,7 @@ namespace Example
 
 			GameObject sys = Go("SYSTEM");
 			NactiScenuInit nsi = Add<NactiScenuInit>(sys, n => { n.akceJednou = NactiScenuInit.AkceJednou.Vypnuto; n.nactenaScena = "Menu"; });
-			Add<PlatformyManager>(sys, p => { p.platforma = PlatformyManager.Platforma.Vypnuto; p.konfigurujJoysticky = kj; });
+			Add<PlatformyManager>(sys, p => { p.platforma = platforma; p.konfigurujJoysticky = kj; });
 			sys.GetComponent<PlatformyManager>().konfigurujJoystickyNastaveni = sys.GetComponent<KonfigurujJoystickyNastaveni>();
 			Add<VR_System>(sys, v => { v.autoOrientace = true; v.vynucenaVR = VR_System.VR.Vypnuto; v.nactiScenuInit = nsi; });
 			Add<KvalitaSystem>(sys, k =>
@@ -289,7 +289,7 @@ namespace Example
 			garazTlacitko.onClick.AddPersistentListener(engine, "ZobrazUkazatele", true);
 			GameObject nastaveni = Go("Nastaveni", ct, true);
 			Btn(hlavni.transform, "Nastaveni tlacitko", "SETTINGS", panelManager, "ZobrazPanel", nastaveni);
-			GameObject achTl = Btn(hlavni.transform, "Achievementy", "ACHIEVEMENTS", null, null).gameObject;
+			GameObject achTl = Btn(hlavni.transform, "Achievementy tlacitko", "ACHIEVEMENTS", null, null).gameObject;
 			Add<AchievementyTlacitko>(achTl, a => a.nepodporovane = AchievementyTlacitko.Nepodporovane.Schovat);
 			achTl.GetComponent<Button>().onClick.AddPersistentListener(achTl.GetComponent<AchievementyTlacitko>(), "Proved");
 			GameObject skoreTl = Btn(hlavni.transform, "Zebricek", "LEADERBOARDS", null, null).gameObject;
@@ -471,6 +471,7 @@ namespace Example
 				engine = engine, madness = madness, vrNastaveni = vrNastaveni, vrOvladani = vrOvladani,
 			};
 			// Each area's builder adds its parts here.
+			MenuProgress(m);
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.

@@ -17,8 +17,10 @@ public class IdNet_BrandingTlacitko : MonoBehaviour {
     public TypTlacitka typTlacitka;
 
     /// <summary>
-    /// Called by the button; right now it does nothing.
+    /// Called by the button; on the IDNet platform it opens the promoted service's page on the portal.
     /// </summary>
     public void Proved() {
+        if (PlatformyManager._IDNet)
+            WebPortal.IdNet.Show("branding:" + typTlacitka);
     }
 }

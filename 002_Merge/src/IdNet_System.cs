@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Persists across scenes and keeps score state for the portal hooks, which are empty.
+/// Persists across scenes and keeps the score for the IDNet portal, sends it and shows its board; achievements go once.
 /// </summary>
 public class IdNet_System : MonoBehaviour
 {
@@ -15,18 +15,28 @@ public class IdNet_System : MonoBehaviour
 
     public void NastavSkore(int _skore, bool _vetsiJeLepsi, string _jmenoTabulky)
     {
+        skore = _skore;
+        vetsiJeLepsi = _vetsiJeLepsi;
+        jmenoTabulky = _jmenoTabulky;
     }
 
     public void SchovejGUI()
     {
+        if (PlatformyManager._IDNet)
+            WebPortal.IdNet.Hide();
     }
 
     public void PosliSkore()
     {
+        if (PlatformyManager._IDNet)
+            WebPortal.IdNet.Submit(jmenoTabulky, skore, vetsiJeLepsi);
     }
 
     public void PosliSkoreZobrazTabulku()
     {
+        PosliSkore();
+        if (PlatformyManager._IDNet)
+            WebPortal.IdNet.ShowBoard(jmenoTabulky, vetsiJeLepsi);
     }
 
     void Awake()
@@ -36,6 +46,12 @@ public class IdNet_System : MonoBehaviour
 
     void Start()
     {
+        if (PlatformyManager._IDNet)
+        {
+            WebPortal.IdNet.Init(appId);
+            if (reklamaPriLoadingu)
+                WebPortal.IdNet.Show("ad");
+        }
     }
 
     public void PosliAchievementNaServer(string jmenoAchievementu, string klic)
@@ -46,6 +62,7 @@ public class IdNet_System : MonoBehaviour
             // once per device.
             if (EncryptedPlayerPrefs.GetInt(klic) != 1)
             {
+                WebPortal.IdNet.Unlock(klic);
                 EncryptedPlayerPrefs.SetInt(klic, 1);
                 print("AM: Achievement " + klic + " poslan na server");
             }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Button hook for a leaderboard; the fields are not read yet.
+/// Button hook for the IDNet portal's leaderboard jmenoTabulky.
 /// </summary>
 public class IdNet_ZobrazTabulkuTlacitko : MonoBehaviour 
 {
@@ -10,5 +10,7 @@ public class IdNet_ZobrazTabulkuTlacitko : MonoBehaviour
 
     public void Proved()
     {
+        if (PlatformyManager._IDNet)
+            WebPortal.IdNet.ShowBoard(jmenoTabulky, vetsiJeLepsi);
     }
 }

@@ -1,12 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Persists across scenes; the statistic and API hooks are empty.
+/// Persists across scenes; on the Kongregate platform it loads the portal's API and sends statistics.
 /// </summary>
 public class Kongregate_System : MonoBehaviour
 {
     public void PosliNaServer(string jmenoStatistiky, int hodnotaStatistiky)
     {
+        if (PlatformyManager._kongregate)
+            WebPortal.Kongregate.Submit(jmenoStatistiky, hodnotaStatistiky);
     }
 
     void Awake()
@@ -16,9 +18,12 @@ public class Kongregate_System : MonoBehaviour
 
     void Start()
     {
+        if (PlatformyManager._kongregate)
+            WebPortal.Kongregate.Init(gameObject.name, OnKongregateAPILoaded);
     }
 
     void OnKongregateAPILoaded(string userInfoString)
     {
+        print("Kongregate: API nacteno " + userInfoString);
     }
 }
