@@ -20,7 +20,7 @@ namespace Example
 				tl.GetComponent<Button>().onClick.AddPersistentListener(Add<UnityAnalyticsTlacitko>(tl), "Proved");
 			}
 
-			GameObject idnet = Go("IdNet", hlavni, true);
+			GameObject idnet = Go("IdNet tlacitka", hlavni, true);
 			Add<GUIZobrazSchovej>(idnet, g =>
 			{
 				g.autoProvadeni = GUIZobrazSchovej.AutoProvadeni.Start;
