@@ -100,6 +100,7 @@ namespace Example
 				g.AddComponent<RectTransform>();
 				g.transform.localScale = Vector3.zero;
 				Label(g.transform, "Text", "");
+				Add<GUIAnimaceTransform>(g, a => { a.typAnimace = GUIAnimaceTransform.TypAnimace.Scale; a.offsetHodnoty = 1; a.rozsahAnimace = 0.1f; a.rychlostAnimace = 4; });
 			}).transform;
 
 			GameObject initKamera = Go("Main Camera");

@@ -52,9 +52,9 @@ public class ProgressTests
 		Assert.False(SkoreManager.prihlasen);
 		PlayGamesPlatform.DebugLogEnabled = true;
 		Engine e = Crash(Play(), 100);
-		Text[] oznameni = Object.FindObjectsOfType<Text>().Where(t => t.transform.parent.name == "Achievement Oznameni(Clone)").ToArray();
-		Assert.Contains(oznameni, t => t.text == "100 points");
-		Assert.Contains(oznameni, t => t.text == "No move");
+		string screen = Host.Screen();
+		Assert.Contains("\"100 points\"", screen);
+		Assert.Contains("\"No move\"", screen);
 		Assert.Contains("Achievement", TestHost.Find<AchievementyManager>().audioSource.played);
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("100 POINTS"));
 		Assert.False(PlayerPrefs.HasKey("100 POINTS"));
