@@ -1,5 +1,5 @@
 // Stand-in of the web game portals' service (the IDNet and Kongregate page APIs a web build talks to), not the real
-// service: one per portal, the API loaded with the game's app id, the player's login, boards keeping each player's best,
+// service: one per portal, the API loaded with the game's app id, the player's login, boards keeping their best score,
 // stats, unlocked achievements and the portal's screens, all in memory and readable by tests.
 using System;
 using System.Collections.Generic;
