@@ -101,6 +101,7 @@ namespace Example
 				g.AddComponent<RectTransform>();
 				g.transform.localScale = Vector3.zero;
 				Label(g.transform, "Text", "");
+				Add<GUIAnimaceTransform>(g, a => { a.typAnimace = GUIAnimaceTransform.TypAnimace.Scale; a.offsetHodnoty = 1; a.rozsahAnimace = 0.1f; a.rychlostAnimace = 4; });
 			}).transform;
 
 			GameObject initKamera = Go("Main Camera");
@@ -113,7 +114,7 @@ namespace Example
 
 			GameObject sys = Go("SYSTEM");
 			NactiScenuInit nsi = Add<NactiScenuInit>(sys, n => { n.akceJednou = NactiScenuInit.AkceJednou.Vypnuto; n.nactenaScena = "Menu"; });
-			Add<PlatformyManager>(sys, p => { p.platforma = PlatformyManager.Platforma.Vypnuto; p.konfigurujJoysticky = kj; });
+			Add<PlatformyManager>(sys, p => { p.platforma = platforma; p.konfigurujJoysticky = kj; });
 			sys.GetComponent<PlatformyManager>().konfigurujJoystickyNastaveni = sys.GetComponent<KonfigurujJoystickyNastaveni>();
 			Add<VR_System>(sys, v => { v.autoOrientace = true; v.vynucenaVR = VR_System.VR.Vypnuto; v.nactiScenuInit = nsi; });
 			InitVR(sys.GetComponent<VR_System>());
@@ -292,7 +293,7 @@ namespace Example
 			garazTlacitko.onClick.AddPersistentListener(engine, "ZobrazUkazatele", true);
 			GameObject nastaveni = Go("Nastaveni", ct, true);
 			Btn(hlavni.transform, "Nastaveni tlacitko", "SETTINGS", panelManager, "ZobrazPanel", nastaveni);
-			GameObject achTl = Btn(hlavni.transform, "Achievementy", "ACHIEVEMENTS", null, null).gameObject;
+			GameObject achTl = Btn(hlavni.transform, "Achievementy tlacitko", "ACHIEVEMENTS", null, null).gameObject;
 			Add<AchievementyTlacitko>(achTl, a => a.nepodporovane = AchievementyTlacitko.Nepodporovane.Schovat);
 			achTl.GetComponent<Button>().onClick.AddPersistentListener(achTl.GetComponent<AchievementyTlacitko>(), "Proved");
 			GameObject skoreTl = Btn(hlavni.transform, "Zebricek", "LEADERBOARDS", null, null).gameObject;
@@ -478,6 +479,7 @@ namespace Example
 			MenuWeb(m);
 			MenuAds(m);
 			MenuSettings(m);
+			MenuProgress(m);
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.
