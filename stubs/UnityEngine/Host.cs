@@ -137,14 +137,16 @@ namespace UnityEngine
 			bool control = g.GetComponent<Selectable>() != null;
 			if (control) foreach (Text label in g.GetComponentsInChildren<Text>()) if (label != text) what += " \"" + label.text.Replace("\n", " / ") + "\"";
 			if (control) foreach (RawImage img in g.GetComponentsInChildren<RawImage>()) if (img.texture != null) what += " [image " + img.texture.width + "x" + img.texture.height + "]";
-			bool container = t.childCount > 0 && !control;
-			if (what != null || container)
+			// A container is shown only when something inside it is.
+			StringBuilder inner = new StringBuilder();
+			if (!control) foreach (Transform c in t.children.ToArray()) Print(c, depth + 1, inner);
+			if (what != null || inner.Length > 0)
 			{
 				sb.Append(new string(' ', depth * 2)).Append(g.name);
 				if (what != null) sb.Append(' ').Append(what);
 				sb.AppendLine();
 			}
-			if (!control) foreach (Transform c in t.children.ToArray()) Print(c, depth + 1, sb);
+			sb.Append(inner);
 		}
 	}
 }
