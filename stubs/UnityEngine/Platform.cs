@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static bool isQuitting { get; private set; }
 		public static readonly List<string> openedURLs = new List<string>();
 		public static readonly List<string> externalEvals = new List<string>();
-		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
+		public static void OpenURL(string url) { openedURLs.Add(url); }
 		public static void ExternalEval(string script) { externalEvals.Add(script); }
 		public static void Quit() { isQuitting = true; Runtime.BroadcastAll("OnApplicationQuit"); PlayerPrefs.Save(); }
 		internal static void ResetAll() { isQuitting = false; openedURLs.Clear(); externalEvals.Clear(); }
