@@ -36,6 +36,7 @@ namespace Example
 			{
 				case "screen": return Host.Screen();
 				case "wait": Host.Seconds(F(a[1])); return "";
+				case "focus": Host.Focus(a[1] == "on"); Host.Frame(); return "";
 				case "click":
 					string name = line.Substring(6).Trim();
 					if (!Host.Click(name)) return "? no active control '" + name + "'\n";

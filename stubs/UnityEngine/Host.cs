@@ -38,6 +38,9 @@ namespace UnityEngine
 			finally { Runtime.assetMode--; }
 		}
 
+		// The application gains or loses focus (the player switches apps): OnApplicationFocus.
+		public static void Focus(bool hasFocus) { Runtime.BroadcastAll("OnApplicationFocus", hasFocus); }
+
 		public static void StartGame() { SceneManager.LoadNow(0, LoadSceneMode.Single, true); }
 		public static void Frame() { Runtime.Frame(FrameTime); }
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }

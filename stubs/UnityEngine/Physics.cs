@@ -147,7 +147,8 @@ namespace UnityEngine
 			touching.UnionWith(now);
 		}
 
-		// Unity sends the trigger message to the collider's object and to the rigidbody's object.
+		// Unity sends the trigger message to the collider's object and to the rigidbody's object,
+		// to disabled scripts too.
 		static void Send(Collider self, string message, Collider other)
 		{
 			if (self == null || self.destroyed) return;
@@ -156,7 +157,7 @@ namespace UnityEngine
 			if (rb != null && rb.gameObject != self.gameObject) targets.Add(rb.gameObject);
 			foreach (GameObject go in targets)
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb && mb.live && !other.destroyed) Runtime.Call(mb, message, other);
+					if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed && go.activeInHierarchy && !other.destroyed) Runtime.Call(mb, message, other);
 		}
 	}
 }
