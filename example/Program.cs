@@ -74,7 +74,7 @@ namespace Example
 					return "";
 				}
 				case "drag":
-					Host.Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), 10, a.Length > 5 ? a[5] : null);
+					Host.Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), 10, a.Length > 5 ? string.Join(" ", a, 5, a.Length - 5) : null);
 					return "";
 				case "page": return GameScenes.Page(a);
 				case "joystick": Input.joystickNames = line.Length > 8 ? new[] { line.Substring(9).Trim() } : new string[0]; return "";
