@@ -24,19 +24,15 @@ namespace Example
 				if (p.panel == m.pauza) p.reklama = true;
 
 			// Purchase buttons in the settings: the ad removal with its store title and price, and restore.
-			Button koupit = Btn(m.nastaveni.transform, "Odstraneni reklam", null, null, null);
-			InAppyTlacitko inapp = Add<InAppyTlacitko>(koupit.gameObject, i =>
+			HookBtn<InAppyTlacitko>(m.nastaveni.transform, "Odstraneni reklam", null, i =>
 			{
 				i.typInappu = InAppyTlacitko.TypInappu.NonConsumable;
 				i.IDIndex = 0;
-				i.tlacitkoInappu = koupit;
-				i.textJmenoInappu = Label(koupit.transform, "Jmeno", "");
-				i.textCenaInappu = Label(koupit.transform, "Cena", "");
+				i.tlacitkoInappu = i.GetComponent<Button>();
+				i.textJmenoInappu = Label(i.transform, "Jmeno", "");
+				i.textCenaInappu = Label(i.transform, "Cena", "");
 			});
-			koupit.onClick.AddPersistentListener(inapp, "Proved");
-			Button obnovit = Btn(m.nastaveni.transform, "Obnoveni nakupu", "RESTORE PURCHASES", null, null);
-			InAppyTlacitko obnoveni = Add<InAppyTlacitko>(obnovit.gameObject, i => { i.typInappu = InAppyTlacitko.TypInappu.ObnoveniNakupu; i.tlacitkoInappu = obnovit; });
-			obnovit.onClick.AddPersistentListener(obnoveni, "Proved");
+			HookBtn<InAppyTlacitko>(m.nastaveni.transform, "Obnoveni nakupu", "RESTORE PURCHASES", i => { i.typInappu = InAppyTlacitko.TypInappu.ObnoveniNakupu; i.tlacitkoInappu = i.GetComponent<Button>(); });
 		}
 	}
 }

@@ -36,12 +36,5 @@ namespace Example
 			HookBtn<IdNet_ZobrazAchievementyTlacitko>(idnet.transform, "IdNet achievementy", "ACHIEVEMENTS");
 			HookBtn<IdNet_BrandingTlacitko>(idnet.transform, "IdNet branding", "MORE GAMES", b => b.typTlacitka = IdNet_BrandingTlacitko.TypTlacitka.MoreGames);
 		}
-
-		// A button whose own hook component's Proved is its click.
-		static void HookBtn<T>(Transform parent, string name, string label, Action<T> set = null) where T : Component
-		{
-			Button b = Btn(parent, name, label, null, null);
-			b.onClick.AddPersistentListener(Add(b.gameObject, set), "Proved");
-		}
 	}
 }

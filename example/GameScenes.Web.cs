@@ -15,9 +15,7 @@ namespace Example
 			Button hry = Btn(hlavni, "Other games", "OTHER GAMES", null, null);
 			GameObject novinka = Go("Nova hra", hry.transform, true);
 			SelfPromoOznameni oznameni = Add<SelfPromoOznameni>(novinka, o => o.text = Add<Text>(novinka, t => t.text = "NEW"));
-			GameObject rate = Btn(hlavni, "Rate", "RATE US", null, null).gameObject;
-			GUIOtevriWeb web = Add<GUIOtevriWeb>(rate, w => w.schovejPoOtevreni = true);
-			rate.GetComponent<Button>().onClick.AddPersistentListener(web, "Proved");
+			HookBtn<GUIOtevriWeb>(hlavni, "Rate", "RATE US", w => w.schovejPoOtevreni = true);
 
 			Transform ikonka = Host.Prefab("SelfPromo ikonka", g =>
 			{

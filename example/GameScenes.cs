@@ -73,6 +73,14 @@ namespace Example
 			if (label != null) Label(g.transform, "Text", label);
 			return b;
 		}
+		// A button whose click is its own script's Proved, as a scene wires the game's button scripts.
+		public static T HookBtn<T>(Transform parent, string name, string label, Action<T> set = null) where T : Component
+		{
+			Button b = Btn(parent, name, label, null, null);
+			T c = Add(b.gameObject, set);
+			b.onClick.AddPersistentListener(c, "Proved");
+			return c;
+		}
 		public static Canvas UiCanvas(string name)
 		{
 			GameObject g = Go(name, null, true);
@@ -293,12 +301,8 @@ namespace Example
 			garazTlacitko.onClick.AddPersistentListener(engine, "ZobrazUkazatele", true);
 			GameObject nastaveni = Go("Nastaveni", ct, true);
 			Btn(hlavni.transform, "Nastaveni tlacitko", "SETTINGS", panelManager, "ZobrazPanel", nastaveni);
-			GameObject achTl = Btn(hlavni.transform, "Achievementy tlacitko", "ACHIEVEMENTS", null, null).gameObject;
-			Add<AchievementyTlacitko>(achTl, a => a.nepodporovane = AchievementyTlacitko.Nepodporovane.Schovat);
-			achTl.GetComponent<Button>().onClick.AddPersistentListener(achTl.GetComponent<AchievementyTlacitko>(), "Proved");
-			GameObject skoreTl = Btn(hlavni.transform, "Zebricek", "LEADERBOARDS", null, null).gameObject;
-			Add<SkoreTlacitko>(skoreTl, s => { s.tabulka = SkoreTlacitko.Tabulka.SeznamTabulek; s.nepodporovane = SkoreTlacitko.Nepodporovane.Schovat; });
-			skoreTl.GetComponent<Button>().onClick.AddPersistentListener(skoreTl.GetComponent<SkoreTlacitko>(), "Proved");
+			HookBtn<AchievementyTlacitko>(hlavni.transform, "Achievementy tlacitko", "ACHIEVEMENTS", a => a.nepodporovane = AchievementyTlacitko.Nepodporovane.Schovat);
+			HookBtn<SkoreTlacitko>(hlavni.transform, "Zebricek", "LEADERBOARDS", s => { s.tabulka = SkoreTlacitko.Tabulka.SeznamTabulek; s.nepodporovane = SkoreTlacitko.Nepodporovane.Schovat; });
 
 			// Garage panel.
 			GameObject vyber = Go("Vyber litatka", garaz.transform, true);
@@ -367,9 +371,7 @@ namespace Example
 			Add<GUIJoystickHighlight>(playAgain.gameObject, h => h.highlightSoucasnemuObjektu = true);
 			Add<GUIOnClickTlacitko>(konec, g => { g.volejKlavesou = true; g.klavesaZavolani = KeyCode.Space; g.tlacitko = playAgain; });
 			Button garage = Btn(konec.transform, "Garage", "GARAGE", engine, "Garage");
-			GameObject zebricekKonec = Btn(konec.transform, "Zebricek konec", "LEADERBOARD", null, null).gameObject;
-			Add<SkoreTlacitko>(zebricekKonec, s => { s.tabulka = SkoreTlacitko.Tabulka.KonkretniTabulka; s.indexKonkretniTabulky = 0; });
-			zebricekKonec.GetComponent<Button>().onClick.AddPersistentListener(zebricekKonec.GetComponent<SkoreTlacitko>(), "Proved");
+			HookBtn<SkoreTlacitko>(konec.transform, "Zebricek konec", "LEADERBOARD", s => { s.tabulka = SkoreTlacitko.Tabulka.KonkretniTabulka; s.indexKonkretniTabulky = 0; });
 			Button menuTl = Btn(pauza.transform, "Menu tlacitko", "MENU", null, null);
 			konec.SetActive(false);
 
