@@ -142,14 +142,13 @@ namespace UnityEngine
 		// ---- lifecycle ----
 		internal static void Refresh(GameObject go)
 		{
-			if (go.isAsset || go.destroyed || deferDepth > 0 && deferred.Contains(go.transform.root.gameObject)) return;
-			if (deferDepth > 0 && IsDeferred(go)) return;
+			if (go.isAsset || go.destroyed || deferDepth > 0 && IsDeferred(go)) return;
 			bool active = go.activeInHierarchy;
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb.destroyed) continue;
-				if (active && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); if (go.destroyed || !go.activeInHierarchy) { active = go.activeInHierarchy; } }
+				if (active && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); active = go.activeInHierarchy; }
 				bool want = active && mb.enabled && !mb.destroyed;
 				if (want && !mb.live)
 				{
