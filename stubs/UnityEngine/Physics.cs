@@ -131,15 +131,17 @@ namespace UnityEngine
 				rb.transform.position += rb.velocity * dt;
 			}
 			Collider[] all = Colliders().ToArray();
+			// Each collider's body and world box, found once per step rather than once per pair.
+			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
+			Bounds[] boxes = all.Select(c => c.bounds).ToArray();
 			var now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
 				{
-					Collider a = all[i], b = all[j];
-					if (!a.isTrigger && !b.isTrigger) continue;
-					if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
-					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-					if (a.bounds.Intersects(b.bounds)) now.Add(new KeyValuePair<Collider, Collider>(a, b));
+					if (!all[i].isTrigger && !all[j].isTrigger) continue;
+					if (bodies[i] == null && bodies[j] == null) continue;
+					if (bodies[i] != null && bodies[i] == bodies[j]) continue;
+					if (boxes[i].Intersects(boxes[j])) now.Add(new KeyValuePair<Collider, Collider>(all[i], all[j]));
 				}
 			foreach (var p in now.Where(p => !touching.Contains(p)).ToArray()) { Send(p.Key, "OnTriggerEnter", p.Value); Send(p.Value, "OnTriggerEnter", p.Key); }
 			foreach (var p in touching.Where(p => !now.Contains(p)).ToArray()) { Send(p.Key, "OnTriggerExit", p.Value); Send(p.Value, "OnTriggerExit", p.Key); }
