@@ -31,7 +31,6 @@ namespace ChartboostSDK
         public static readonly List<string> Shown = new List<string>();
 
         static readonly HashSet<string> cachedInterstitials = new HashSet<string>();
-        static readonly HashSet<string> cachedRewardedVideos = new HashSet<string>();
 
         public static void cacheInterstitial(CBLocation location)
         {
@@ -50,34 +49,16 @@ namespace ChartboostSDK
                 Shown.Add("interstitial:" + location);
         }
 
-        public static void cacheRewardedVideo(CBLocation location)
-        {
-            if (HasFill) cachedRewardedVideos.Add(location.ToString());
-        }
-
-        public static bool hasRewardedVideo(CBLocation location)
-        {
-            return cachedRewardedVideos.Contains(location.ToString());
-        }
-
         public static void showRewardedVideo(CBLocation location)
         {
-            if (cachedRewardedVideos.Remove(location.ToString()) || HasFill)
+            // Nothing caches rewarded videos here, so one plays when there is fill.
+            if (HasFill)
                 Shown.Add("rewarded:" + location);
         }
 
         public static bool isImpressionVisible()
         {
             return ImpressionVisible;
-        }
-
-        // Forgets cached ads and recorded shows (for tests).
-        public static void Reset()
-        {
-            cachedInterstitials.Clear();
-            cachedRewardedVideos.Clear();
-            Shown.Clear();
-            ImpressionVisible = false;
         }
     }
 }

@@ -40,17 +40,6 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        // Forgets the sign-in and everything recorded (for tests).
-        public static void Reset()
-        {
-            instance = null;
-            Social.Active = null;
-            ReportedScores.Clear();
-            AchievementProgress.Clear();
-            ShownUI.Clear();
-            AuthenticateCalls = 0;
-        }
-
         public ILocalUser localUser { get { return user; } }
 
         public void ReportScore(long score, string board, Action<bool> callback)
