@@ -61,12 +61,8 @@ namespace Example
 			foreach (Selectable s in m.canvas.GetComponentsInChildren<Selectable>(true))
 			{
 				EventTrigger trigger = Add<EventTrigger>(s.gameObject);
-				var enter = new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter };
-				enter.callback.AddPersistentListener(reticle, "Proved", s.gameObject);
-				var exit = new EventTrigger.Entry { eventID = EventTriggerType.PointerExit };
-				exit.callback.AddPersistentListener(reticle, "Proved", m.canvas.gameObject);
-				trigger.triggers.Add(enter);
-				trigger.triggers.Add(exit);
+				Trigger(trigger, EventTriggerType.PointerEnter, reticle, "Proved", s.gameObject);
+				Trigger(trigger, EventTriggerType.PointerExit, reticle, "Proved", m.canvas.gameObject);
 			}
 			Transform play = m.hlavni.transform.Find("Play");
 			Image fill = Add<Image>(Go("Gaze fill", play, true), i => { i.type = Image.Type.Filled; i.raycastTarget = false; });

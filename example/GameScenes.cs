@@ -491,10 +491,11 @@ namespace Example
 			m.panelManager.panely = list.ToArray();
 		}
 
-		static void Trigger(EventTrigger t, EventTriggerType type, Object target, string method)
+		static void Trigger(EventTrigger t, EventTriggerType type, Object target, string method, object arg = null)
 		{
 			var e = new EventTrigger.Entry { eventID = type };
-			e.callback.AddPersistentListener(target, method);
+			if (arg == null) e.callback.AddPersistentListener(target, method);
+			else e.callback.AddPersistentListener(target, method, arg);
 			t.triggers.Add(e);
 		}
 
