@@ -217,20 +217,12 @@ public class LevelTests
 		TestHost.NoErrors();
 	}
 
-	// J30: a locked level asks for a rewarded ad, in the menu (the level unlocks and the OK dialog
-	// says so) and inside a level (the next level unlocks and OK starts it).
+	// J30: a locked level asks for a rewarded ad, inside a level from a fresh start (the next level
+	// unlocks and OK starts it) and in the menu (the level unlocks and the OK dialog says so).
 	[Fact]
-	public void ARewardedAdUnlocksALockedLevelInTheMenuAndInALevel()
+	public void ARewardedAdUnlocksALockedLevelInALevelAndInTheMenu()
 	{
 		StartLevels();
-		Assert.True(Host.Click("Level 3"));
-		Host.Frame();
-		Assert.Equal(-1, EncryptedPlayerPrefs.GetInt("Level3"));
-		Assert.Contains("LEVEL IS\nUNLOCKED NOW", Dialog());
-		Assert.Null(Host.FindActive("Status 3"));
-		Host.Click("OK");
-		Host.Seconds(1);
-
 		Play(1);
 		Assert.True(Host.Click("Dalsi level"));
 		Host.Frame();
@@ -240,6 +232,14 @@ public class LevelTests
 		Assert.True(Host.Click("OK"));
 		Host.Seconds(0.5f);
 		Assert.Equal("Level2", Active);
+
+		Assert.True(Host.Click("Do menu"));
+		Host.Seconds(0.1f);
+		Assert.True(Host.Click("Level 3"));
+		Host.Frame();
+		Assert.Equal(-1, EncryptedPlayerPrefs.GetInt("Level3"));
+		Assert.Contains("LEVEL IS\nUNLOCKED NOW", Dialog());
+		Assert.Null(Host.FindActive("Status 3"));
 	}
 
 	// J30 rules: with all levels done the total time shows their sum; "next" in the last level goes

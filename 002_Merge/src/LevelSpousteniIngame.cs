@@ -100,9 +100,9 @@ public class LevelSpousteniIngame : MonoBehaviour
 					else
 					{
 						print("LevelIngame: Odemykam level ...");					
-						// This call gives no target level; the unlock is expected through
-						// RewardOdemknutiLevelu, which stores -1 and then loads the next level
-						// from the dialog.
+						// The reward unlocks through RewardOdemknutiLevelu, which stores -1 and then
+						// loads the next level from the dialog.
+						reklamaRewardManager.rewardOdemykaLevel = true;
 						reklamaRewardManager.ZobrazRewardReklamu();
 					}
 				}
