@@ -482,6 +482,10 @@ namespace Example
 			MenuAds(m);
 			MenuSettings(m);
 			MenuProgress(m);
+
+			// The controls of the panels hidden at the start, which a scene search does not find.
+			foreach (PanelManager.Panely p in panelManager.panely)
+				if (p.panel != hlavni) systemy.GetComponent<KonfigurujJoysticky>().schovaneSelectable.AddRange(p.panel.GetComponentsInChildren<Selectable>(true));
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.

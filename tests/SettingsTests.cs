@@ -173,6 +173,9 @@ public class SettingsTests
 		TestHost.Start();
 		Button play = Get<Button>("Play");
 		Assert.Equal(play.colors.normalColor, play.colors.highlightedColor);
+		Host.Click("Garage tlacitko");
+		Button playGaraz = Get<Button>("Play garaz");
+		Assert.Equal(playGaraz.colors.normalColor, playGaraz.colors.highlightedColor);
 		StandaloneInputModule modul = TestHost.Find<StandaloneInputModule>();
 		Assert.False(KonfigurujJoystickyNastaveni.MamKlavesoveOvladani());
 		Input.SetAxis("Vertical", -1);
@@ -196,6 +199,8 @@ public class SettingsTests
 
 		Host.Click("Garage tlacitko");
 		Host.Frame();
+		playGaraz = Get<Button>("Play garaz");
+		Assert.NotEqual(playGaraz.colors.normalColor, playGaraz.colors.highlightedColor);
 		int posunuto = PlayerPrefs.GetInt("posunuto");
 		Input.SetKey(KeyCode.RightArrow, true);
 		Host.Frame();
