@@ -1,6 +1,8 @@
 using System.Linq;
+using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -91,6 +93,22 @@ public class GarageTests
 		Host.Frames(2);
 		Assert.True(Object.FindObjectsOfType<LitatkoKoupeni>().Single(k => k.klicLitatka == "litatko_Raketa").ziskano);
 		Assert.False(Object.FindObjectsOfType<LitatkoKoupeni>().Single(k => k.klicLitatka == "litatko_Ufo").ziskano);
+
+		// Chartboost as the reward network: a video closed early leaves the aircraft locked, a completed one unlocks it.
+		TestHost.Find<ReklamaRewardManager>().rewardReklama = new[] { ReklamaRewardManager.RewardReklama.Chartboost };
+		foreach (bool completes in new[] { false, true })
+		{
+			Chartboost.RewardedVideoCompletes = completes;
+			SceneManager.LoadScene("Menu");
+			Host.Frames(2);
+			Garage();
+			Assert.Equal("Litatko Ufo", Current);
+			Host.Click("Play garaz");
+			Host.Frame();
+			Assert.Equal(completes ? 1 : 0, EncryptedPlayerPrefs.GetInt("litatko_Ufo"));
+			Assert.Equal(completes ? "YOU HAVE A NEW MACHINE NOW!" : "", Dialog());
+		}
+		Assert.Equal(2, Chartboost.Shown.Count(s => s == "rewarded:Main Menu"));
 		TestHost.NoErrors();
 	}
 

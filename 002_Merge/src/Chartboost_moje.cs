@@ -2,14 +2,23 @@ using UnityEngine;
 using ChartboostSDK;
 
 /// <summary>
-/// Chartboost interstitial wrapper; like UnityAds_moje it reports availability to ReklamaManager
-/// and passes a show it cannot serve to the next network.
+/// Chartboost interstitial wrapper; like UnityAds_moje it reports availability to ReklamaManager,
+/// passes a show it cannot serve to the next network and hands a finished rewarded video on.
 /// </summary>
 public class Chartboost_moje : MonoBehaviour
 {
     void Awake()
     {
         DontDestroyOnLoad(gameObject);
+        Chartboost.didCompleteRewardedVideo += HandleRewardedVideo;
+    }
+
+    /// <summary>
+    /// Chartboost reports a rewarded video watched to its end; the reward manager gives the reward.
+    /// </summary>
+    static void HandleRewardedVideo(CBLocation location, int reward)
+    {
+        FindObjectOfType<ReklamaRewardManager>().ProvedReward();
     }
 
     public void CacheReklamy()

@@ -1,4 +1,5 @@
-// Stand-in of the Chartboost SDK (not the real plugin): ads cached and shown in memory; fill and visibility set by the host.
+// Stand-in of the Chartboost SDK (not the real plugin): ads cached and shown in memory; fill, visibility and how a rewarded video ends set by the host.
+using System;
 using System.Collections.Generic;
 
 namespace ChartboostSDK
@@ -26,6 +27,12 @@ namespace ChartboostSDK
         // Settings for the host and tests: whether the network has an ad to give, whether one is on screen now.
         public static bool HasFill = true;
         public static bool ImpressionVisible;
+        // Whether the next rewarded videos are watched to their end (false: closed early), and the reward the network gives for one.
+        public static bool RewardedVideoCompletes = true;
+        public static int RewardAmount = 1;
+
+        // Raised when a rewarded video has been watched to its end.
+        public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
         // Every ad shown, as "interstitial:<location>" or "rewarded:<location>".
         public static readonly List<string> Shown = new List<string>();
@@ -51,9 +58,12 @@ namespace ChartboostSDK
 
         public static void showRewardedVideo(CBLocation location)
         {
-            // Nothing caches rewarded videos here, so one plays when there is fill.
-            if (HasFill)
-                Shown.Add("rewarded:" + location);
+            // Nothing caches rewarded videos here, so one plays when there is fill, and ends at once.
+            if (!HasFill)
+                return;
+            Shown.Add("rewarded:" + location);
+            if (RewardedVideoCompletes && didCompleteRewardedVideo != null)
+                didCompleteRewardedVideo(location, RewardAmount);
         }
 
         public static bool isImpressionVisible()
