@@ -467,7 +467,7 @@ namespace Example
 			vrNastaveni.GUITransformace = new[]
 			{
 				new VR_Nastaveni.GUITransformaceTyp { nazevGUIPozice = "Menu", position = new Vector3(0, 3.15f, -3), widthHeight = new Vector2(600, 500), scale = 0.003f },
-				new VR_Nastaveni.GUITransformaceTyp { nazevGUIPozice = "Gameplay", parentJeGyroObjekt = true, position = new Vector3(0, 0, 3), widthHeight = new Vector2(600, 500), scale = 0.003f },
+				new VR_Nastaveni.GUITransformaceTyp { nazevGUIPozice = "Gameplay", parent = engineGo.transform, position = new Vector3(0, 0.4f, 3.3f), widthHeight = new Vector2(600, 500), scale = 0.003f },
 			};
 
 			MenuParts m = new MenuParts

@@ -67,7 +67,8 @@ public class VRTests
 
 	// J26: in VR the scene's camera and event system give way to the rig, the GUI goes to world space
 	// at its "Menu" position, the cursor shows, scores stop loading, orientation is locked; Init shows
-	// its VR texts. Switching VR off in the menu restores all of it.
+	// its VR texts. A run left from its pause panel leaves one GUI. Switching VR off in the menu
+	// restores all of it.
 	[Fact]
 	public void VrSceneGivesWayToTheRigAndOffRestoresIt()
 	{
@@ -95,6 +96,19 @@ public class VRTests
 		Assert.False(Screen.autorotateToLandscapeRight);
 		Assert.Contains("Hlavni Panel", Host.Screen());
 
+		// A run left from the pause panel takes its GUI with its scene, twice.
+		PlayerPrefs.SetInt("Tutorial VR_tutorial", 1);
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.True(Host.Click("Play"));
+			Host.Seconds(2);
+			Assert.True(Host.Click("Pauza tlacitko"));
+			Assert.True(Host.Click("Menu tlacitko"));
+			Host.Seconds(1);
+			Assert.Single(Object.FindObjectsOfType<PanelManager>());
+			Assert.NotNull(Host.FindActive("Hlavni Panel"));
+		}
+
 		Assert.True(Host.Click("VR tlacitko"));
 		Host.Seconds(0.5f);
 		Assert.False(VR_System.MamVR());
@@ -109,7 +123,7 @@ public class VRTests
 	}
 
 	// J27: in VR the landscape warning shows while the device is not in landscape-left, until a
-	// touch; in a run, the head turned left steers the aircraft left and the GUI rides on the head.
+	// touch; in a run, the head turned left steers the aircraft left and the GUI rides with the Engine.
 	[Fact]
 	public void HeadTurnedLeftSteersLeftAndTheLandscapeWarningShowsUntilATouch()
 	{
@@ -127,7 +141,7 @@ public class VRTests
 		Assert.True(Host.Click("Play"));
 		Host.Frames(2);
 		Assert.True(Engine.startHry);
-		Assert.Equal("Head", MenuCanvas.transform.parent.name);
+		Assert.Equal("Engine", MenuCanvas.transform.parent.name);
 		float x = Engine.transform.position.x;
 		Host.Seconds(0.3f);
 		Assert.Equal(x, Engine.transform.position.x, 1);
