@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Example
 {
@@ -22,11 +23,23 @@ namespace Example
 				if (line == "quit") break;
 				try { Console.Write(Run(line)); }
 				catch (Exception ex) { Console.WriteLine("? " + ex.Message); }
+				// The game quit itself (the quit dialog's YES): the program ends as on a device.
+				if (Application.isQuitting) return;
 			}
 			Application.Quit();
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+		static bool IsNumber(string s) { return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _); }
+
+		// What the canvases don't show: the flown aircraft and where it is, and the main camera's field of view.
+		static string Flight()
+		{
+			Litatko litatko = Engine.soucasneLitatko;
+			Camera kamera = Camera.main;
+			return (litatko == null ? "aircraft: none" : "aircraft: " + litatko.name + " at " + litatko.transform.position)
+				+ (kamera == null ? "" : ", camera field of view " + kamera.fieldOfView) + "\n";
+		}
 
 		// One command; returns what it prints.
 		public static string Run(string line)
@@ -34,7 +47,7 @@ namespace Example
 			string[] a = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			switch (a[0])
 			{
-				case "screen": return Host.Screen();
+				case "screen": return Host.Screen() + Flight();
 				case "wait": Host.Seconds(F(a[1])); return "";
 				case "focus": Host.Focus(a[1] == "on"); Host.Frame(); return "";
 				case "click":
@@ -57,10 +70,24 @@ namespace Example
 				}
 				case "axis":
 				{
-					Input.SetAxis(a[1], F(a[2]));
-					if (a.Length > 3) { Host.Seconds(F(a[3])); Input.SetAxis(a[1], 0); }
+					// The name may hold spaces: the value and the optional seconds are the numbers at the end.
+					int n = a.Length > 3 && IsNumber(a[a.Length - 2]) ? a.Length - 2 : a.Length - 1;
+					string axis = string.Join(" ", a, 1, n - 1);
+					Input.SetAxis(axis, F(a[n]));
+					if (n < a.Length - 1) { Host.Seconds(F(a[n + 1])); Input.SetAxis(axis, 0); }
 					return "";
 				}
+				case "slider":
+				{
+					string sliderName = string.Join(" ", a, 1, a.Length - 2);
+					GameObject g = Host.FindActive(sliderName);
+					if (g == null || g.GetComponent<Slider>() == null) return "? no active slider '" + sliderName + "'\n";
+					g.GetComponent<Slider>().value = F(a[a.Length - 1]);
+					Host.Frame();
+					return "";
+				}
+				case "acceleration": Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3])); return "";
+				case "gyro": Input.gyro.attitude = Quaternion.Euler(F(a[1]), F(a[2]), F(a[3])); return "";
 				case "touch":
 				{
 					Vector2 p = new Vector2(F(a[1]), F(a[2]));
