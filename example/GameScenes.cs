@@ -36,6 +36,8 @@ namespace Example
 		public static void Register()
 		{
 			foreach (string id in Products) UnityPurchasing.Catalogue[id] = new StoreItem { Title = "Remove ads", Price = 0.99m, CurrencyCode = "USD" };
+			// A web portal build runs in the web player.
+			if (platforma != PlatformyManager.Platforma.Vypnuto) Application.platform = RuntimePlatform.WebGLPlayer;
 			Host.RegisterScene("Init", BuildInit);
 			Host.RegisterScene("Menu", BuildMenu);
 			Host.RegisterScene("VRAds", BuildVRAds);

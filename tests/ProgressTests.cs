@@ -41,8 +41,15 @@ public class ProgressTests
 
 	static int Reports(string id) { return Debug.log.Count(l => l.StartsWith("PlayGames: ReportProgress " + id + " 100: True")); }
 
+	// Aircraft flown before, as the game keeps them: all but the first and the madness machine.
+	static void Flown(int count)
+	{
+		PlayerPrefs.SetString("predchoziLitatka", string.Concat(GameScenes.Aircraft.Skip(1).Take(count).Select(a => "Litatko " + a + ";")));
+	}
+
 	// J9: a run of 100 points and five seconds without moving grants both once, with notice and sound,
 	// saved encrypted; the service gets them once the achievements button has signed in, and never twice.
+	// The run with the last plane but the madness machine grants "Play with all planes".
 	[Fact]
 	public void AchievementsAreGrantedOnceSavedAndReportedAfterSignIn()
 	{
@@ -51,10 +58,12 @@ public class ProgressTests
 		TestHost.Restart(data);
 		Assert.False(SkoreManager.prihlasen);
 		PlayGamesPlatform.DebugLogEnabled = true;
+		Flown(10);
 		Engine e = Crash(Play(), 100);
 		string screen = Host.Screen();
 		Assert.Contains("\"100 points\"", screen);
 		Assert.Contains("\"No move\"", screen);
+		Assert.Contains("\"Play with all planes\"", screen);
 		Assert.Contains("Achievement", TestHost.Find<AchievementyManager>().audioSource.played);
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("100 POINTS"));
 		Assert.False(PlayerPrefs.HasKey("100 POINTS"));
@@ -134,7 +143,8 @@ public class ProgressTests
 		Assert.DoesNotContain(Analytics.Events, ev => ev.Name == "Spusteni Sceny");
 	}
 
-	// J12: on the IDNet platform the game-over score reaches the portal and its board shows; the login
+	// J12: on the IDNet platform the game-over score reaches the portal and its board shows, and an
+	// achievement earned (the fifth plane) goes to the portal once, with no Play Games sign-in; the login
 	// button logs in, shows the name and sends the kept score, and logs out; the other buttons show theirs.
 	[Fact]
 	public void OnIdNetTheScoreAndButtonsGoToThePortal()
@@ -144,6 +154,7 @@ public class ProgressTests
 		{
 			TestHost.Start();
 			Assert.True(WebPortal.IdNet.Loaded);
+			Flown(4);
 			Engine e = Play();
 			Assert.Null(WebPortal.IdNet.Screen);
 			Crash(e, 30);
@@ -165,8 +176,9 @@ public class ProgressTests
 			foreach (string tl in new[] { "IdNet tabulka", "IdNet achievementy", "IdNet branding" }) Assert.True(Host.Click(tl));
 			Assert.Equal(new[] { "board:Best score", "board:Best score", "achievements", "branding:MoreGames" }, WebPortal.IdNet.Shown);
 			Assert.Empty(WebPortal.Kongregate.Submitted);
-			for (int i = 0; i < 2; i++) TestHost.Find<IdNet_System>().PosliAchievementNaServer("No move", "No move");
-			Assert.Equal(new[] { "No move" }, WebPortal.IdNet.Achievements);
+			Assert.Single(WebPortal.IdNet.Achievements, a => a == "Play with 5 planes");
+			Assert.False(SkoreManager.prihlasen);
+			Assert.Equal(0, PlayGamesPlatform.AuthenticateCalls);
 			TestHost.NoErrors();
 		}
 		finally { GameScenes.platforma = PlatformyManager.Platforma.Vypnuto; }

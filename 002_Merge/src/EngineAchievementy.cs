@@ -41,7 +41,8 @@ public class EngineAchievementy : MonoBehaviour
 	{
 		am = FindObjectOfType<AchievementyManager>();
 		engineTr = engine.transform;
-		celkovyPocetLitatek = GameObject.FindGameObjectsWithTag("Player").Length;
+		// The madness machine grants no achievements, so it is not counted among the planes.
+		celkovyPocetLitatek = System.Array.FindAll(GameObject.FindGameObjectsWithTag("Player"), l => l.GetComponent<Litatko>().rychlostLetu < EngineMadness.detekceMadnessSpeed).Length;
 		pocetPasti = PlayerPrefs.GetInt("pocetPasti");
 
 		odstartovano = false;

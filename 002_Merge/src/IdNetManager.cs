@@ -14,28 +14,24 @@ public class IdNetManager : MonoBehaviour {
 
     public void NastavSkore(int _skore, bool _vetsiJeLepsi, string _jmenoTabulky)
     {
-        skore = _skore;
-        vetsiJeLepsi = _vetsiJeLepsi;
-        jmenoTabulky = _jmenoTabulky;
+
     }
 
     public void SchovejGUI()
     {
-        if (PlatformyManager._IDNet)
-            WebPortal.IdNet.Hide();
+      
+
     }
 
     public void PosliSkore()
     {
-        if (PlatformyManager._IDNet)
-            WebPortal.IdNet.Submit(jmenoTabulky, skore, vetsiJeLepsi);
+
     }
 
     public void PosliSkoreZobrazTabulku()
     {
-        PosliSkore();
-        if (PlatformyManager._IDNet)
-            WebPortal.IdNet.ShowBoard(jmenoTabulky, vetsiJeLepsi);
+       
+
     }
 
     /// <summary>
@@ -53,12 +49,7 @@ public class IdNetManager : MonoBehaviour {
     }
 
     void Start() {
-        if (PlatformyManager._IDNet)
-        {
-            WebPortal.IdNet.Init(appId);
-            if (reklamaPriLoadingu)
-                WebPortal.IdNet.Show("ad");
-        }
+        
     }
 
  /// <summary>
@@ -76,7 +67,6 @@ public class IdNetManager : MonoBehaviour {
         if (EncryptedPlayerPrefs.GetInt(klic) != 1)
         {
             // Set before logging so a second call takes the else branch.
-            WebPortal.IdNet.Unlock(klic);
             EncryptedPlayerPrefs.SetInt(klic, 1);
             print("AM: Achievement " + klic + " poslan na server");        
         }

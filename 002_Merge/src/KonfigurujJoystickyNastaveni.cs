@@ -31,8 +31,9 @@ public class KonfigurujJoystickyNastaveni : MonoBehaviour
     /// </summary>
     public static bool MamDesktop()
     {
-        // Always false here, so every desktop-only branch in these classes is skipped.
-        return false;
+        // A web portal build runs in the web player, a desktop build in the standalone players.
+        return Application.platform == RuntimePlatform.WebGLPlayer || Application.platform == RuntimePlatform.WindowsPlayer
+            || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.LinuxPlayer;
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Singleton twin of Kongregate_System: loads the portal's API and sends statistics on the Kongregate platform.
+/// Singleton shell; sending and the API callback do nothing yet.
 /// </summary>
 public class KongregateManager : MonoBehaviour
 {
@@ -13,15 +13,14 @@ public class KongregateManager : MonoBehaviour
 
     public void PosliNaServer(string jmenoStatistiky, int hodnotaStatistiky)
     {
-        StartCoroutine(PosliNaServerCekej(jmenoStatistiky, hodnotaStatistiky));
+
     }
 
     IEnumerator PosliNaServerCekej(string jmenoStatistiky, int hodnotaStatistiky)
     {
         yield return null;
 
-        if (PlatformyManager._kongregate)
-            WebPortal.Kongregate.Submit(jmenoStatistiky, hodnotaStatistiky);
+       
     }
 
     /// <summary>
@@ -40,12 +39,10 @@ public class KongregateManager : MonoBehaviour
      }
 
     void Start() {
-        if (PlatformyManager._kongregate)
-            WebPortal.Kongregate.Init(gameObject.name, OnKongregateAPILoaded);
     }
 
     void OnKongregateAPILoaded(string userInfoString)
     {
-        print("Kongregate: API nacteno " + userInfoString);
+       
     }
 }
