@@ -414,7 +414,7 @@ namespace Example
 			NactiScenu restart = Add<NactiScenu>(systemy, n => { n.autoProvadeni = NactiScenu.AutoProvadeni.Vypnuto; n.scenaNactena = new[] { "<current>" }; });
 			menuTl.onClick.AddPersistentListener(restart, "Proved");
 			Add<EveryplayManager>(systemy);
-			Add<KonfigurujJoysticky>(systemy, k => { k.inputModul = modul; k.najdiSelectable = true; });
+			KonfigurujJoysticky konfigurujJoysticky = Add<KonfigurujJoysticky>(systemy, k => { k.inputModul = modul; k.najdiSelectable = true; });
 			Add<OvladaniGyroSystem>(systemy);
 
 			// The Engine: its body carries the chosen aircraft.
@@ -487,7 +487,7 @@ namespace Example
 
 			// The controls of the panels hidden at the start, which a scene search does not find.
 			foreach (PanelManager.Panely p in panelManager.panely)
-				if (p.panel != hlavni) systemy.GetComponent<KonfigurujJoysticky>().schovaneSelectable.AddRange(p.panel.GetComponentsInChildren<Selectable>(true));
+				if (p.panel != hlavni) konfigurujJoysticky.schovaneSelectable.AddRange(p.panel.GetComponentsInChildren<Selectable>(true));
 		}
 
 		// Adds a panel to the PanelManager's list, as the inspector list would hold it.
