@@ -236,8 +236,10 @@ public class ScreenTests
 			Add<GUISchovejKdyz>(Ui("Pocet"), s => { s.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Awake; s.testujPocetNacteni = true; s.pocetNacteni = 2; });
 			var tip = new GUISchovejKdyz.ZobrazGameObject { guiPrvek = Ui("Tip", false), provedJednou = true, zapauzuj = true };
 			Add<GUISchovejKdyz>(Go("Tip spoustec"), s => { s.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; s.nemamGamepad = true; s.zobrazGameObject = new[] { tip }; });
+			Add<GUISchovejKdyz>(Ui("Mobil"), s => { s.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; s.jeToMobil = true; });
+			Add<GUISchovejKdyz>(Ui("Android"), s => { s.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start; s.jeToAndroid = true; });
 		});
-		Assert.Equal("AND,Pocet,Tip", Active("OR", "AND", "Pocet", "Tip"));
+		Assert.Equal("AND,Pocet,Tip", Active("OR", "AND", "Pocet", "Tip", "Mobil", "Android"));
 		Assert.Equal(0, Time.timeScale);
 		Host.Seconds(0.5f);
 		Assert.Equal(0, Time.timeScale);
@@ -247,9 +249,11 @@ public class ScreenTests
 		PlayerPrefs.SetInt("hodnoceno", 1);
 		Reload();
 		Assert.Equal("", Active("OR", "AND", "Pocet", "Tip"));
+		Assert.Equal(1, Time.timeScale);
 		Input.joystickNames = new[] { "Gamepad" };
+		Application.platform = RuntimePlatform.IPhonePlayer;
 		Reload();
-		Assert.Equal("AND", Active("OR", "AND"));
+		Assert.Equal("AND,Android", Active("OR", "AND", "Mobil", "Android"));
 		TestHost.NoErrors();
 	}
 
@@ -325,6 +329,7 @@ public class ScreenTests
 			Add<GUITransform>(Ui("Vzdy"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.Start; t.pozice = new Vector2(10, 20); t.sirka = 300; });
 			Add<GUITransform>(Ui("TV"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.Start; t.TV = true; t.typAnchoru = GUITransform.TypAnchoru.Stretched; t.pozice = new Vector2(20, 10); });
 			Add<GUITransform>(Ui("Gamepad"), t => { t.autoProvadeni = GUITransform.AutoProvadeni.OnEnable; t.ovladac = true; t.typAnchoru = GUITransform.TypAnchoru.AbsoluteWithOffset; t.pozice = new Vector2(5, 0); });
+			Add<GUIPozicePlatforma>(Ui("TV offset"), t => { t.platforma = GUIPozicePlatforma.Platforma.TV; t.typAnchoru = GUIPozicePlatforma.TypAnchoru.AbsoluteWithOffset; t.pozice = new Vector2(0, 3); });
 			Add<GUIPozicePlatforma>(Ui("VR"), t => { t.autoProvadeni = GUIPozicePlatforma.AutoProvadeni.Start; t.platforma = GUIPozicePlatforma.Platforma.VR; t.pozice = new Vector2(0, -50); t.poziceZ = 7; t.nastavRotaci = true; t.rotace = new Vector3(0, 30, 0); });
 		});
 		Assert.Equal(new Vector2(10, 20), Rt("Vzdy").anchoredPosition);
@@ -337,10 +342,9 @@ public class ScreenTests
 		VR_System._normalniVR = VR_System.VR.Cardboard;
 		Reload();
 		Assert.Equal(new Vector2(-40, -20), Rt("TV").sizeDelta);
-		GameObject gamepad = Host.FindActive("Gamepad");
-		gamepad.SetActive(false);
-		gamepad.SetActive(true);
-		Assert.Equal(new Vector2(10, 0), Rt("Gamepad").anchoredPosition);
+		foreach (string n in new[] { "Gamepad", "TV offset" }) { GameObject g = Host.FindActive(n); g.SetActive(false); g.SetActive(true); }
+		Assert.Equal(new Vector2(5, 0), Rt("Gamepad").anchoredPosition);
+		Assert.Equal(new Vector2(0, 3), Rt("TV offset").anchoredPosition);
 		Assert.Equal(new Vector3(0, -50, 7), Rt("VR").anchoredPosition3D);
 		Assert.Equal(30, Rt("VR").eulerAngles.y, 3);
 		TestHost.NoErrors();

@@ -425,6 +425,7 @@ public class Engine : MonoBehaviour
 	{
 		madnessManager.madnessPartikly.Play();
 		startHry = true;
+		muzuStart = true;
 	}
 
 	/// <summary>

@@ -21,6 +21,7 @@ public class GUIPozicePlatforma : MonoBehaviour {
     public bool nastavPozici = true;
 
     private RectTransform rectTr;
+    private Vector2? puvodniPozice;
     [Header("Debug")]
     public bool debugVynutAktivaci;
 	// Use this for initialization
@@ -101,9 +102,9 @@ public class GUIPozicePlatforma : MonoBehaviour {
                             
                         break;
                     case TypAnchoru.AbsoluteWithOffset:
-                        // Adds to the current position, so every call moves it again; with
-                        // OnEnable mode each re-enable shifts it further.
-                        rectTr.anchoredPosition += pozice;
+                        // The offset is from the position before the first call, so repeated calls keep it.
+                        if (puvodniPozice == null) puvodniPozice = rectTr.anchoredPosition;
+                        rectTr.anchoredPosition = puvodniPozice.Value + pozice;
                         break;
                     case TypAnchoru.Stretched:
                         // Negative sizeDelta shrinks a stretched panel inward by pozice on each

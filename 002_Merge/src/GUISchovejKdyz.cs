@@ -196,7 +196,7 @@ public class GUISchovejKdyz : MonoBehaviour
 			schovejGameObject.Add(this.gameObject);							//sam sebe, kdyz se nepriradil zadny jiny
 		
 		
-		bool testVR = jeToVR || neniToVR || jeToNormalniVR.Length>0 || jeToVynucenaVR.Length>0 || neniToNormalniVR.Length>0 || neniToVynucenaVR.Length>0 ? true : false;
+		bool testVR = jeToVR || neniToVR || jeToNormalniVRJakakoliv || neniToNormalniVRJakakoliv || jeToVynucenaVRJakakoliv || neniToVynucenaVRJakakoliv || jeToNormalniVR.Length>0 || jeToVynucenaVR.Length>0 || neniToNormalniVR.Length>0 || neniToVynucenaVR.Length>0 ? true : false;
 		if(testVR && autoProvadeni==AutoProvadeni.Awake)
 		{
 			// protoze VR_System jeste ve startu nemam nactene, nemuzu to provadet v Awake, ale az ve Start
@@ -219,12 +219,12 @@ public class GUISchovejKdyz : MonoBehaviour
 				foreach(GameObject g in schovejGameObject)
 					g.GetComponent<Selectable>().interactable = false;
 		
-		if(jeToMobil)
+		if(jeToMobil && Application.isMobilePlatform)
 			ZobrazSchovej();				//spust metodu, ktera provede akci, pokud se jedna o dane + sipsi
 
 		if(jeToIphone) 
 		{ }
-		if(jeToAndroid)
+		if(jeToAndroid && Application.platform==RuntimePlatform.Android)
 			ZobrazSchovej();
 		if(jeToWindowsStoreApps)
 		{ }
@@ -350,7 +350,7 @@ public class GUISchovejKdyz : MonoBehaviour
 			klicPocetNacteni = this.gameObject.name.ToString();
 			if(schovejGameObject.Count>0)
 				klicPocetNacteni = klicPocetNacteni+"_"+schovejGameObject[0].name.ToString();
-			if(zobrazGameObject.Length>0)
+			if(zobrazGameObject.Length>0 && zobrazGameObject[0].guiPrvek!=null)
 				klicPocetNacteni = klicPocetNacteni+"_"+zobrazGameObject[0].guiPrvek.name.ToString();
 			
 			// A missing key reads 0, so the first call stores 1. The count rises on every Proved
@@ -408,9 +408,8 @@ public class GUISchovejKdyz : MonoBehaviour
 			else
 				zGO.guiPrvek.SetActive(true);
 
-			// Pausing happens even when provedJednou kept the object hidden, and again on every
-			// call.
-			if(zGO.zapauzuj)
+			// Pausing happens only while the object shows, so a once-shown object pauses nothing later.
+			if(zGO.zapauzuj && zGO.guiPrvek.activeSelf)
 			{
 				Time.timeScale = 0f;
 				if(konfigJoy==null) konfigJoy = FindObjectOfType<KonfigurujJoysticky>();

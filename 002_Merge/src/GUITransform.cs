@@ -39,6 +39,7 @@ public class GUITransform : MonoBehaviour
 
     //Ostatni
     private RectTransform rectTr;
+    private Vector2? puvodniPozice;
     
 //--------------------------------------------------------------------------------
 
@@ -152,9 +153,9 @@ public class GUITransform : MonoBehaviour
 				break;
 
             case TypAnchoru.AbsoluteWithOffset:
-		        // Adds to the current position, so every call moves it again; with OnEnable the
-		        // offset builds up on each enable.
-		        rectTr.anchoredPosition += pozice;
+		        // The offset is from the position before the first call, so repeated calls keep it.
+		        if (puvodniPozice == null) puvodniPozice = rectTr.anchoredPosition;
+		        rectTr.anchoredPosition = puvodniPozice.Value + pozice;
                 break;
 
             case TypAnchoru.Stretched:
