@@ -259,6 +259,12 @@ public class SettingsTests
 		Host.Seconds(1);
 		Assert.Equal(1, scaler.matchWidthOrHeight);
 		Assert.Equal(60, Camera.main.fieldOfView);
+
+		// In the first scene loaded (no level load yet) the camera follows too.
+		TestHost.Start(scenes: () => Host.RegisterScene("Orientace", () => { Example.GameScenes.Add<Camera>(Example.GameScenes.Go("Kamera")).tag = "MainCamera"; Example.GameScenes.Add<GUIZmenaOrientace>(Example.GameScenes.UiCanvas("Canvas").gameObject, o => o.portraitFOV = 75); }));
+		Screen.orientation = ScreenOrientation.Portrait;
+		Host.Seconds(1);
+		Assert.Equal(75, Camera.main.fieldOfView);
 	}
 
 	// Loading a saved state into a control does not act as the player's change: a recording toggle

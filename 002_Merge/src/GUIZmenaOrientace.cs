@@ -33,12 +33,12 @@ public class GUIZmenaOrientace : MonoBehaviour {
 	void Start ()
     {
         canvasScaler = GetComponent<CanvasScaler>();
+        kamera = Camera.main;
 
         // Desktop is set to landscape once; other devices poll the orientation every second, since
         // it can change at runtime.
         if(KonfigurujJoystickyNastaveni.MamDesktop())
         {
-            kamera = Camera.main;
             NastavLandscape();
         }
         else
