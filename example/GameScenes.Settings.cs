@@ -37,8 +37,8 @@ namespace Example
 			m.mainCam.GetComponent<KvalitaManager>().stupne = new[]
 			{
 				new KvalitaManager.Stupne { antialiasingOverride = KvalitaManager.Stupne.AntialiasingOverride.x0 },
-				new KvalitaManager.Stupne { aktivniEfekty = new MonoBehaviour[] { oblakaPohyb }, antialiasingOverride = KvalitaManager.Stupne.AntialiasingOverride.x2 },
-				new KvalitaManager.Stupne { aktivniEfekty = new MonoBehaviour[] { oblakaPohyb }, antialiasingOverride = KvalitaManager.Stupne.AntialiasingOverride.x4 },
+				new KvalitaManager.Stupne { aktivniEfekty = new MonoBehaviour[] { oblakaPohyb }, antialiasingOverride = KvalitaManager.Stupne.AntialiasingOverride.x2, aktivniEfektyDesktop = new MonoBehaviour[] { oblakaPohyb }, antialiasingOverrideDesktop = KvalitaManager.Stupne.AntialiasingOverride.x4 },
+				new KvalitaManager.Stupne { aktivniEfekty = new MonoBehaviour[] { oblakaPohyb }, antialiasingOverride = KvalitaManager.Stupne.AntialiasingOverride.x4, aktivniEfektyDesktop = new MonoBehaviour[] { oblakaPohyb }, antialiasingOverrideDesktop = KvalitaManager.Stupne.AntialiasingOverride.x8 },
 			};
 
 			GameObject kvalitaGo = Go("Kvalita", n, true);

@@ -162,6 +162,11 @@ public class SettingsTests
 		Assert.True(oblaka.activeSelf);
 		Assert.True(oblaka.GetComponent<AnimaceTransform>().enabled);
 		TestHost.NoErrors();
+
+		// A desktop build (first level 2) takes the level's desktop effects and antialiasing.
+		TestHost.Start(setup: () => Application.platform = RuntimePlatform.WindowsPlayer);
+		Assert.Equal(8, QualitySettings.antiAliasing);
+		Assert.True(Host.FindActive("Oblaka").GetComponent<AnimaceTransform>().enabled);
 	}
 
 	// J16: no controller removes the highlights and the last input picks key or touch mode; a
@@ -322,6 +327,20 @@ public class SettingsTests
 		Assert.Equal(2, PlayerPrefs.GetInt("grafika"));
 		for (int i = 0; i < 3; i++) Host.Click("Kvalita dolu");
 		Assert.Equal(0, PlayerPrefs.GetInt("grafika"));
+
+		// A quality toggle switched on stores the top level and shows on when it opens again.
+		g.SetActive(false);
+		Toggle toggle = g.AddComponent<Toggle>();
+		KvalitaOvladani kvalitaToggle = g.AddComponent<KvalitaOvladani>();
+		kvalitaToggle.toggleNastaveni = true;
+		kvalitaToggle.kvalitaToggle = toggle;
+		toggle.onValueChanged.AddPersistentListener(kvalitaToggle, "ProvedToggle");
+		g.SetActive(true);
+		toggle.isOn = true;
+		Assert.Equal(2, PlayerPrefs.GetInt("grafika"));
+		g.SetActive(false);
+		g.SetActive(true);
+		Assert.True(toggle.isOn);
 		TestHost.NoErrors();
 	}
 

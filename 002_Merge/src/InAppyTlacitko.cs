@@ -81,6 +81,12 @@ public class InAppyTlacitko : MonoBehaviour
         }
     }
 
+    // Deactivation stops a pending load, so the next enable starts it again.
+    void OnDisable()
+    {
+        popiskyVolany = false;
+    }
+
     /// <summary>
     /// Regaining focus reruns OnEnable, so the restore button is hidden again and labels load if
     /// they have not been requested yet.

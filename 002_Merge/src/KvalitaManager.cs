@@ -73,8 +73,9 @@ public class KvalitaManager : MonoBehaviour
                 }
             }
 
-            // V aktivnim stupni grafiky zapne hlasene efekty
-            foreach (MonoBehaviour efekt in stupne[grafika].aktivniEfekty)
+            // V aktivnim stupni grafiky zapne hlasene efekty, na Desktopu ty desktopove
+            bool desktop = KonfigurujJoystickyNastaveni.MamDesktop();
+            foreach (MonoBehaviour efekt in desktop ? stupne[grafika].aktivniEfektyDesktop : stupne[grafika].aktivniEfekty)
             {
                 if (efekt != null)
                 {
@@ -83,7 +84,7 @@ public class KvalitaManager : MonoBehaviour
             }
 
             // Pokud vynucuji antialiasing
-            NastavAA(stupne[grafika].antialiasingOverride);
+            NastavAA(desktop ? stupne[grafika].antialiasingOverrideDesktop : stupne[grafika].antialiasingOverride);
         }
 
         NastavVRKvalitu();
@@ -94,7 +95,7 @@ public class KvalitaManager : MonoBehaviour
         // VR - kdyz ma VR, navrati renderice na normalni
         if (VR_System.MamVR())
         {
-            if (FindObjectOfType<StereoController>() != null)
+            if (FindObjectOfType<StereoController>() != null && stupne.Length > 0)
             {
                 // Kdyz nemam zadne efekty, jsem nejnizsi kvality a je to VR
                 if (stupne[PlayerPrefs.GetInt("grafika")].aktivniEfekty.Length == 0)

@@ -166,9 +166,8 @@ public class KvalitaOvladani : MonoBehaviour
         {
             muzuNastavit = false;
 
-            // The toggle shows on only for exactly 1, while switching it on stores
-            // pocetStupnuGrafiky, so with any other maximum it shows off after being set on.
-            if (PlayerPrefs.GetInt("grafika") == 1)
+            // The toggle shows on for any level above 0, as switching it on stores pocetStupnuGrafiky.
+            if (PlayerPrefs.GetInt("grafika") > 0)
             {
                 kvalitaToggle.isOn = true;
             }
