@@ -123,9 +123,7 @@ public class MelmeRaManager : MonoBehaviour
 
 		if (MelmeRaNastaveni.zmenaPohledu)
 		{
-			// Two switches in a row end in the starting view. The aim is to reach the view saved
-			// in MelmeRaNastaveni.
-			MelmeRaSDK.instance.SwitchView();
+			// One switch reaches the view saved in MelmeRaNastaveni.
 			MelmeRaSDK.instance.SwitchView();
 		}
 
@@ -205,8 +203,8 @@ public class MelmeRaManager : MonoBehaviour
 		if (deaktivuj.canvas)
 			VR_Nastaveni.instance.canvas.enabled = false;
 
-		// Disabled whatever the deaktivuj.panelManager setting says.
-		FindObjectOfType<PanelManager>().enabled = false;
+		if (deaktivuj.panelManager)
+			FindObjectOfType<PanelManager>().enabled = false;
 
 		if (multiTarget.multiTarget == null)
 			multiTarget.multiTarget = GameObject.Find(multiTarget.jmeno).transform;

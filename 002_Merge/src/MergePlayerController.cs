@@ -52,7 +52,8 @@ public class MergePlayerController : MonoBehaviour {
 		// Only the horizontal parts of the pivot's axes are used, so looking up or down does not
 		// change speed. The sum is not normalized, so a diagonal goes about 1.41 times as fast as
 		// a straight move.
-		moveDirection=new Vector3(CameraControllerPivot.forward.x*ydirection,0,CameraControllerPivot.forward.z*ydirection);
+		// The vertical speed carries over while airborne, so a jump rises and falls over frames.
+		moveDirection=new Vector3(CameraControllerPivot.forward.x*ydirection,character.isGrounded ? 0 : moveDirection.y,CameraControllerPivot.forward.z*ydirection);
 		moveDirection+=new Vector3(CameraControllerPivot.right.x*xdirection,0,CameraControllerPivot.right.z*xdirection);
 
 		Debug.DrawRay(transform.position,CameraControllerPivot.forward,Color.green);
@@ -68,10 +69,9 @@ public class MergePlayerController : MonoBehaviour {
 			}
 		}
 
-		// moveDirection is rebuilt at the top of every Update, so y here holds only this frame's
-		// jump and gravity.
 		moveDirection.y -= gravity * Time.deltaTime;
 			
-		character.Move(moveDirection * Time.deltaTime);
+		// SimpleMove has moved it sideways, so Move takes only the vertical part.
+		character.Move(new Vector3(0, moveDirection.y, 0) * Time.deltaTime);
 	}	
 }
