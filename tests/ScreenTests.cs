@@ -427,6 +427,10 @@ public class ScreenTests
 			Add<GUIJoystickHighlight>(dalsi, h => { h.highlightSoucasnemuObjektu = true; h.cekani = 1; });
 			Ui("Lampa");
 			Add<NastavGameobject>(Go("Vypinac"), n => { n.autoProvadeni = NastavGameobject.AutoProvadeni.Dotykem; n.nastaveni = NastavGameobject.Nastav.Prepni; n.nastavPodleJmena.Add("Lampa"); n.casProvedeni = 0.5f; });
+			Ui("Svetlo");
+			Add<NastavGameobject>(Go("Spinac"), n => { n.autoProvadeni = NastavGameobject.AutoProvadeni.OnEnable; n.nastaveni = NastavGameobject.Nastav.Prepni; n.nastavPodleJmena.Add("Svetlo"); });
+			GameObject zarovka = Ui("Zarovka");
+			Add<NastavGameobject>(Go("Zhasnuti"), n => { n.autoProvadeni = NastavGameobject.AutoProvadeni.OnDisable; n.nastaveni = NastavGameobject.Nastav.Deaktivuj; n.nastavGameObject.Add(zarovka); n.casProvedeni = 0.5f; });
 			Go("Vrak").tag = "Enemy";
 			Add<NastavGameobject>(Go("Uklid"), n => { n.autoProvadeni = NastavGameobject.AutoProvadeni.Start; n.nastaveni = NastavGameobject.Nastav.Destroy; n.nastavPodleTagu.Add("Enemy"); });
 			stin = Go("Stin panelu");
@@ -475,6 +479,12 @@ public class ScreenTests
 		Assert.True(On("Lampa"));
 		Host.Seconds(0.5f);
 		Assert.False(On("Lampa"));
+		GameObject spinac = Host.FindActive("Spinac");
+		for (int i = 0; i < 2; i++) { spinac.SetActive(false); spinac.SetActive(true); }
+		Assert.False(On("Svetlo"));
+		Host.FindActive("Zhasnuti").SetActive(false);
+		Host.Seconds(0.6f);
+		Assert.False(On("Zarovka"));
 		Key(KeyCode.R);
 		Assert.Equal(new[] { cubemap }, kamera.renderedCubemaps);
 		Host.Click("Port tlacitko");

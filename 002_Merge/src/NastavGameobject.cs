@@ -57,8 +57,6 @@ public class NastavGameobject : MonoBehaviour
         /// Pokud nastavGameObject je prazny, soucasne naplni
         if (nastavGameObject.Count + nastavPodleJmena.Count + nastavPodleTagu.Count == 0)
         {
-            // The found objects are appended, never cleared, so calling Proved again adds the same
-            // objects once more; Prepni then flips a duplicate twice and leaves it as it was.
             nastavGameObject.Add(this.gameObject);
         }
         else
@@ -70,8 +68,9 @@ public class NastavGameobject : MonoBehaviour
                 {
                     // GameObject.Find sees only active objects, so a name whose object is inactive
                     // adds nothing and no error is raised.
+                    // An object found again is not added twice, so Prepni flips it once per call.
                     GameObject nalezenyGO = GameObject.Find(hledaneJmeno);
-                    if (nalezenyGO != null)
+                    if (nalezenyGO != null && !nastavGameObject.Contains(nalezenyGO))
                     {
                         nastavGameObject.Add(nalezenyGO);
                     }
@@ -86,7 +85,7 @@ public class NastavGameobject : MonoBehaviour
                     // FindWithTag returns one object per tag, so only one of several objects
                     // sharing a tag is affected.
                     GameObject nalezenyGO = GameObject.FindWithTag(hledanyTag);
-                    if (nalezenyGO != null)
+                    if (nalezenyGO != null && !nastavGameObject.Contains(nalezenyGO))
                     {
                         nastavGameObject.Add(nalezenyGO);
                     }
@@ -95,7 +94,8 @@ public class NastavGameobject : MonoBehaviour
         }
 
 
-        if (casProvedeni > 0)
+        // An inactive object (the OnDisable mode) runs no coroutine, so it acts at once.
+        if (casProvedeni > 0 && gameObject.activeInHierarchy)
         {
             // Started by name so that OnDestroy can stop it with the same string.
             StartCoroutine("NastavStavCekej");
