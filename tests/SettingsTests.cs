@@ -50,7 +50,7 @@ public class SettingsTests
 	}
 
 	// J13: the cockpit toggle puts the camera at the aircraft's camera point; the gyro toggle turns
-	// tilt steering on from the next start.
+	// tilt steering on at once and from the next start.
 	[Fact]
 	public void CockpitAndGyroTogglesTakeEffect()
 	{
@@ -58,6 +58,7 @@ public class SettingsTests
 		Settings();
 		Host.Click("Kabina");
 		Host.Click("Gyro");
+		Assert.True(TestHost.Find<OvladaniGyro>().aktivni);
 		Assert.Equal(1, PlayerPrefs.GetInt("kameraKabina"));
 		TestHost.Restart(data);
 		Assert.True(TestHost.Find<OvladaniGyro>().aktivni);

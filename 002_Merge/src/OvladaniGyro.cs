@@ -41,6 +41,7 @@ public class OvladaniGyro : MonoBehaviour {
     public void Aktivace(bool stav) {
         // Without gyro support, aktivni is forced off so Update does nothing.
         if (OvladaniGyroSystem.podporovano) {
+            aktivni = stav;
             if (stav == true) {
                 NastavGyroOffset();
                 orientaceLerp = OrientaceNaklonem();
