@@ -36,7 +36,8 @@ public class PlatformyManager : MonoBehaviour {
         }
 
         // Nastaveni pro TV platformu
-        if (Application.platform == RuntimePlatform.tvOS || JeToAndroidTV() || debugVynutTV) {
+        // The Java bridge exists only on Android, so the Android TV test runs only there.
+        if (Application.platform == RuntimePlatform.tvOS || (Application.platform == RuntimePlatform.Android && JeToAndroidTV()) || debugVynutTV) {
             _TV = true;
 
             // Nastaveni je vynucene
@@ -87,6 +88,7 @@ public class PlatformyManager : MonoBehaviour {
 
         AndroidJavaClass configClass = new AndroidJavaClass("android.content.res.Configuration");
         int tvInt = configClass.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
+        unityPlayerClass.Dispose(); activity.Dispose(); contextClass.Dispose(); uiModeService.Dispose(); uiMode.Dispose(); configClass.Dispose();
 
         if (tvInt == modeValInt)
         {
