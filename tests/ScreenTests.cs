@@ -412,7 +412,7 @@ public class ScreenTests
 	{
 		TestHost.Start();
 		GameObject zpet = null, dalsi = null, stin = null, panel = null;
-		AudioSource zvuk = null, nahodny = null;
+		AudioSource zvuk = null, nahodny = null, zpozdeny = null;
 		Renderer auto = null, blok = null, port = null;
 		RawImage obrazek = null;
 		Material sdileny = new Material((Shader)null), barevny = new Material((Shader)null), cihly = new Material((Shader)null);
@@ -438,6 +438,8 @@ public class ScreenTests
 			Add<SynchronizujGameobject>(panel, z => { z.opacneChovani = true; z.objekt = new[] { stin }; });
 			zvuk = Add<AudioSource>(Go("Zvuk"));
 			Add<Zvuk>(zvuk.gameObject, z => { z.autoProvadeni = Zvuk.AutoProvadeni.Start; z.zvuk = new[] { Clip("Klik", 0.2f) }; z.audioSource = zvuk; });
+			zpozdeny = Add<AudioSource>(Go("Zpozdeny"));
+			Add<Zvuk>(zpozdeny.gameObject, z => { z.autoProvadeni = Zvuk.AutoProvadeni.Start; z.typZvuku = Zvuk.TypZvuku.Normalni; z.zpozdeniNormalni = 1; z.zvuk = new[] { Clip("Gong", 2) }; z.audioSource = zpozdeny; });
 			nahodny = Add<AudioSource>(Go("Nahodny"));
 			Add<PrehrejNahodnyZvuk>(nahodny.gameObject, z => { z.autoProvadeni = PrehrejNahodnyZvuk.AutoProvadeni.Awake; z.zvuk = new[] { Clip("Vitr", 2) }; z.audioSource = nahodny; });
 			auto = Add<MeshRenderer>(Go("Auto"), r => r.sharedMaterial = sdileny);
@@ -474,6 +476,7 @@ public class ScreenTests
 		Time.timeScale = 1;
 		Host.Seconds(1.1f);
 		Assert.Equal("Dalsi", Selected);
+		Assert.True(zpozdeny.isPlaying && zpozdeny.time > 0);
 
 		Tap();
 		Assert.True(On("Lampa"));

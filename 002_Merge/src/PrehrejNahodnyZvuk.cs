@@ -16,7 +16,7 @@ public class PrehrejNahodnyZvuk : MonoBehaviour {
     [Header("Normalni")]
     [Tooltip("Za jak dlouho se ma prehrat, jenom u klasickeho prehrani")]
     [Range(0, 4)]
-    public ulong zpozdeni;
+    public float zpozdeni;
 
     [Header("Komponenty")]
     public AudioSource audioSource;
@@ -33,8 +33,7 @@ public class PrehrejNahodnyZvuk : MonoBehaviour {
             audioSource.PlayOneShot(zvukProved, hlasitostOneShot);
         } else {
             audioSource.clip = zvukProved;
-            // The ulong overload of Play takes its delay in samples, not seconds.
-            audioSource.Play(zpozdeni);
+            audioSource.PlayDelayed(zpozdeni);
         }
     }
 

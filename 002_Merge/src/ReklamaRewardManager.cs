@@ -264,6 +264,12 @@ public class ReklamaRewardManager : MonoBehaviour
         reklamaManager = GetComponent<ReklamaManager>();
     }
 
+    // The first scene gets no level load, so its networks are chosen at the start.
+    void Start()
+    {
+        OnLevelWasLoaded();
+    }
+
     private void OnLevelWasLoaded()
     {
         if (VR_System.MamVR() == true)

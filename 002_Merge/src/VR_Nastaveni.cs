@@ -245,7 +245,8 @@ public class VR_Nastaveni : MonoBehaviour
             indexAktivni++;
         }
 
-        return indexAktivni;
+        // A type that no entry lists takes the first entry, so the scene still gets a rig.
+        return nalezenoVR ? indexAktivni : 0;
     }
 
     /*Nastavi se pri spusteni scény*/

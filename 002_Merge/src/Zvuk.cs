@@ -12,7 +12,7 @@ public class Zvuk : MonoBehaviour {
     [Header ("Normalni")]
     [Tooltip ("Za jak dlouho se ma prehrat, jenom u klasickeho prehrani")]
     [Range (0f, 4f)]
-    public ulong zpozdeniNormalni;
+    public float zpozdeniNormalni;
     [Header ("Komponenty")]
     public AudioSource audioSource;
     [Header ("Play One Shot")]
@@ -26,8 +26,7 @@ public class Zvuk : MonoBehaviour {
             audioSource.PlayOneShot (_zvuk, Random.Range (hlasitostOneShot.x, hlasitostOneShot.y));
         } else {
             audioSource.clip = _zvuk;
-            // The ulong delay counts samples, not seconds.
-            audioSource.Play (zpozdeniNormalni);
+            audioSource.PlayDelayed (zpozdeniNormalni);
         }
     }
 

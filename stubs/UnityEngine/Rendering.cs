@@ -151,6 +151,7 @@ namespace UnityEngine
 		public float time { get { return clip == null || endsAt < 0 ? 0 : Mathf.Max(0, clip.length - (endsAt - Time.unscaledTime)); } }
 		public void Play() { if (clip == null) return; endsAt = Time.unscaledTime + clip.length; played.Add(clip.name); }
 		public void Play(ulong delay) { Play(); }
+		public void PlayDelayed(float delay) { Play(); if (endsAt >= 0) endsAt += delay; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) played.Add(c.name); }
 		public void Stop() { endsAt = -1; }
