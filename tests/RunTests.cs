@@ -42,6 +42,15 @@ public class RunTests
 		Assert.True(e.transform.position.x > x + 1);
 		Assert.True(int.Parse(Text("Vzdalenost")) > 0);
 		Assert.True(Object.FindObjectsOfType<Blok>().Max(b => b.transform.position.z) > e.transform.position.z + 40);
+		// The keys' sensitivity multiplier scales the input, and released keys return to the centre.
+		OvladaniJoystickKlavesy klavesy = TestHost.Find<OvladaniJoystickKlavesy>();
+		klavesy.vysledekNasobic = 2;
+		Input.SetAxis("Horizontal", -1);
+		Host.Seconds(1);
+		Assert.InRange(klavesy.vysledekJoysticku.x, -2, -1.9f);
+		Input.SetAxis("Horizontal", 0);
+		Host.Seconds(2);
+		Assert.Equal(0, klavesy.vysledekJoysticku.x);
 
 		Host.RunUntil(() => e.konecHry, 60);
 		Assert.True(e.konecHry);

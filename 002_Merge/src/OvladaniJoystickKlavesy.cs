@@ -54,11 +54,10 @@ public class OvladaniJoystickKlavesy : MonoBehaviour {
     void NastaveniHodnotJoysticku() {
         if (nastavJoystick) {
             // Moves about 16/60 ≈ 0.27 of the gap per frame at speed 16 and 60 fps.
-            // vysledekNasobic rescales the value every frame, so values other than 1 do not settle
-            // on the raw input.
-            vysledekJoysticku = Vector2.Lerp(vysledekJoysticku, hledanyVysledekJoysticku, Time.deltaTime * ovladaniJoystick.vysledekJoystickuRychlost) * vysledekNasobic;
+            // vysledekNasobic scales the input, so the value settles on input * vysledekNasobic.
+            vysledekJoysticku = Vector2.Lerp(vysledekJoysticku, hledanyVysledekJoysticku * vysledekNasobic, Time.deltaTime * ovladaniJoystick.vysledekJoystickuRychlost);
         } else if (vratJoystick) {
-            vysledekJoysticku = Vector2.Lerp(vysledekJoysticku, Vector2.zero, Time.deltaTime * ovladaniJoystick.vysledekJoystickuRychlostVraceni) * vysledekNasobic;
+            vysledekJoysticku = Vector2.Lerp(vysledekJoysticku, Vector2.zero, Time.deltaTime * ovladaniJoystick.vysledekJoystickuRychlostVraceni);
             // Snaps to exact zero below 0.001 so the decay ends and updates stop until new input.
             if (vysledekJoysticku.magnitude < 0.001f) {
                 vratJoystick = false;
