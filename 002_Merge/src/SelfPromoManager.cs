@@ -285,15 +285,15 @@ public class SelfPromoManager : MonoBehaviour
 
 	IEnumerator ZobrazPanelIkonek()
 	{
-        // Only one half-second wait is made. If the list never arrived, pocetPolozek stays 0 and
-        // no icons are created.
-        if (!dataNactena)
+        // Waits in half seconds until the list has arrived, so the icons are built from it.
+        while (!dataNactena)
         {
             yield return new WaitForSeconds(0.5f);
         }
 		for (int i = 0; i < pocetPolozek; i++) 
 		{
-			StartCoroutine (VytvorIkonku (i));
+			// Started by name, so ProvedZpet can stop the pending downloads.
+			StartCoroutine ("VytvorIkonku", i);
 		}
 		// Stopping first keeps only one sizing pass running.
 		StopCoroutine ("NastavSpravneVelikost");
@@ -408,6 +408,7 @@ public class SelfPromoManager : MonoBehaviour
 				Destroy (ikonka.gameObject);
 			}
 			ikonky.Clear ();
+			pocetZobrazenychPolozek = 0;
 		}
 		textLoading.text = string.Empty;
 		textLoading.gameObject.SetActive (false);
