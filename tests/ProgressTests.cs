@@ -119,6 +119,14 @@ public class ProgressTests
 		TestHost.Restart(data);
 		Assert.True(SkoreManager.prihlasen);
 		Assert.Equal(1, PlayGamesPlatform.AuthenticateCalls);
+
+		// On an iPhone the board opens under the iPhone id that the scores go to.
+		TestHost.Restart(data, setup: () => Application.platform = RuntimePlatform.IPhonePlayer);
+		TestHost.Find<SkoreManager>().nejlepsiSkore[0].idTabulkyIphone = "highscore iphone";
+		Crash(Play(), 60);
+		Assert.True(Host.Click("Zebricek konec"));
+		Host.Frame();
+		Assert.Contains("leaderboard:highscore iphone", PlayGamesPlatform.ShownUI);
 		TestHost.NoErrors();
 	}
 

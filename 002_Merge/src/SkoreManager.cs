@@ -244,6 +244,7 @@ public class SkoreManager : MonoBehaviour
         }
 
         muzuDalsiTabulku = true;
+        chybaPoslani = false;
         for(int i = 0;i<nejlepsiSkore.Length;i++)
         {
             while(muzuDalsiTabulku == false)
@@ -317,6 +318,7 @@ public class SkoreManager : MonoBehaviour
                                 {
                                     // A failure still moves on to the next table. The trigger
                                     // stays 1, so everything is retried on the next upload.
+                                    chybaPoslani = true;
                                     muzuDalsiTabulku = true;
                                     print("SM: Chyba, skore nebylo poslano");
                                 }
@@ -338,11 +340,13 @@ public class SkoreManager : MonoBehaviour
         }
     }
 
+    bool chybaPoslani;
+
     void SkoreUspesnePoslano(float hodnota, int jakaTabulka)
     {
-        // The trigger is cleared only when the last table succeeds. If the last table is skipped
-        // or fails, it stays set.
-        if (jakaTabulka == nejlepsiSkore.Length - 1)
+        // The trigger is cleared only when the last table succeeds and no earlier one failed. If
+        // the last table is skipped or any fails, it stays set.
+        if (jakaTabulka == nejlepsiSkore.Length - 1 && !chybaPoslani)
         {
             PlayerPrefs.SetInt(spoustecPoslani, 0);
         }
@@ -401,7 +405,8 @@ public class SkoreManager : MonoBehaviour
             switch (typTabulky)
             {
                 case "skore":
-                    ((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI(nejlepsiSkore[indexTabulky].idTabulkyAndroid);
+                    bool iphone = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.tvOS;
+                    ((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI(iphone ? nejlepsiSkore[indexTabulky].idTabulkyIphone : nejlepsiSkore[indexTabulky].idTabulkyAndroid);
                     break;
                 case "skoreVsechna":
                     Social.ShowLeaderboardUI();
