@@ -116,10 +116,12 @@ public class AdsTests
 		Assert.Equal(0, EncryptedPlayerPrefs.GetInt("litatko_Raketa"));
 		Host.Seconds(2.2f);
 		Assert.DoesNotContain("LOADING", Host.Screen());
+		TestHost.Find<VirtualSky_moje>().NavratDoHry(); // an error callback after the end
 		Host.Seconds(1.5f);
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("litatko_Raketa"));
 		Assert.Equal(1, menuLoads);
+		TestHost.NoErrors();
 
 		// The next ad is an interstitial, on the third counted load: it comes back once, with no reward.
 		Host.Seconds(2.5f);

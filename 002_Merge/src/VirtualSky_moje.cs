@@ -50,10 +50,11 @@ public class VirtualSky_moje : MonoBehaviour
         // Cancels the 40 second fallback; it works only because ZalozniNavrat was started by name.
         StopCoroutine("ZalozniNavrat");
         // An empty puvodniScena means no ad scene is active, so repeated end or error callbacks
-        // reload nothing.
+        // reload nothing; one that comes during the wait restarts it, so the scene loads once.
         if (puvodniScena != string.Empty)
         {
-            StartCoroutine(NavratDoHryCekej());
+            StopCoroutine("NavratDoHryCekej");
+            StartCoroutine("NavratDoHryCekej");
         }
         else
         {
