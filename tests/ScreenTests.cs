@@ -393,6 +393,9 @@ public class ScreenTests
 		Assert.Equal(6, Host.FindActive("Kamera VR").transform.position.x, 2);
 
 		Assert.Equal("A", cil.text);
+		GameObject kopie = Host.FindActive("Kopie");
+		kopie.SetActive(false);
+		kopie.SetActive(true);
 		zdroj.text = "B";
 		Host.Frame();
 		Assert.Equal("B", cil.text);

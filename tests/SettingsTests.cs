@@ -214,8 +214,7 @@ public class SettingsTests
 		Assert.Equal(posunuto + 1, PlayerPrefs.GetInt("posunuto"));
 
 		PlayerPrefs.SetInt("Tutorial ovladac_tutorial", 1);
-		TestHost.Find<PanelManager>().ZobrazPanel("Konec hry");
-		Host.Frame();
+		foreach (string panel in new[] { "Konec hry", "Hlavni Panel", "Konec hry" }) { TestHost.Find<PanelManager>().ZobrazPanel(panel); Host.Frame(); }
 		Input.SetKey(KeyCode.Space, true);
 		Host.Frame();
 		Input.SetKey(KeyCode.Space, false);

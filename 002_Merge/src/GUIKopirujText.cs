@@ -30,8 +30,6 @@ public class GUIKopirujText : MonoBehaviour {
     {
         if (aktualizaceTextu == AktualizaceTextu.Awake)
             Proved();
-        else if (aktualizaceTextu == AktualizaceTextu.Update)
-            StartCoroutine("MujUpdate");
     }
 
     void Start()
@@ -44,6 +42,9 @@ public class GUIKopirujText : MonoBehaviour {
     {
         if (aktualizaceTextu == AktualizaceTextu.OnEnable)
             Proved();
+        // Started on each enable, as a deactivation stops it.
+        else if (aktualizaceTextu == AktualizaceTextu.Update)
+            StartCoroutine("MujUpdate");
     }
 
     IEnumerator MujUpdate()

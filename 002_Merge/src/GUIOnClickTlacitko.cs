@@ -24,10 +24,9 @@ public class GUIOnClickTlacitko : MonoBehaviour {
 	
 //--------------------------------------------------------------------------
 
-	void Awake()
+	void OnEnable()
 	{
-		// The loop starts only in Awake, so changing volejKlavesou later has no effect; it stops
-		// when the object is disabled.
+		// The loop starts on each enable, as it stops when the object is disabled.
 		if(volejKlavesou)
 			StartCoroutine(Tlacitko());
 	}
