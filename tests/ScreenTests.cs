@@ -211,8 +211,10 @@ public class ScreenTests
 		Input.joystickNames = new[] { "Gamepad" };
 		SceneManager.LoadScene("Menu");
 		Host.Frames(3);
+		TestHost.Find<TutorialManager>().desktop.SetActive(true); // as a scene may leave it on
 		Click("Play");
 		Assert.True(On("Tutorial ovladac"));
+		Assert.False(On("Tutorial desktop"));
 		Host.Seconds(4.1f);
 		Assert.Equal("Ingame", Shown());
 
@@ -220,6 +222,15 @@ public class ScreenTests
 		Host.Click("Play");
 		Host.Seconds(1);
 		Assert.Equal("Ingame", Shown());
+
+		// A TutorialSpust zone shows the seen tutorial again once the aircraft has stayed in it.
+		GameObject zona = Go("Zona tutorialu");
+		zona.transform.position = Engine.soucasneLitatko.transform.position;
+		Add<BoxCollider>(zona, b => { b.isTrigger = true; b.size = new Vector3(50, 50, 1000); });
+		Add<TutorialSpust>(zona, t => { t.tutorialManager = TestHost.Find<TutorialManager>(); t.cekani = 1; });
+		Host.Seconds(1.2f);
+		Assert.Equal("Tutorial", Shown());
+		Assert.True(On("Tutorial mobil"));
 		TestHost.NoErrors();
 	}
 

@@ -28,6 +28,7 @@ public class TutorialManager : MonoBehaviour {
     [Range(1,10)]
     public float vypnutiCas = 4;
     float pocitaniCasuVypnuti;
+    bool vynutZobrazeni;
 
     public void OpustTutorial() {
         if (vypnutiAutomaticky) {
@@ -42,6 +43,15 @@ public class TutorialManager : MonoBehaviour {
         SpustTutorial(0);
     }
 
+    /// <summary>
+    /// vynutZobrazeni shows the tutorial even when it was seen before.
+    /// </summary>
+    public void SpustTutorial(float casZobrazeni, bool vynutZobrazeni) {
+        this.vynutZobrazeni = vynutZobrazeni;
+        SpustTutorial(casZobrazeni);
+        this.vynutZobrazeni = false;
+    }
+
     public void SpustTutorial(float casZobrazeni) {
         this.casZobrazeni = casZobrazeni;
         //Deaktivace
@@ -49,6 +59,7 @@ public class TutorialManager : MonoBehaviour {
         if (syvoNo != null) syvoNo.SetActive(false);
         if (ovladac != null) ovladac.SetActive(false);
         if (mobil != null) mobil.SetActive(false);
+        if (desktop != null) desktop.SetActive(false);
         //Scenare tutorialu
         if (VR_System.MamVR(VR_System.VR.SyvoNo) && syvoNo != null) {
             NastavTutorial(syvoNo);
@@ -71,7 +82,7 @@ public class TutorialManager : MonoBehaviour {
         debugZobraz = false;
         // The seen flag is keyed by the GameObject name. Two tutorials with the same name share
         // one flag. A missing key reads 0, so the tutorial is shown.
-        if (PlayerPrefs.GetInt(tutorial.name.ToString() + "_tutorial") == 0 || debugZobraz) {
+        if (PlayerPrefs.GetInt(tutorial.name.ToString() + "_tutorial") == 0 || debugZobraz || vynutZobrazeni) {
             panelManager.ZobrazPanel(panelTutorial, casZobrazeni);
             tutorial.SetActive(true);
             PlayerPrefs.SetInt(tutorial.name.ToString() + "_tutorial", 1);
