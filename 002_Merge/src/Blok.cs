@@ -44,7 +44,7 @@ public class Blok : MonoBehaviour
             // The integer Random.Range excludes 4, so this gives 0, 90, 180 or 270 degrees.
             int cislo = Random.Range(0, 4) * 90;
 
-            Vector3 custom = new Vector3(blokPozice.rotation.x, blokPozice.rotation.y, cislo);
+            Vector3 custom = new Vector3(0, 0, cislo);
 
             Quaternion vystup = blokPozice.rotation * Quaternion.Euler(custom);
 

@@ -151,9 +151,8 @@ public class HudbaOvladani : MonoBehaviour
     {
         if (textHlasitost != null)
         {
-            // Truncates, e.g. 0.57 times 100 gives "57%"; with step 0.1 a float sum like 0.7 may
-            // show as 69.
-            textHlasitost.text = ((int)(PlayerPrefs.GetFloat("hudbaHlasitost") * textHlasitostNasobic)).ToString() + textHlasitostPostfix;
+            // Rounds, e.g. 0.57 times 100 gives "57%", and a float sum like 0.7 from step 0.1 shows 70.
+            textHlasitost.text = Mathf.RoundToInt(PlayerPrefs.GetFloat("hudbaHlasitost") * textHlasitostNasobic).ToString() + textHlasitostPostfix;
         }
     }
 
@@ -170,6 +169,8 @@ public class HudbaOvladani : MonoBehaviour
         PlayerPrefs.SetFloat("hudbaHlasitost", hlasitostZvuku);
         NastavHlasitostText();
 
+        // As with the slider, the pref is kept even when no HudbaManager exists.
+        if (hudbaManager == null) return;
         if (hlasitostZvuku == 0)
         {
             hudbaManager.ZastavHudbu();

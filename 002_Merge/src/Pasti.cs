@@ -48,6 +48,7 @@ public class Pasti : MonoBehaviour {
 		// Upper bound is exclusive, so this picks 0 to 5, one value per case below; case 3 sets
 		// both joystick flips.
 		int nah = Random.Range (0, 6);
+		if (Application.isEditor && debugVynutPast > 0) nah = debugVynutPast - 1;
 
 		switch (nah) { // Aktivace pasti
 		case (0):

@@ -14,18 +14,19 @@ public class SelfPromoOznameni : MonoBehaviour {
 	// --- Private
 
 	private RectTransform rt;
+	private float startX;
 
 
 	// --- Metody
 
 	private void Start() {
 		rt = GetComponent<RectTransform>();
+		startX = rt.localPosition.x;
 	}
 
 	private void Update() {
 		float animace = Mathf.Sin(Time.time * rychlostAnimace) * rozsahAnimace;
-		// The sine term is added to the current x every frame, so offsets pile up instead of
-		// swinging about a fixed point.
-		rt.localPosition = new Vector3(rt.localPosition.x + animace, rt.localPosition.y, rt.localPosition.z);
+		// The sine term swings x about its start.
+		rt.localPosition = new Vector3(startX + animace, rt.localPosition.y, rt.localPosition.z);
 	}
 }

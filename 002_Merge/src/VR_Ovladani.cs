@@ -83,6 +83,7 @@ public class VR_Ovladani : MonoBehaviour
                         break;
                     yield return 0;
                 }
+                canvasVarovani.SetActive(false);
             }
             yield return 0;
         }
