@@ -80,38 +80,39 @@ namespace MelmeRa
             MelmeRaUtility.SetFloat("cubeScaleFactor", NorvaRen.instance.cubeScaleFactor);
         }
 
+        // Each value is replaced together with its tags, so the same number elsewhere is kept.
         string ScaleFactorTheXML(string XMLData)
         {
             string StartTag = "size=\"";
             string EndTag = "\"/>";
             string strExtract = ExtractString(XMLData, StartTag, EndTag);
-            XMLData = XMLData.Replace(strExtract, NorvaRen.instance.cubeScaleFactor.ToString(CultureInfo.InvariantCulture) + " " + NorvaRen.instance.cubeScaleFactor.ToString(CultureInfo.InvariantCulture));
+            XMLData = XMLData.Replace(StartTag + strExtract + EndTag, StartTag + NorvaRen.instance.cubeScaleFactor.ToString(CultureInfo.InvariantCulture) + " " + NorvaRen.instance.cubeScaleFactor.ToString(CultureInfo.InvariantCulture) + EndTag);
 
             string scaleFactor = (NorvaRen.instance.cubeScaleFactor / 2.0f).ToString(CultureInfo.InvariantCulture);
             StartTag = "Left\" translation=\"-";
             EndTag = " 0 0\" rotation";
             strExtract = ExtractString(XMLData, StartTag, EndTag);
-            XMLData = XMLData.Replace(strExtract, scaleFactor);
+            XMLData = XMLData.Replace(StartTag + strExtract + EndTag, StartTag + scaleFactor + EndTag);
             StartTag = "Right\" translation=\"";
             EndTag = " 0 0\" rotation";
             strExtract = ExtractString(XMLData, StartTag, EndTag);
-            XMLData = XMLData.Replace(strExtract, scaleFactor);
+            XMLData = XMLData.Replace(StartTag + strExtract + EndTag, StartTag + scaleFactor + EndTag);
             StartTag = "Front\" translation=\"0 0 ";
             EndTag = "\" rotation";
             strExtract = ExtractString(XMLData, StartTag, EndTag);
-            XMLData = XMLData.Replace(strExtract, scaleFactor);
+            XMLData = XMLData.Replace(StartTag + strExtract + EndTag, StartTag + scaleFactor + EndTag);
             StartTag = "Back\" translation=\"0 0 -";
             EndTag = "\" rotation";
             strExtract = ExtractString(XMLData, StartTag, EndTag);
-            XMLData = XMLData.Replace(strExtract, scaleFactor);
+            XMLData = XMLData.Replace(StartTag + strExtract + EndTag, StartTag + scaleFactor + EndTag);
             StartTag = "Top\" translation=\"0 ";
             EndTag = " 0\" rotation";
             strExtract = ExtractString(XMLData, StartTag, EndTag);
-            XMLData = XMLData.Replace(strExtract, scaleFactor);
+            XMLData = XMLData.Replace(StartTag + strExtract + EndTag, StartTag + scaleFactor + EndTag);
             StartTag = "Bottom\" translation=\"0 -";
             EndTag = " 0\" rotation";
             strExtract = ExtractString(XMLData, StartTag, EndTag);
-            XMLData = XMLData.Replace(strExtract, scaleFactor);
+            XMLData = XMLData.Replace(StartTag + strExtract + EndTag, StartTag + scaleFactor + EndTag);
 
             return XMLData;
         }
@@ -176,6 +177,7 @@ namespace MelmeRa
                 if (debug) Debug.LogError("mywww.error - " + mywww.error);
                 Invoke("StartCheckUpdate", 300);
             }
+            mywww.Dispose();
         }
 
         void StartUpdateFiles()
