@@ -236,6 +236,11 @@ namespace MelmeRa
 							{
 								File.WriteAllBytes (Application.persistentDataPath + PATH_HeadsetConfFile + strArray[i] + ".conf", confDownload.bytes);
 							}
+							else if (File.Exists (Application.persistentDataPath + PATH_HeadsetConfFile + strArray[i] + ".conf"))
+							{
+								// The headset has no configuration any more, so it is no longer supported.
+								File.Delete (Application.persistentDataPath + PATH_HeadsetConfFile + strArray[i] + ".conf");
+							}
 							
 							File.WriteAllBytes (Application.persistentDataPath + PATH_HeadsetThumbFile + strArray[i] + ".thumb", thumbDownload.bytes);
 							thumbDownload.Dispose ();
@@ -246,6 +251,7 @@ namespace MelmeRa
 						{
 							if (debug)
 								Debug.LogError ("error - Download MelmeRa.dat Server Error");
+							thumbDownload.Dispose ();
 							confDownload.Dispose ();
 							Invoke ("StartUpdateFiles", 120f);
 							yield break;
@@ -258,6 +264,7 @@ namespace MelmeRa
 				
 				if (debug)
 					Debug.Log ("Done All File Download");
+				mywww.Dispose ();
 				currVersion = newVersion;
 				SetString ("MergeHeadsetVersion", newVersion);
 				LoadHeadsets ();
@@ -351,9 +358,14 @@ namespace MelmeRa
 						&& Mathf.Abs (cData.deviceScreen.y - Screen.height) <= pixelRange
 						&& Mathf.Abs (cData.deviceScreen.z - Screen.dpi) <= dpiRange)
 					{
-						cData.deviceScreen = new Vector3(Mathf.Abs (cData.deviceScreen.x - Screen.width), Mathf.Abs(cData.deviceScreen.y - Screen.height),
+						// A copy holds the difference, so the conf returned keeps its real screen.
+						HeadsetsConfigurationData difference = new HeadsetsConfigurationData ();
+						difference.size = cData.size;
+						difference.positions = cData.positions;
+						difference.distortionCoefficients = cData.distortionCoefficients;
+						difference.deviceScreen = new Vector3(Mathf.Abs (cData.deviceScreen.x - Screen.width), Mathf.Abs(cData.deviceScreen.y - Screen.height),
 						                                 Mathf.Abs(cData.deviceScreen.z - Screen.dpi));
-						listData.Add (cData);
+						listData.Add (difference);
 					}
 				}
 				
