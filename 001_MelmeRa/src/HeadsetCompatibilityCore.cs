@@ -327,9 +327,9 @@ namespace MelmeRa
 			
 			if (File.Exists (Application.persistentDataPath + PATH_HeadsetConfFile + name + ".conf"))
 			{
-				string retunText = File.ReadAllText (Application.persistentDataPath + PATH_HeadsetConfFile + name + ".conf");
+				string confText = File.ReadAllText (Application.persistentDataPath + PATH_HeadsetConfFile + name + ".conf");
 				
-				HeadsetsConfigurationDataList dataListTemp = JsonUtility.FromJson<HeadsetsConfigurationDataList> (retunText);
+				HeadsetsConfigurationDataList dataListTemp = JsonUtility.FromJson<HeadsetsConfigurationDataList> (confText);
 				
 				return WhichToUse (dataListTemp);
 				
@@ -406,7 +406,7 @@ namespace MelmeRa
 			
 			HeadsetsConfigurationData returnData = new HeadsetsConfigurationData ();
 			returnData.deviceScreen = new Vector3 (5000, 5000, 5000);
-			bool flag = false;
+			bool found = false;
 			foreach (HeadsetsConfigurationData hData in listData)
 			{
 				
@@ -414,12 +414,12 @@ namespace MelmeRa
 				if (hData.deviceScreen.x <= returnData.deviceScreen.x && hData.deviceScreen.y <= returnData.deviceScreen.y && hData.deviceScreen.z <= returnData.deviceScreen.z)
 				{
 					returnData = hData;
-					flag = true;
+					found = true;
 				}
 				
 				
 			}
-			if (flag == true)
+			if (found)
 			{
 				foreach (HeadsetsConfigurationData cData in dataListTemp.headsetList)
 				{
