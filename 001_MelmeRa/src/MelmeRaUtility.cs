@@ -106,8 +106,7 @@ namespace MelmeRa
 			float w = pixelResolution.x / dpi.x * INCH_TO_CM;   // width in cm
 			float h = pixelResolution.y / dpi.y * INCH_TO_CM;   // height in cm
 			float d = Mathf.Sqrt(w*w + h*h);  
-			Vector3 screenSize;
-			screenSize = Vector3.zero;
+			Vector3 screenSize = Vector3.zero;
 			if (w >= h) {
 				screenSize.x = w;
 				screenSize.y = h;
@@ -228,9 +227,9 @@ namespace MelmeRa
 			if(File.Exists (Application.persistentDataPath+PATH_MergePrefs+key))
 			{
 				string temp =  File.ReadAllText(Application.persistentDataPath+PATH_MergePrefs+key);
-				float returnInt = 0;
-				float.TryParse(temp,out returnInt);
-				return returnInt;
+				float returnFloat = 0;
+				float.TryParse(temp,out returnFloat);
+				return returnFloat;
 			}
 			else
 				return 0;
