@@ -71,7 +71,7 @@ namespace MelmeRa
         IEnumerator UpdateScale()
         {
             string content = File.ReadAllText(Application.persistentDataPath + PATH_MultiFile + "MelmeRa.xml");
-            while(UnityEngine.Camera.main == null)
+            while(Camera.main == null)
             {
                 yield return null;
             }
@@ -195,8 +195,7 @@ namespace MelmeRa
         IEnumerator UpdateFiles()
         {
             if (debug) Debug.Log("Start File Update");
-            WWW mywww;
-            mywww = new WWW(URL_Com + "?action=file&arg=MelmeRa.xml");
+            WWW mywww = new WWW(URL_Com + "?action=file&arg=MelmeRa.xml");
             yield return mywww;
             if (!string.IsNullOrEmpty(mywww.error))
             {
@@ -206,8 +205,7 @@ namespace MelmeRa
             }
             else
             {
-                WWW mywwwD;
-                mywwwD = new WWW(URL_Com + "?action=file&arg=MelmeRa.dat");
+                WWW mywwwD = new WWW(URL_Com + "?action=file&arg=MelmeRa.dat");
                 yield return mywwwD;
                 if (!string.IsNullOrEmpty(mywwwD.error))
                 {

@@ -194,9 +194,6 @@ namespace MelmeRa
 				}
 				
             }
-            else
-			{
-			}
 			ReturnLoginResult();
         }
 		
@@ -387,8 +384,7 @@ namespace MelmeRa
 			string filePath = Application.persistentDataPath + PATH_MergePrefs + key;
 			if (File.Exists(filePath))
 			{
-				string content = File.ReadAllText(filePath);
-				return content;
+				return File.ReadAllText(filePath);
 			}
 			return "";
 		}
@@ -431,7 +427,7 @@ namespace MelmeRa
 			currPID        = currUserIndex != 0 ? "PID-" + currUserIndex : "";
 			currUName  = currUserIndex != 0 ? "User-" + currUserIndex : "";
 			currCubeCode = currUserIndex != 0 ? "PPPAAA" : "";
-			userStatus   = (UserStatusEnum) (currUserIndex != 0 ? 4 : 0);
+			userStatus   = currUserIndex != 0 ? UserStatusEnum.both : UserStatusEnum.none;
 			
 			ReturnLoginResult();
 			
