@@ -278,15 +278,15 @@ public class GUISchovejKdyz : MonoBehaviour
 		
 		if(neniToNormalniVR.Length>0)
 		{
-			bool pomocnaNeniToVR = false;
+			bool nalezenoVR = false;
 			// This fires only when the current normal VR is absent from the whole list.
 			foreach(VR_System.VR vrTest in neniToNormalniVR)
 				if(vrTest==VR_System._normalniVR)
 				{
-					pomocnaNeniToVR = true;
+					nalezenoVR = true;
 					break;
 				}
-			if(!pomocnaNeniToVR)
+			if(!nalezenoVR)
 				ZobrazSchovej();
 		}		
 		
@@ -309,14 +309,14 @@ public class GUISchovejKdyz : MonoBehaviour
 		
 		if(neniToVynucenaVR.Length>0)
 		{
-			bool pomocnaNeniToVR = false;
+			bool nalezenoVR = false;
 			foreach(VR_System.VR vrTest in neniToVynucenaVR)
 				if(vrTest==VR_System._vynucenaVR)
 				{
-					pomocnaNeniToVR = true;
+					nalezenoVR = true;
 					break;
 				}
-			if(!pomocnaNeniToVR)
+			if(!nalezenoVR)
 				ZobrazSchovej();
 		}				
 		
@@ -361,8 +361,6 @@ public class GUISchovejKdyz : MonoBehaviour
 			{
 				ZobrazSchovej(false);
 			}
-			else
-			{}
 		}
 
 		// This is set even when nothing matched, but not when omezeni returned early.
@@ -453,8 +451,6 @@ public class GUISchovejKdyz : MonoBehaviour
 			PlayerPrefs.SetInt(playerPrefs, 1);
 			g.SetActive(true);
 		}
-		else
-		{}
 	}
 	
 	//vrati podminku vysledku PlayerPrefs

@@ -69,7 +69,7 @@ public class GUIZmenaOrientace : MonoBehaviour {
         {
             NastavPortrait();
         }
-        else if (orientace == ScreenOrientation.LandscapeLeft || orientace == ScreenOrientation.LandscapeLeft || orientace == ScreenOrientation.LandscapeRight)
+        else if (orientace == ScreenOrientation.LandscapeLeft || orientace == ScreenOrientation.LandscapeRight)
         {
             NastavLandscape();
         }

@@ -29,7 +29,6 @@ public class GUIZobrazJednou : MonoBehaviour
     public PomocneObjekty[] pomocneObjekty;
 
     //Ostatni
-    private float pocitadlo;
     private string jmenoPlayerPrefs;
     private GameObject go;
     private KonfigurujJoysticky konfigJoy;

@@ -111,21 +111,21 @@ public class GUIZobrazSchovej : MonoBehaviour {
 
 			// Counter key: object name, then the first shown and first hidden object names, e.g.
 			// "Menu_Rate_Play".
-			var scena = gameObject.name.ToString();
+			var klicPocetNacteni = gameObject.name.ToString();
 
 			if(zobraz.Count > 0)
-				scena += "_" + zobraz[0].name.ToString();
+				klicPocetNacteni += "_" + zobraz[0].name.ToString();
 
 			if(schovej.Count > 0)
-				scena += "_" + schovej[0].name.ToString();
+				klicPocetNacteni += "_" + schovej[0].name.ToString();
 
             // The counter goes up on every call, so OnEnable/OnDisable runs count more than once
             // per load.
-            PlayerPrefs.SetInt(scena, PlayerPrefs.GetInt(scena) + 1);
+            PlayerPrefs.SetInt(klicPocetNacteni, PlayerPrefs.GetInt(klicPocetNacteni) + 1);
 
             // Under the threshold it returns early and changes neither the "met" nor the "not met"
             // lists; with pocetNacteni 5 the effect starts on the 5th call.
-            if (PlayerPrefs.GetInt(scena) < pocetNacteni)
+            if (PlayerPrefs.GetInt(klicPocetNacteni) < pocetNacteni)
 				return nastav;
         }
         
@@ -133,11 +133,11 @@ public class GUIZobrazSchovej : MonoBehaviour {
         // result.
         foreach (var skupina in podminky)
         {
-            foreach (var kombinace in skupina.podminky)
+            foreach (var podminkaNegace in skupina.podminky)
             {
                 // An empty group leaves the last result as it was.
-                nastav = TestPodminky(kombinace.podminka);
-                nastav = kombinace.negace ? (!nastav) : nastav;
+                nastav = TestPodminky(podminkaNegace.podminka);
+                nastav = podminkaNegace.negace ? (!nastav) : nastav;
 
                 if (nastav == false)
                     break;

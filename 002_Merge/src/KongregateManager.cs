@@ -24,7 +24,7 @@ public class KongregateManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Same singleton rule: the last Awake sets instance, and persistence applies only when
+    /// The last Awake sets instance, and persistence applies only when
     /// unparented.
     /// </summary>
     void Awake()

@@ -53,9 +53,9 @@ public class KopirujTransform : MonoBehaviour {
     private Transform NastavObjekt(bool najdiPodleTagu, string tag, Transform objekt) {
         if (najdiPodleTagu) {
             // When tag lookup fails, the value already assigned is kept, and it may be null.
-            var pomocnaVariable = GameObject.FindWithTag(tag);
-            if (pomocnaVariable != null) {
-                return pomocnaVariable.transform;
+            var nalezenyObjekt = GameObject.FindWithTag(tag);
+            if (nalezenyObjekt != null) {
+                return nalezenyObjekt.transform;
             }
         } else if (objekt == null) {
             return transform;

@@ -63,7 +63,7 @@ public class Litatko : MonoBehaviour
 		// On Play Again the indicators are not created, since the garage is skipped.
 		if (!Engine.playAgain)
 		{
-			Transform u = (Transform)Instantiate(ukazatele);
+			Transform u = Instantiate(ukazatele);
 			u.SetParent(tr, false);
 		}
 	}

@@ -39,7 +39,7 @@ public class NactiScenu : MonoBehaviour {
     [Space(10)]
     public AkceJednou akceJednou;
     [Space(10)]
-    public string popis = System.String.Empty;
+    public string popis = string.Empty;
     public string klicProvedeniJednou = "<automatic>";
     public string hledanyObjekt = "SYSTEM";
     [Tooltip("Kdyz jsem u posledni sceny, skocim na tuto scenu (navrat do menu)")]

@@ -13,22 +13,22 @@ public class NahodnaBarva : MonoBehaviour {
         if (!aktivni)
             return;
 
-        foreach (MaterialBarva zbran in materialBarva) {
+        foreach (MaterialBarva polozka in materialBarva) {
             // The integer Range excludes the max, so the index stays inside barva. An empty barva
             // makes the indexing below throw.
-            int nahodneCislo = Random.Range(0, zbran.barva.Length);
-            if (zbran.zmenMeshRenderer) {
-                foreach (Renderer rend in zbran.meshRenderer) {
+            int nahodneCislo = Random.Range(0, polozka.barva.Length);
+            if (polozka.zmenMeshRenderer) {
+                foreach (Renderer rend in polozka.meshRenderer) {
                     // Renderer.material gives this renderer its own material instance, so only
                     // this object changes.
-                    rend.material.color = zbran.barva[nahodneCislo];
+                    rend.material.color = polozka.barva[nahodneCislo];
                 }
             }
-            if (zbran.zmenMaterial) {
-                foreach (Material mat in zbran.material) {
+            if (polozka.zmenMaterial) {
+                foreach (Material mat in polozka.material) {
                     // This edits the material asset itself, so every object using it changes
                     // colour.
-                    mat.color = zbran.barva[nahodneCislo];
+                    mat.color = polozka.barva[nahodneCislo];
                 }
             }
         }

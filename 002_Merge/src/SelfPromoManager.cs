@@ -141,11 +141,11 @@ public class SelfPromoManager : MonoBehaviour
     {
         if (oznameni != null)
         {
-            SelfPromoOznameni opznameni = oznameni.GetComponent<SelfPromoOznameni>();
-            opznameni.text.font = font;
-            opznameni.text.fontSize = velikostFontOznameni;
-            opznameni.rychlostAnimace = rychlostAnimace;
-            opznameni.rozsahAnimace = rozsahAnimace;
+            SelfPromoOznameni selfPromoOznameni = oznameni.GetComponent<SelfPromoOznameni>();
+            selfPromoOznameni.text.font = font;
+            selfPromoOznameni.text.fontSize = velikostFontOznameni;
+            selfPromoOznameni.rychlostAnimace = rychlostAnimace;
+            selfPromoOznameni.rozsahAnimace = rozsahAnimace;
             oznameni.SetActive(false);
         }
 

@@ -227,9 +227,9 @@ public class VR_Nastaveni : MonoBehaviour
 
         foreach (VRKomponentyTyp VRKomponenta in VRKomponenty)
         {
-            foreach (VR_System.VR VRsystem in VRKomponenta.typVR)
+            foreach (VR_System.VR typ in VRKomponenta.typVR)
             {
-                if (VR_System.MamVR(VRsystem))
+                if (VR_System.MamVR(typ))
                 {
                     nalezenoVR = true;
 
@@ -361,10 +361,10 @@ public class VR_Nastaveni : MonoBehaviour
         }
 
         //Nastaveni kvality
-        KvalitaManager kvalitaMAn = instanceKamera.GetComponent<KvalitaManager>();
+        KvalitaManager kvalitaManager = instanceKamera.GetComponent<KvalitaManager>();
 
-        if (kvalitaMAn != null)
-            kvalitaMAn.NastavGrafiku();
+        if (kvalitaManager != null)
+            kvalitaManager.NastavGrafiku();
         else
             Debug.Log("<color=yellow>VR Nastaveni: KvalitaManager nebyl nalezen na: </color>" + gameObject.name);
 

@@ -130,7 +130,7 @@ public class VR_System : MonoBehaviour
     {
         VR typVR = VratVR();
 
-        bool cyklusNutno = false;
+        bool nalezeno = false;
 
         foreach (var popisy in VRGui)
         {
@@ -139,19 +139,19 @@ public class VR_System : MonoBehaviour
                 // testuje jestli existuje VR ze seznamu
                 if (item == typVR)
                 {
-                    foreach (var item2 in popisy.zobrazGUI)
+                    foreach (var gui in popisy.zobrazGUI)
                     {
-                        item2.SetActive(true);
+                        gui.SetActive(true);
                     }
-                    foreach (var item3 in popisy.schovejGUI)
+                    foreach (var gui in popisy.schovejGUI)
                     {
-                        item3.SetActive(false);
+                        gui.SetActive(false);
                     }
-                    cyklusNutno = true;
+                    nalezeno = true;
                     break;
                 }
             }
-            if (cyklusNutno)
+            if (nalezeno)
                 break;
         }
 
