@@ -54,7 +54,7 @@ public class Blok : MonoBehaviour
             {
                 Transform blok = blokyPrefab[Random.Range(0, blokyPrefab.Length)];
 
-                Transform vytvoreny = Instantiate(blok, blokPozice.position, vystup) as Transform;
+                Transform vytvoreny = Instantiate(blok, blokPozice.position, vystup);
 
                 vytvoreny.localScale = new Vector3(Random.Range(0.8f, 1.1f), Random.Range(0.8f, 1.1f), 0.4f);
             }
@@ -78,7 +78,7 @@ public class Blok : MonoBehaviour
                     velikost = velikostOriginal;
                 }
 
-                Transform vytvoreny = Instantiate(blok, blokPozice.position, vystup) as Transform;
+                Transform vytvoreny = Instantiate(blok, blokPozice.position, vystup);
 
                 vytvoreny.localScale = new Vector3(Random.Range(0.8f, 1.1f), Random.Range(0.8f, 1.1f), Random.Range(velikost.x, velikost.y));
             }

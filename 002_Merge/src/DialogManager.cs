@@ -72,12 +72,12 @@ public class DialogManager : MonoBehaviour
 
 		Transform dialog;
 		if (okDialog)
-			dialog = Instantiate (dialogOKOkno, tr.position, Quaternion.identity) as Transform;
+			dialog = Instantiate (dialogOKOkno, tr.position, Quaternion.identity);
 		else {
 			if (VR_System.MamVR ())
-				dialog = Instantiate (dialogOknoVR, tr.position, Quaternion.identity) as Transform;
+				dialog = Instantiate (dialogOknoVR, tr.position, Quaternion.identity);
 			else
-				dialog = Instantiate (dialogOkno, tr.position, Quaternion.identity) as Transform;
+				dialog = Instantiate (dialogOkno, tr.position, Quaternion.identity);
 		}
 
 		dialog.SetParent (tr);

@@ -105,11 +105,11 @@ public class DialogOkno : MonoBehaviour
 
     IEnumerator ZlikvidujDialog(float cas)
     {
-        float pocitadlo = 0;
+        float uplynulo = 0;
         while (true)
         {
-            pocitadlo += Time.unscaledDeltaTime;
-            if (pocitadlo >= cas)
+            uplynulo += Time.unscaledDeltaTime;
+            if (uplynulo >= cas)
             {
                 break;
             }

@@ -96,7 +96,7 @@ public class Engine : MonoBehaviour
 
 		// The first block is made here and flagged so it can differ from later ones; Update then
 		// chains each next block 40 units ahead.
-		posledniBlok = (Transform)Instantiate(blok);
+		posledniBlok = Instantiate(blok);
 		posledniBlok.GetComponent<Blok>().prvniBlok = true;
 
 		enemyVytvor = GetComponentInChildren<EnemyVytvor>();
@@ -158,7 +158,7 @@ public class Engine : MonoBehaviour
 		// 40-unit spacing the road always stays ahead.
 		if(tr.position.z > posledniBlok.position.z - 50)
 		{
-			posledniBlok = (Transform)Instantiate(blok, posledniBlok.position + new Vector3(0, 0, 40), Quaternion.Euler(-90, 0, 0));
+			posledniBlok = Instantiate(blok, posledniBlok.position + new Vector3(0, 0, 40), Quaternion.Euler(-90, 0, 0));
 		}
 
 		// Madness speeds up without limit (6 units per second each second); a fast-flight trap

@@ -26,7 +26,7 @@ public class GUIJoystickHighlight : MonoBehaviour {
         {
             EventSystem.current.SetSelectedGameObject(null);
             provedeno = true;
-        } ;
+        }
     }
 
     public void ZmenHighlightOkamzite(GameObject objekt)
@@ -35,7 +35,7 @@ public class GUIJoystickHighlight : MonoBehaviour {
         {
             EventSystem.current.SetSelectedGameObject(objekt);
             provedeno = true;
-        } ;
+        }
     }
 
     public void ZmenHighlightCekej(GameObject objekt)
@@ -70,8 +70,8 @@ public class GUIJoystickHighlight : MonoBehaviour {
         {
             EventSystem.current.SetSelectedGameObject(objekt);
             provedeno = true;
-        };
+        }
     
     }
 
-} // tr
+}

@@ -49,9 +49,7 @@ public class GUIOtevriWeb : MonoBehaviour {
         }
         else if (schovejPoOtevreni)
         {
-            var web = webAndroid;
-
-            if (PlayerPrefs.GetInt(web) == 1)
+            if (PlayerPrefs.GetInt(webAndroid) == 1)
             {
                 gameObject.SetActive(false);
             }
