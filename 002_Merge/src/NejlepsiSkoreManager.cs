@@ -115,7 +115,7 @@ public class NejlepsiSkoreManager : MonoBehaviour
 			
 		// nacteni nejlepsiho skore
 		float nejlepsiSkore = VratNejlepsiSkore();
-		bool padlNepZaPlatno = false;
+		bool padlRekord = false;
 		
 		// porovnani podle typu nejlepsiho skore
 		switch(nejlepsiSkoreTyp)
@@ -124,7 +124,7 @@ public class NejlepsiSkoreManager : MonoBehaviour
 
 				if (skore > nejlepsiSkore)
 				{
-					padlNepZaPlatno = true;
+					padlRekord = true;
 				}
 
 				break;
@@ -133,7 +133,7 @@ public class NejlepsiSkoreManager : MonoBehaviour
 
 				if (skore < nejlepsiSkore)
 				{
-					padlNepZaPlatno = true;
+					padlRekord = true;
 				}
 
 				break;
@@ -154,7 +154,7 @@ public class NejlepsiSkoreManager : MonoBehaviour
 		else
 		{
 			// kdyz padne rekord, text zmenim
-			if (padlNepZaPlatno)
+			if (padlRekord)
 			{
 				if(textNejlepsiSkore != null)
 				{

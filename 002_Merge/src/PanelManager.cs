@@ -397,7 +397,7 @@ public class PanelManager : MonoBehaviour {
     /// </summary>
     void HighlightTlacitka(Panely panel, bool exitHighlight)
     {
-        bool cherchujNahradni = false;
+        bool pouzijNahradni = false;
 
         // Je naplnen highlight?
         if (panel.highlight != null)
@@ -405,20 +405,20 @@ public class PanelManager : MonoBehaviour {
             // Je na scene?
             if (!panel.highlight.activeSelf)
             {
-                cherchujNahradni = true;
+                pouzijNahradni = true;
             }
 
             // Je interactable?
-            if (!cherchujNahradni && panel.highlight.GetComponent<Selectable>() != null)
+            if (!pouzijNahradni && panel.highlight.GetComponent<Selectable>() != null)
             {
                 if (!panel.highlight.GetComponent<Selectable>().interactable)
                 {
-                    cherchujNahradni = true;
+                    pouzijNahradni = true;
                 }
             }
         }
 
-        if (cherchujNahradni)
+        if (pouzijNahradni)
         {
             if (exitHighlight)
             {

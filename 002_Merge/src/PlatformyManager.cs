@@ -30,7 +30,7 @@ public class PlatformyManager : MonoBehaviour {
 	void Awake() {
         DontDestroyOnLoad(gameObject);
 
-        if (!UnityEngine.Application.isEditor) {
+        if (!Application.isEditor) {
             // TV forcing is honoured only in the editor.
             debugVynutTV = false;
         }

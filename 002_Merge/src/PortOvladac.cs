@@ -24,5 +24,5 @@ public class PortOvladac : MonoBehaviour {
     public PortManager vuclipPortManager;
     public PortManager viveportPortManager;
 
-    private PortZasobnik dam;
+    private PortZasobnik portZasobnik;
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [RequireComponent(typeof(AudioSource))]
@@ -28,7 +27,7 @@ public class PrehrejNahodnyZvuk : MonoBehaviour {
     public void Proved() {
         // Integer Random.Range excludes the upper bound, so the index runs from 0 to Length-1; an
         // empty array throws here.
-        AudioClip zvukProved = zvuk[UnityEngine.Random.Range(0, zvuk.Length)];
+        AudioClip zvukProved = zvuk[Random.Range(0, zvuk.Length)];
         if (playOneShot) {
             audioSource.PlayOneShot(zvukProved, hlasitostOneShot);
         } else {

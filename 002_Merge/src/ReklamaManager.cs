@@ -177,7 +177,7 @@ public class ReklamaManager : MonoBehaviour
             print("ReklamaManager: Je zobrazena reklama, tlacitko nefunguje");
             return true;
         }
-        if (ChartboostSDK.Chartboost.isImpressionVisible())
+        if (Chartboost.isImpressionVisible())
         {
             print("ReklamaManager: Je zobrazena reklama, tlacitko nefunguje");
             return true;
@@ -269,14 +269,14 @@ public class ReklamaManager : MonoBehaviour
         }
 
 
-        string temp = SceneManager.GetActiveScene().name;
+        string jmenoSceny = SceneManager.GetActiveScene().name;
 
 
         if (typVylouceni == TypVylouceni.Vyloucene)
         {
             foreach (string s in sceny)
             {
-                if (temp == s)
+                if (jmenoSceny == s)
                 {
                     print("ReklamaManager: Vyloucena scena | " + s);
                     return false;
@@ -289,7 +289,7 @@ public class ReklamaManager : MonoBehaviour
 
             foreach (string s in sceny)
             {
-                if (temp == s)
+                if (jmenoSceny == s)
                 {
                     nasel = true;
                     break;
@@ -298,7 +298,7 @@ public class ReklamaManager : MonoBehaviour
 
             if (!nasel)
             {
-                print("ReklamaManager: Scena neni zahrnuta | " + temp);
+                print("ReklamaManager: Scena neni zahrnuta | " + jmenoSceny);
                 return false;
             }
         }
@@ -889,10 +889,10 @@ public class ReklamaManager : MonoBehaviour
         public ReklamaTyp typReklamy;
         public DostupnostReklamy dostupnostReklamy;
 
-        public ReklamaNastaveni(ReklamaTyp i, DostupnostReklamy d)
+        public ReklamaNastaveni(ReklamaTyp typ, DostupnostReklamy dostupnost)
         {
-            typReklamy = i;
-            dostupnostReklamy = d;
+            typReklamy = typ;
+            dostupnostReklamy = dostupnost;
         }
 
         /// <summary>
