@@ -56,17 +56,6 @@ public static class EncryptedPlayerPrefs
         PlayerPrefs.SetString(HashKey(key), Encrypt(value ?? string.Empty));
     }
 
-    public static string GetString(string key)
-    {
-        return GetString(key, string.Empty);
-    }
-
-    public static string GetString(string key, string defaultValue)
-    {
-        string text = Read(key);
-        return text ?? defaultValue;
-    }
-
     public static bool HasKey(string key)
     {
         return PlayerPrefs.HasKey(HashKey(key));

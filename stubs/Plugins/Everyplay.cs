@@ -1,14 +1,9 @@
-// Stand-in of the Everyplay SDK (not the real plugin): keeps the recording state and metadata in memory.
-using System.Collections.Generic;
+// Stand-in of the Everyplay SDK (not the real plugin): keeps the recording state in memory.
 
 public static class Everyplay
 {
     // Setting for the host and tests: whether this device can record.
     public static bool Supported = true;
-
-    // Metadata set so far, and how many recordings were finished.
-    public static readonly Dictionary<string, object> Metadata = new Dictionary<string, object>();
-    public static int RecordingsMade;
 
     static bool recording;
     static bool paused;
@@ -32,7 +27,6 @@ public static class Everyplay
             return;
         recording = false;
         paused = false;
-        RecordingsMade++;
     }
 
     public static void PauseRecording()
@@ -57,7 +51,6 @@ public static class Everyplay
 
     public static void SetMetadata(string key, object value)
     {
-        Metadata[key] = value;
     }
 
     // Forgets the recording state (for tests).
@@ -65,7 +58,5 @@ public static class Everyplay
     {
         recording = false;
         paused = false;
-        Metadata.Clear();
-        RecordingsMade = 0;
     }
 }

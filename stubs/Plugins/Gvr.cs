@@ -9,17 +9,6 @@ public class GvrViewer : MonoBehaviour
     // How many times the head tracking was recentered.
     public static int RecenterCount;
 
-    static GvrViewer instance;
-
-    public static GvrViewer Instance
-    {
-        get
-        {
-            if (instance == null) instance = FindObjectOfType<GvrViewer>();
-            return instance;
-        }
-    }
-
     // The viewer's trigger was pulled this frame: a touch that began or a click, from the host's input.
     public bool Triggered
     {
@@ -31,22 +20,12 @@ public class GvrViewer : MonoBehaviour
         RecenterCount++;
     }
 
-    void Awake()
-    {
-        if (instance == null) instance = this;
-    }
-
     // Head tracking: the gyro's attitude, from its right-handed axes into Unity's left-handed ones.
     void Update()
     {
         Transform head = transform.Find("Head");
         Quaternion q = Input.gyro.attitude;
         if (head != null) head.localRotation = new Quaternion(q.x, q.y, -q.z, -q.w);
-    }
-
-    void OnDestroy()
-    {
-        if (instance == this) instance = null;
     }
 }
 

@@ -12,7 +12,6 @@ namespace GooglePlayGames
         public static bool AuthenticateSucceeds = true;
         public static bool ReportsSucceed = true;
         public static string PlayerName = "Player";
-        public static string PlayerId = "player-1";
         public static bool DebugLogEnabled;
 
         // What the service has received: scores per leaderboard id, progress per achievement id, UI shown.
@@ -98,7 +97,6 @@ namespace GooglePlayGames
 
             public bool authenticated { get { return signedIn; } }
             public string userName { get { return signedIn ? PlayerName : string.Empty; } }
-            public string id { get { return signedIn ? PlayerId : string.Empty; } }
 
             public void Authenticate(Action<bool> callback)
             {

@@ -1,5 +1,5 @@
 // Stand-in of the web game portals' service (the IDNet and Kongregate page APIs a web build talks to), not the real
-// service: one per portal, the API loaded with the game's app id, the player's login, boards keeping their best score,
+// service: one per portal, the API loaded for the game, the player's login, boards keeping their best score,
 // stats, unlocked achievements and the portal's screens, all in memory and readable by tests.
 using System;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ public class WebPortal
 	public string Account = "Player";
 
 	// What the portal holds.
-	public string AppId;
 	public string UserName;
 	public string Screen;
 	public readonly Dictionary<string, long> Boards = new Dictionary<string, long>();
@@ -36,7 +35,6 @@ public class WebPortal
 	// Loads the API for the game; the callback gets the user info "id|name|token" (a guest until a login).
 	public void Init(string appId, Action<string> loaded = null)
 	{
-		AppId = appId;
 		Loaded = true;
 		if (loaded != null) loaded("0|" + (UserName ?? "Guest") + "|");
 	}

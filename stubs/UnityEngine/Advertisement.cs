@@ -23,23 +23,15 @@ namespace UnityEngine.Advertisements
         public static readonly Dictionary<string, bool> PlacementReady = new Dictionary<string, bool>();
         public static ShowResult NextResult = ShowResult.Finished;
 
-        // Placement of every ad shown ("" for the default placement), and the Initialize call's values.
+        // Placement of every ad shown ("" for the default placement).
         public static readonly List<string> Shown = new List<string>();
-        public static string GameId;
-        public static bool TestMode;
 
         // True while an ad is on screen: during Show, or when the host says so.
         public static bool isShowing { get; set; }
 
+        // The game's id and test mode change nothing here: readiness and results are the host's settings.
         public static void Initialize(string gameId, bool testMode)
         {
-            GameId = gameId;
-            TestMode = testMode;
-        }
-
-        public static bool IsReady()
-        {
-            return IsReady(null);
         }
 
         public static bool IsReady(string placementId)
@@ -50,19 +42,9 @@ namespace UnityEngine.Advertisements
             return Ready;
         }
 
-        public static void Show()
-        {
-            Show(null, null);
-        }
-
         public static void Show(string placementId)
         {
             Show(placementId, null);
-        }
-
-        public static void Show(ShowOptions options)
-        {
-            Show(null, options);
         }
 
         public static void Show(string placementId, ShowOptions options)

@@ -1,7 +1,6 @@
 // The host's side of the engine stand-in (not Unity's API): registers scenes and prefabs, starts
 // the first scene, runs frames, taps controls by name and prints the screen.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine.EventSystems;
@@ -61,7 +60,7 @@ namespace UnityEngine
 		{
 			GameObject go = FindActive(name);
 			if (go == null) return false;
-			PointerEventData data = new PointerEventData { pointerPress = go, pointerEnter = go };
+			PointerEventData data = new PointerEventData();
 			Raise(go, EventTriggerType.PointerDown, data);
 			foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
 			Raise(go, EventTriggerType.PointerUp, data);
@@ -77,7 +76,7 @@ namespace UnityEngine
 		{
 			GameObject go = FindActive(name);
 			if (go == null || go.GetComponent<Graphic>() is Graphic g && !g.raycastTarget) return false;
-			PointerEventData data = new PointerEventData { pointerEnter = go };
+			PointerEventData data = new PointerEventData();
 			Raise(go, enter ? EventTriggerType.PointerEnter : EventTriggerType.PointerExit, data);
 			if (enter) foreach (IPointerEnterHandler h in go.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(data);
 			else foreach (IPointerExitHandler h in go.GetComponents<IPointerExitHandler>()) h.OnPointerExit(data);
@@ -89,8 +88,8 @@ namespace UnityEngine
 		public static void Drag(Vector2 from, Vector2 to, int frames, string control = null)
 		{
 			GameObject go = control == null ? null : FindActive(control);
-			PointerEventData data = new PointerEventData { position = from, pressPosition = from, pointerPress = go };
-			Touch t = new Touch { fingerId = 0, position = from, phase = TouchPhase.Began };
+			PointerEventData data = new PointerEventData();
+			Touch t = new Touch { position = from, phase = TouchPhase.Began };
 			Input.SetTouches(t);
 			Input.mousePosition = from;
 			if (go != null) { Raise(go, EventTriggerType.PointerDown, data); Raise(go, EventTriggerType.BeginDrag, data); }
@@ -98,14 +97,13 @@ namespace UnityEngine
 			for (int i = 1; i <= frames; i++)
 			{
 				Vector2 p = Vector2.Lerp(from, to, (float)i / frames);
-				t.deltaPosition = p - t.position; t.position = p; t.phase = TouchPhase.Moved;
+				t.position = p; t.phase = TouchPhase.Moved;
 				Input.SetTouches(t);
 				Input.mousePosition = p;
-				data.delta = t.deltaPosition; data.position = p;
 				if (go != null) Raise(go, EventTriggerType.Drag, data);
 				Frame();
 			}
-			t.phase = TouchPhase.Ended; t.deltaPosition = Vector2.zero;
+			t.phase = TouchPhase.Ended;
 			Input.SetTouches(t);
 			if (go != null) { Raise(go, EventTriggerType.EndDrag, data); Raise(go, EventTriggerType.PointerUp, data); }
 			Frame();

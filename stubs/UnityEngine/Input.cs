@@ -22,11 +22,7 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -34,8 +30,6 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; }
 		public Quaternion attitude { get; set; } = Quaternion.identity;
-		public Vector3 rotationRate { get; set; }
-		public Vector3 gravity { get; set; } = new Vector3(0, -1, 0);
 	}
 
 	public static class Input
@@ -59,7 +53,6 @@ namespace UnityEngine
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool multiTouchEnabled = true;
 
 		static float KeyAxis(string name)
 		{
@@ -90,11 +83,8 @@ namespace UnityEngine
 		}
 		public static bool GetButton(string buttonName) { Check(buttonName); return (axes.TryGetValue(buttonName, out float v) && v != 0) || ButtonKeys(buttonName).Any(keys.Contains); }
 		public static bool GetButtonDown(string buttonName) { Check(buttonName); return buttonsDown.Contains(buttonName) || ButtonKeys(buttonName).Any(keysDown.Contains); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetMouseButton(int button) { return mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-		public static bool anyKey { get { return keys.Count > 0 || mouse.Any(b => b); } }
 		public static bool anyKeyDown { get { return keysDown.Count > 0 || buttonsDown.Count > 0 || mouseDown.Any(b => b); } }
 
 		// ---- the host's side ----

@@ -18,9 +18,8 @@ namespace UnityEngine
 		{
 			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
 		}
-		public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z; }
 		// Slab test of the segment a..b; returns the entry fraction or -1.
-		internal float Segment(Vector3 a, Vector3 b)
+		internal float SegmentEntry(Vector3 a, Vector3 b)
 		{
 			float t0 = 0, t1 = 1;
 			Vector3 d = b - a, lo = min, hi = max;
@@ -71,12 +70,9 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void AddForce(Vector3 force) { velocity += force / mass; }
 		// Impulse away from the explosion, weaker with distance, none outside the radius.
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
 		{
@@ -91,10 +87,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -104,17 +97,17 @@ namespace UnityEngine
 
 		static IEnumerable<Collider> Colliders() { return Runtime.FindObjects(typeof(Collider)).Cast<Collider>().Where(c => c.enabled); }
 
-		public static bool Linecast(Vector3 start, Vector3 end) { RaycastHit h; return Linecast(start, end, out h); }
+		public static bool Linecast(Vector3 start, Vector3 end) { return Linecast(start, end, out _); }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
 			float best = float.MaxValue;
 			foreach (Collider c in Colliders())
 			{
-				float t = c.bounds.Segment(start, end);
+				float t = c.bounds.SegmentEntry(start, end);
 				if (t < 0 || t >= best) continue;
 				best = t;
-				hitInfo = new RaycastHit { collider = c, point = start + (end - start) * t, distance = (end - start).magnitude * t };
+				hitInfo = new RaycastHit { collider = c };
 			}
 			return hitInfo.collider != null;
 		}
@@ -131,7 +124,7 @@ namespace UnityEngine
 				rb.transform.position += rb.velocity * dt;
 			}
 			Collider[] all = Colliders().ToArray();
-			// Each collider's body and world box, found once per step rather than once per pair.
+			// Each collider's body and world box, found once per step.
 			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
 			Bounds[] boxes = all.Select(c => c.bounds).ToArray();
 			var now = new HashSet<KeyValuePair<Collider, Collider>>();

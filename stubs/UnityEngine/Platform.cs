@@ -63,12 +63,8 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static bool supportsGyroscope = true;
-		public static bool supportsAccelerometer = true;
-		public static string deviceUniqueIdentifier = "0123456789abcdef";
 		public static int systemMemorySize = 2048;
 		public static int processorFrequency = 1800;
-		public static int processorCount = 4;
-		public static string deviceModel = "Stand-in device";
 	}
 
 	public static class Cursor
@@ -81,7 +77,6 @@ namespace UnityEngine
 	{
 		public static int antiAliasing;
 		public static int level { get; private set; }
-		public static void SetQualityLevel(int index) { level = index; }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
 		public static int GetQualityLevel() { return level; }
 	}
@@ -92,7 +87,7 @@ namespace UnityEngine
 		static Store store;
 		static bool dirty;
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
-		static Store S
+		static Store Loaded
 		{
 			get
 			{
@@ -104,20 +99,19 @@ namespace UnityEngine
 				return store;
 			}
 		}
-		public static int GetInt(string key, int defaultValue = 0) { int v; return S.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0) { float v; return S.floats.TryGetValue(key, out v) ? v : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { string v; return S.strings.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { Remove(key); S.ints[key] = value; dirty = true; }
-		public static void SetFloat(string key, float value) { Remove(key); S.floats[key] = value; dirty = true; }
-		public static void SetString(string key, string value) { Remove(key); S.strings[key] = value; dirty = true; }
-		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
+		public static int GetInt(string key, int defaultValue = 0) { int v; return Loaded.ints.TryGetValue(key, out v) ? v : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0) { float v; return Loaded.floats.TryGetValue(key, out v) ? v : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { string v; return Loaded.strings.TryGetValue(key, out v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { Remove(key); Loaded.ints[key] = value; dirty = true; }
+		public static void SetFloat(string key, float value) { Remove(key); Loaded.floats[key] = value; dirty = true; }
+		public static void SetString(string key, string value) { Remove(key); Loaded.strings[key] = value; dirty = true; }
+		public static bool HasKey(string key) { return Loaded.ints.ContainsKey(key) || Loaded.floats.ContainsKey(key) || Loaded.strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { Remove(key); dirty = true; }
-		public static void DeleteAll() { store = new Store(); dirty = true; }
-		static void Remove(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
+		static void Remove(string key) { Loaded.ints.Remove(key); Loaded.floats.Remove(key); Loaded.strings.Remove(key); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(S));
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Loaded));
 			dirty = false;
 		}
 		internal static void Flush() { if (dirty) Save(); }
@@ -136,17 +130,10 @@ namespace UnityEngine
 			if (toConsole) Console.WriteLine(line);
 		}
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogError(object message, Object context) { Write("Error: ", message); }
 		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
-		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 	}
 
 	public static class Resources
@@ -160,13 +147,6 @@ namespace UnityEngine
 			return o as T;
 		}
 		public static Object GetBuiltinResource(Type type, string path) { Object o = Load(path); if (o == null && type == typeof(Font)) { o = new Font(); o.name = path; assets[path] = o; } return o; }
-		public static void UnloadAsset(Object assetToUnload) { }
-	}
-
-	public class TextAsset : Object
-	{
-		public string text { get; set; } = "";
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public static class JsonUtility
@@ -217,11 +197,9 @@ namespace UnityEngine
 		byte[] data;
 		string err;
 		bool finished;
-		public string url { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string target = url;
 			Uri u;
 			if (!string.IsNullOrEmpty(redirectTo) && Uri.TryCreate(url, UriKind.Absolute, out u))
@@ -243,7 +221,6 @@ namespace UnityEngine
 			finished = true;
 		}
 
-		public bool isDone { get { if (!finished && request.IsCompleted) Complete(); return finished; } }
 		// A coroutine waiting on it resumes once the response is in (the next frame), so runs don't race the network.
 		public override bool keepWaiting { get { Complete(); return false; } }
 		public string error { get { Complete(); return err; } }

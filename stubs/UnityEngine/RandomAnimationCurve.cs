@@ -40,8 +40,8 @@ namespace UnityEngine
         // min inclusive, max exclusive; returns min when min == max (and lies in (max, min] when min > max).
         public static int Range(int min, int max)
         {
-            if (min < max) return (int)(min + (long)(Next() % (uint)((long)max - min)));
-            if (min > max) return (int)(min - (long)(Next() % (uint)((long)min - max)));
+            if (min < max) return (int)(min + Next() % (uint)((long)max - min));
+            if (min > max) return (int)(min - Next() % (uint)((long)min - max));
             return min;
         }
     }
@@ -60,19 +60,11 @@ namespace UnityEngine
     {
         Keyframe[] m_Keys;
 
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys
+        public AnimationCurve(params Keyframe[] keys)
         {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set
-            {
-                // Stable sort by time, so keys sharing a time keep their order.
-                m_Keys = value == null ? new Keyframe[0] : value.OrderBy(k => k.time).ToArray();
-            }
+            // Stable sort by time, so keys sharing a time keep their order.
+            m_Keys = keys == null ? new Keyframe[0] : keys.OrderBy(k => k.time).ToArray();
         }
-
-        public int length { get { return m_Keys.Length; } }
 
         public float Evaluate(float time)
         {

@@ -13,26 +13,17 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float fixedTime { get; internal set; }
 		public static float timeScale = 1;
 		public static int frameCount { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time - Runtime.levelLoadTime; } }
 	}
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float until;
-		public WaitForSecondsRealtime(float time) { until = Time.unscaledTime + time; }
-		public override bool keepWaiting { get { return Time.unscaledTime < until; } }
-	}
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -40,14 +31,10 @@ namespace UnityEngine
 		public bool MoveNext() { return keepWaiting; }
 		public void Reset() { }
 	}
-	public sealed class WaitWhile : CustomYieldInstruction { Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; } public override bool keepWaiting { get { return p(); } } }
-	public sealed class WaitUntil : CustomYieldInstruction { Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; } public override bool keepWaiting { get { return !p(); } } }
-	public class AsyncOperation : YieldInstruction { public bool isDone { get; internal set; } public float progress { get { return isDone ? 1 : 0; } } public bool allowSceneActivation = true; }
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal string methodName;
 		internal object waitingFor;
@@ -60,7 +47,6 @@ namespace UnityEngine
 	{
 		internal static int assetMode;
 		internal static int deferDepth;
-		internal static float levelLoadTime;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<GameObject> deferred = new List<GameObject>();
 		static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
@@ -68,14 +54,13 @@ namespace UnityEngine
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static float fixedAccumulator;
-		internal static bool inFixedStep;
 
 		class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
 
 		internal static void Reset()
 		{
 			objects.Clear(); deferred.Clear(); startQueue.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
-			assetMode = 0; deferDepth = 0; fixedAccumulator = 0; levelLoadTime = 0;
+			assetMode = 0; deferDepth = 0; fixedAccumulator = 0;
 			Time.time = 0; Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1; Time.fixedTime = 0;
 			Time.deltaTime = Time.unscaledDeltaTime = 0;
 		}
@@ -84,7 +69,6 @@ namespace UnityEngine
 		{
 			if (go.isAsset) return;
 			objects.Add(go);
-			go.sceneName = SceneManagement.SceneManager.loadingScene ?? SceneManagement.SceneManager.GetActiveScene().name;
 			if (deferDepth > 0) deferred.Add(go);
 		}
 
@@ -133,10 +117,9 @@ namespace UnityEngine
 			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); return null; }
 		}
 
-		internal static void SendMessage(GameObject go, string method, object value, bool broadcast)
+		internal static void SendMessage(GameObject go, string method, object value)
 		{
-			IEnumerable<Component> targets = broadcast ? go.GetComponentsInChildren<Component>() : go.components.ToArray();
-			foreach (Component c in targets) if (c is MonoBehaviour mb && mb.live) Call(c, method, value);
+			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour mb && mb.live) Call(c, method, value);
 		}
 
 		// ---- lifecycle ----
@@ -230,18 +213,15 @@ namespace UnityEngine
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.fixedTime += Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				inFixedStep = true;
 				Broadcast("FixedUpdate");
 				Physics.Step();
-				inFixedStep = false;
-				ResumeCoroutines(w => w is WaitForFixedUpdate);
 				RunStarts();
 			}
 			Time.deltaTime = frameDelta;
 			RunStarts();
 			Broadcast("Update");
 			RunInvokes();
-			ResumeCoroutines(w => !(w is WaitForEndOfFrame) && !(w is WaitForFixedUpdate));
+			ResumeCoroutines(w => !(w is WaitForEndOfFrame));
 			Broadcast("LateUpdate");
 			ResumeCoroutines(w => w is WaitForEndOfFrame);
 			RunDestroys();
@@ -259,7 +239,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = owner, root = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, methodName = methodName };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Advance(co);
@@ -298,7 +278,6 @@ namespace UnityEngine
 			if (w is WaitForSeconds) return Time.time >= co.resumeAt - 1e-5f;
 			if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
 			if (w is Coroutine other) return other.done;
-			if (w is AsyncOperation op) return op.isDone;
 			return true;
 		}
 
@@ -324,7 +303,6 @@ namespace UnityEngine
 			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
 		}
 		internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && (method == null || i.method == method)); }
 		static void RunInvokes()
 		{
 			foreach (Invocation inv in invokes.ToArray())
@@ -410,7 +388,7 @@ namespace UnityEngine
 			}
 			finally { assetMode = savedAsset; }
 			EndDefer();
-			return original is GameObject ? (Object)copy : (Object)map[original];
+			return original is GameObject ? copy : (Object)map[original];
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
@@ -439,7 +417,6 @@ namespace UnityEngine
 
 		static IEnumerable<FieldInfo> SerializedFields(Type t)
 		{
-			bool standIn = t.Assembly == typeof(Runtime).Assembly;
 			for (Type x = t; x != null && x != typeof(Object); x = x.BaseType)
 				foreach (FieldInfo f in x.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
@@ -469,7 +446,7 @@ namespace UnityEngine
 				if (cur != null)
 				{
 					if (cur is Array arr && !typeof(Object).IsAssignableFrom(t.GetElementType())) { foreach (object e in arr) if (e != null && e.GetType().IsClass && e.GetType().IsSerializable && !(e is string)) FillSerializedDefaults(e, depth + 1); }
-					else if (t.IsClass && !(cur is Object) && !(cur is string) && t.IsSerializable && !(cur is System.Collections.IList)) FillSerializedDefaults(cur, depth + 1);
+					else if (t.IsClass && !(cur is Object) && !(cur is string) && t.IsSerializable && !(cur is IList)) FillSerializedDefaults(cur, depth + 1);
 					continue;
 				}
 				if (t == typeof(string)) f.SetValue(o, "");

@@ -14,31 +14,25 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
-		public bool isLoaded { get { return name != null && SceneManager.loaded.Contains(name); } }
-		public bool IsValid() { return name != null; }
 	}
 
 	public static class SceneManager
 	{
 		internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-		internal static readonly List<string> loaded = new List<string>();
 		static readonly List<KeyValuePair<int, LoadSceneMode>> pending = new List<KeyValuePair<int, LoadSceneMode>>();
 		static string active;
-		internal static string loadingScene;
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
 		internal static void Register(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
-		internal static void ResetAll() { scenes.Clear(); loaded.Clear(); pending.Clear(); active = null; loadingScene = null; sceneLoaded = null; }
+		internal static void ResetAll() { scenes.Clear(); pending.Clear(); active = null; sceneLoaded = null; }
 
 		public static int sceneCountInBuildSettings { get { return scenes.Count; } }
-		public static int sceneCount { get { return loaded.Count; } }
 		public static Scene GetActiveScene() { return GetSceneByName(active); }
 		public static Scene GetSceneByName(string name)
 		{
 			int i = scenes.FindIndex(s => s.Key == name);
 			return i < 0 ? new Scene { buildIndex = -1 } : new Scene { name = name, buildIndex = i };
 		}
-		public static Scene GetSceneByBuildIndex(int index) { return index >= 0 && index < scenes.Count ? GetSceneByName(scenes[index].Key) : new Scene { buildIndex = -1 }; }
 
 		static int IndexOf(string sceneName)
 		{
@@ -54,7 +48,6 @@ namespace UnityEngine.SceneManagement
 			if (sceneBuildIndex < 0 || sceneBuildIndex >= scenes.Count) { Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded."); return; }
 			pending.Add(new KeyValuePair<int, LoadSceneMode>(sceneBuildIndex, mode));
 		}
-		public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation { isDone = true }; }
 
 		internal static void ProcessPending()
 		{
@@ -73,15 +66,11 @@ namespace UnityEngine.SceneManagement
 			{
 				foreach (GameObject g in Runtime.Live().Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToArray())
 					Runtime.DestroyNow(g);
-				loaded.Clear();
 				active = name;
 			}
-			loaded.Add(name);
-			loadingScene = name;
 			Runtime.BeginDefer();
 			try { scenes[index].Value(); }
-			finally { Runtime.EndDefer(); loadingScene = null; }
-			Runtime.levelLoadTime = Time.time;
+			finally { Runtime.EndDefer(); }
 			if (!first) Runtime.BroadcastAll("OnLevelWasLoaded", index);
 			sceneLoaded?.Invoke(GetSceneByName(name), mode);
 		}
@@ -90,8 +79,6 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	// A call that a scene wires in the inspector: copied with its target when the object is cloned.
@@ -123,27 +110,18 @@ namespace UnityEngine.Events
 		// Host side: what a scene wires in the inspector (kept when cloned, remapped to the clone).
 		public void AddPersistentListener(Object target, string methodName) { persistentCalls.Add(new PersistentCall { target = target, methodName = methodName }); }
 		public void AddPersistentListener(Object target, string methodName, object argument) { persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, hasArgument = true }); }
-		public int GetPersistentEventCount() { return persistentCalls.Count; }
 		protected void InvokePersistent(object arg) { foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(arg); }
 	}
 
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		[NonSerialized] List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) { (calls ?? (calls = new List<UnityAction>())).Add(call); }
-		public void RemoveListener(UnityAction call) { calls?.Remove(call); }
-		public void RemoveAllListeners() { calls?.Clear(); }
-		public void Invoke() { InvokePersistent(null); if (calls != null) foreach (UnityAction c in calls.ToArray()) c(); }
+		public void Invoke() { InvokePersistent(null); }
 	}
 
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		[NonSerialized] List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> call) { (calls ?? (calls = new List<UnityAction<T0>>())).Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls?.Remove(call); }
-		public void RemoveAllListeners() { calls?.Clear(); }
-		public void Invoke(T0 arg0) { InvokePersistent(arg0); if (calls != null) foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
+		public void Invoke(T0 arg0) { InvokePersistent(arg0); }
 	}
 }

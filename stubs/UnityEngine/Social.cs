@@ -7,12 +7,10 @@ namespace UnityEngine.SocialPlatforms
     public interface IUserProfile
     {
         string userName { get; }
-        string id { get; }
     }
 
     public interface ILocalUser : IUserProfile
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 
@@ -31,8 +29,6 @@ namespace UnityEngine.SocialPlatforms
         class NoUser : ILocalUser
         {
             public string userName { get { return string.Empty; } }
-            public string id { get { return string.Empty; } }
-            public bool authenticated { get { return false; } }
             public void Authenticate(Action<bool> callback)
             {
                 if (callback != null) callback(false);

@@ -16,21 +16,14 @@ namespace UnityEngine
 		public RenderMode renderMode;
 		public Camera worldCamera;
 		public int sortingOrder;
-		public float planeDistance = 100;
-		public float scaleFactor = 1;
 	}
 }
 
 namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour { }
-	public class BaseEventData { public GameObject selectedObject { get { return EventSystem.current == null ? null : EventSystem.current.currentSelectedGameObject; } } }
-	public class PointerEventData : BaseEventData
-	{
-		public Vector2 position, delta, pressPosition;
-		public int pointerId, clickCount = 1;
-		public GameObject pointerPress, pointerEnter;
-	}
+	public class BaseEventData { }
+	public class PointerEventData : BaseEventData { }
 	public interface IEventSystemHandler { }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
@@ -44,10 +37,9 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		static readonly List<EventSystem> systems = new List<EventSystem>();
-		public static EventSystem current { get { return systems.FirstOrDefault(s => s != null); } set { systems.Remove(value); systems.Insert(0, value); } }
+		public static EventSystem current { get { return systems.FirstOrDefault(s => s != null); } }
 		public GameObject firstSelectedGameObject;
 		public bool sendNavigationEvents = true;
-		public int pixelDragThreshold = 5;
 		[NonSerialized] GameObject selected;
 		public GameObject currentSelectedGameObject { get { return selected; } }
 		public bool alreadySelecting { get; private set; }
@@ -72,7 +64,7 @@ namespace UnityEngine.EventSystems
 	public abstract class BaseInputModule : UIBehaviour { }
 	public class StandaloneInputModule : BaseInputModule
 	{
-		public string horizontalAxis = "Horizontal", verticalAxis = "Vertical", submitButton = "Submit", cancelButton = "Cancel";
+		public string submitButton = "Submit";
 		public bool forceModuleActive;
 		void Update()
 		{
@@ -103,7 +95,7 @@ namespace UnityEngine.UI
 		public Material material;
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
-	public class MaskableGraphic : Graphic { public bool maskable = true; }
+	public class MaskableGraphic : Graphic { }
 	public class Text : MaskableGraphic
 	{
 		public bool resizeTextForBestFit;
@@ -116,7 +108,6 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
-		public Sprite sprite;
 		public Type type;
 		public float fillAmount = 1;
 	}
@@ -124,29 +115,24 @@ namespace UnityEngine.UI
 
 	public struct ColorBlock
 	{
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
-		public float colorMultiplier, fadeDuration;
-		public static ColorBlock defaultColorBlock { get { return new ColorBlock { normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1, fadeDuration = 0.1f }; } }
+		public Color normalColor, highlightedColor;
+		public static ColorBlock defaultColorBlock { get { return new ColorBlock { normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f) }; } }
 	}
-	public struct SpriteState { public Sprite highlightedSprite, pressedSprite, disabledSprite; }
+	public struct SpriteState { public Sprite highlightedSprite; }
 	[Serializable]
 	public class AnimationTriggers
 	{
-		public string normalTrigger = "Normal", highlightedTrigger = "Highlighted", pressedTrigger = "Pressed", disabledTrigger = "Disabled";
+		public string highlightedTrigger = "Highlighted";
 	}
 
 	public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
 	{
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
-		public Transition transition = Transition.ColorTint;
 		public ColorBlock colors = ColorBlock.defaultColorBlock;
 		public SpriteState spriteState;
 		public AnimationTriggers animationTriggers = new AnimationTriggers();
 		public Graphic targetGraphic;
 		public bool interactable = true;
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 		public bool IsInteractable() { return interactable && enabled; }
-		public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
 		public virtual void OnSelect(BaseEventData eventData) { }
 		public virtual void OnDeselect(BaseEventData eventData) { }
 	}
@@ -186,11 +172,6 @@ namespace UnityEngine.UI
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
 		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value); } }
 		public float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
-		public float normalizedValue
-		{
-			get { return m_MaxValue == m_MinValue ? 0 : (value - m_MinValue) / (m_MaxValue - m_MinValue); }
-			set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * Mathf.Clamp01(value); }
-		}
 		void Set(float input)
 		{
 			float v = Mathf.Clamp(input, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
@@ -204,20 +185,13 @@ namespace UnityEngine.UI
 	public class CanvasScaler : UIBehaviour
 	{
 		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
 		public ScaleMode uiScaleMode;
-		public ScreenMatchMode screenMatchMode;
 		public Vector2 referenceResolution = new Vector2(800, 600);
 		public float matchWidthOrHeight;
-		public float scaleFactor = 1;
 	}
 	public class GraphicRaycaster : UIBehaviour { }
 	public class ScrollRect : UIBehaviour
 	{
 		public RectTransform content;
-		public bool horizontal = true, vertical = true;
-		public Vector2 normalizedPosition;
-		public float horizontalNormalizedPosition { get { return normalizedPosition.x; } set { normalizedPosition.x = value; } }
-		public float verticalNormalizedPosition { get { return normalizedPosition.y; } set { normalizedPosition.y = value; } }
 	}
 }
