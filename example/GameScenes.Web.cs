@@ -14,7 +14,7 @@ namespace Example
 			Transform hlavni = m.hlavni.transform;
 			Button hry = Btn(hlavni, "Other games", "OTHER GAMES", null, null);
 			GameObject novinka = Go("Nova hra", hry.transform, true);
-			SelfPromoOznameni oznameni = Add<SelfPromoOznameni>(novinka, o => o.text = Add<Text>(novinka, t => t.text = "NEW"));
+			Add<SelfPromoOznameni>(novinka, o => o.text = Add<Text>(novinka, t => t.text = "NEW"));
 			HookBtn<GUIOtevriWeb>(hlavni, "Rate", "RATE US", w => w.schovejPoOtevreni = true);
 
 			Transform ikonka = Host.Prefab("SelfPromo ikonka", g =>

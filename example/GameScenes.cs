@@ -17,12 +17,8 @@ namespace Example
 	{
 		public Canvas canvas;
 		public PanelManager panelManager;
-		public GameObject hlavni, garaz, nastaveni, tutorial, ingame, pauza, konec, systemy, kamera, mainCam, eventSystem;
-		public StandaloneInputModule modul;
-		public Engine engine;
-		public EngineMadness madness;
+		public GameObject hlavni, garaz, nastaveni, ingame, pauza, systemy, mainCam;
 		public VR_Nastaveni vrNastaveni;
-		public VR_Ovladani vrOvladani;
 	}
 
 	public static partial class GameScenes
@@ -256,7 +252,7 @@ namespace Example
 			Transform past = Pickup("Past", 0), body = Pickup("Body", 100);
 
 			GameObject es = Go("EventSystem");
-			EventSystem eventSystem = Add<EventSystem>(es);
+			Add<EventSystem>(es);
 			StandaloneInputModule modul = Add<StandaloneInputModule>(es);
 
 			GameObject vr = Go("VR");
@@ -279,7 +275,7 @@ namespace Example
 			// UI.
 			Canvas canvas = UiCanvas("Canvas");
 			Transform ct = canvas.transform;
-			GUIZmenaOrientace orientace = Add<GUIZmenaOrientace>(canvas.gameObject, o => { o.detekujOrientaci = true; o.landscapeMatch = 1; o.portraitMatch = 0; o.landscapeFOV = 60; o.portraitFOV = 60; });
+			Add<GUIZmenaOrientace>(canvas.gameObject, o => { o.detekujOrientaci = true; o.landscapeMatch = 1; o.portraitMatch = 0; o.landscapeFOV = 60; o.portraitFOV = 60; });
 			AudioSource uiZvuk = Add<AudioSource>(canvas.gameObject, a => a.playOnAwake = false);
 			PanelManager panelManager = Add<PanelManager>(canvas.gameObject, p => { p.audioSource = uiZvuk; p.audioHighlight = Clip("Highlight", 0.2f); });
 			IngameUI ingameUI = Add<IngameUI>(canvas.gameObject);
@@ -421,7 +417,7 @@ namespace Example
 			Add<Rigidbody>(engineGo, r => { r.isKinematic = false; r.useGravity = false; });
 			AudioSource naraz = Add<AudioSource>(engineGo, a => { a.playOnAwake = false; a.clip = Clip("Naraz", 1.5f); });
 			EngineAchievementy engineAch = Add<EngineAchievementy>(engineGo, a => a.engine = engine);
-			NejlepsiSkoreManager nsm = Add<NejlepsiSkoreManager>(engineGo, n =>
+			Add<NejlepsiSkoreManager>(engineGo, n =>
 			{
 				n.nejlepsiSkoreTyp = NejlepsiSkoreManager.NejlepsiSkoreTyp.VetsiJeLepsi; n.pocetDesetinnychMist = 0; n.automatickyPlayerPrefs = false;
 				n.textNejlepsiSkoreInGame = nejlepsi; n.textSoucasneSkore = skore; n.textNejlepsiSkore = nejlepsiKonec; n.encryptedPlayerPrefsSkore = "nejlepsiSkore";
@@ -474,9 +470,8 @@ namespace Example
 
 			MenuParts m = new MenuParts
 			{
-				canvas = canvas, panelManager = panelManager, hlavni = hlavni, garaz = garaz, nastaveni = nastaveni, tutorial = tutorial, ingame = ingame,
-				pauza = pauza, konec = konec, systemy = systemy, kamera = kamera, mainCam = mainCam, eventSystem = es, modul = modul,
-				engine = engine, madness = madness, vrNastaveni = vrNastaveni, vrOvladani = vrOvladani,
+				canvas = canvas, panelManager = panelManager, hlavni = hlavni, garaz = garaz, nastaveni = nastaveni, ingame = ingame,
+				pauza = pauza, systemy = systemy, mainCam = mainCam, vrNastaveni = vrNastaveni,
 			};
 			// Each area's builder adds its parts here.
 			MenuVR(m);
