@@ -27,7 +27,7 @@ public class AdsTests
 		Host.Seconds(0.5f);
 	}
 
-	// J22: with the schedule {3, 9} the interstitial cached on the first counted Menu load shows on
+	// With the schedule {3, 9} the interstitial cached on the first counted Menu load shows on
 	// the third, not on the first or second (Init is not counted).
 	[Fact]
 	public void InterstitialShowsOnTheThirdCountedMenuLoad()
@@ -96,7 +96,7 @@ public class AdsTests
 		Assert.Empty(Chartboost.Shown);
 	}
 
-	// J23: in VR, Play on a locked aircraft plays a rewarded VirtualSky ad in the VRAds scene
+	// In VR, Play on a locked aircraft plays a rewarded VirtualSky ad in the VRAds scene
 	// behind its loading canvas; the game comes back to Menu and the aircraft is unlocked.
 	[Fact]
 	public void VirtualSkyAdPlaysInItsSceneAndReturnsWithTheReward()
@@ -136,7 +136,7 @@ public class AdsTests
 		Assert.Equal(0, EncryptedPlayerPrefs.GetInt("litatko_Raketa"));
 	}
 
-	// J24: the purchase button shows the store's title and price; the store refuses to be paid, so
+	// The purchase button shows the store's title and price; the store refuses to be paid, so
 	// nothing is owned and the button stays; restore hides itself on Android.
 	[Fact]
 	public void PurchaseButtonShowsTheProductAndTheStoreAnswersUnpaid()

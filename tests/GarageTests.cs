@@ -24,7 +24,7 @@ public class GarageTests
 		Host.Seconds(2);
 	}
 
-	// J6: drags step one aircraft each, the centred one becomes current, the position survives a
+	// Drags step one aircraft each, the centred one becomes current, the position survives a
 	// reload, a drag past the first does nothing, and a tap plays the centred aircraft.
 	[Fact]
 	public void DragsStepTheCarouselWhichAReloadKeepsAndATapPlays()
@@ -63,7 +63,7 @@ public class GarageTests
 
 	static string Dialog() { return string.Join("|", Object.FindObjectsOfType<DialogOkno>().Select(d => d.dialogText.text)); }
 
-	// J7: Play on a locked aircraft with a rewarded ad ready unlocks it for good and says so; with
+	// Play on a locked aircraft with a rewarded ad ready unlocks it for good and says so; with
 	// no ad ready the not-available dialog shows and the aircraft stays locked.
 	[Fact]
 	public void PlayOnALockedAircraftAsksForARewardedAd()
@@ -112,7 +112,7 @@ public class GarageTests
 		TestHost.NoErrors();
 	}
 
-	// J8: the madness button centres the madness machine and hides itself; its run waits for the
+	// The madness button centres the madness machine and hides itself; its run waits for the
 	// music cue, speeds up without limit, spawns cars every 1.6 s with no traps, and keeps its own
 	// best score apart from the normal one.
 	[Fact]

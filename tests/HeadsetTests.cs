@@ -7,7 +7,7 @@ using StandInServer;
 using UnityEngine;
 using Xunit;
 
-// J34-J35 through the library's example scene, the catalogue served by the server stand-in.
+// Through the library's example scene, the catalogue served by the server stand-in.
 public class HeadsetTests : IDisposable
 {
 	readonly string root = Path.Combine(Path.GetTempPath(), "merge-headsets", Guid.NewGuid().ToString("N"));
@@ -33,7 +33,7 @@ public class HeadsetTests : IDisposable
 	static HeadsetCompatibilityCore Core { get { return HeadsetCompatibilityCore.instance; } }
 	static float PickedFor(int w, int h, float dpi) { Screen.width = w; Screen.height = h; Screen.dpi = dpi; return Core.GetConf("Alpha").size.x; }
 
-	// J34: the catalogue downloads, lists the headsets with their support flag and picks the conf
+	// The catalogue downloads, lists the headsets with their support flag and picks the conf
 	// for this screen.
 	[Fact]
 	public void CatalogueListsHeadsetsWithSupportAndPicksTheConfForThisScreen()
@@ -69,7 +69,7 @@ public class HeadsetTests : IDisposable
 		Assert.Equal(1f, PickedFor(2960, 1440, 570));
 	}
 
-	// J35: lens adjustment for the screen size, screen size in cm, touch halves, valid touch, the
+	// Lens adjustment for the screen size, screen size in cm, touch halves, valid touch, the
 	// prefs files and the licence answer's parsing.
 	[Fact]
 	public void HelpersAdjustLensesAndReadScreenTouchesPrefsAndLicence()

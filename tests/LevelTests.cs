@@ -1,9 +1,8 @@
-// Scene loaders (J29) and levels (J30). The game's own scenes hold no level menu, so these tests
+// Scene loaders and levels. The game's own scenes hold no level menu, so these tests
 // compose the scenes a level game's host registers after the game's: a level menu ("Levely") and
 // its levels (Level1..Level3, last in build order), and small scenes holding the loaders.
 using System;
 using System.Linq;
-using Example;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -39,9 +38,9 @@ public class LevelTests
 		return Add<NactiScenu>(Go(name), n => { n.scenaNactena = new string[0]; set(n); });
 	}
 
-	// ---- J29: scene loaders ----
+	// ---- scene loaders ----
 
-	// J29: an automatic, once-per-session, delayed NactiScenu loads only the first time; one that
+	// An automatic, once-per-session, delayed NactiScenu loads only the first time; one that
 	// loads only when missing adds its scene additively, and does nothing where the object is.
 	[Fact]
 	public void NactiScenuLoadsOncePerSessionDelayedAndOnlyWhenMissing()
@@ -69,7 +68,7 @@ public class LevelTests
 		TestHost.NoErrors();
 	}
 
-	// J29: NactiScenuManager runs its loaders; the one-time scene loads on the first time only,
+	// NactiScenuManager runs its loaders; the one-time scene loads on the first time only,
 	// then the next scene by build index, and the last scene falls back to posledniScena.
 	[Fact]
 	public void NactiScenuManagerLoadsTheOneTimeSceneThenTheNextAndTheLastFallsBack()
@@ -98,7 +97,7 @@ public class LevelTests
 		TestHost.NoErrors();
 	}
 
-	// J29: NactiScenuInit runs its one-time first-launch action (here a scene) and afterwards loads
+	// NactiScenuInit runs its one-time first-launch action (here a scene) and afterwards loads
 	// the normal scene.
 	[Fact]
 	public void NactiScenuInitRunsItsOneTimeActionOnTheFirstLaunchOnly()
@@ -126,7 +125,7 @@ public class LevelTests
 		TestHost.NoErrors();
 	}
 
-	// ---- J30: the level menu and the levels ----
+	// ---- the level menu and the levels ----
 	static void RegisterLevels()
 	{
 		Host.RegisterScene("Levely", () =>
@@ -186,7 +185,7 @@ public class LevelTests
 
 	static bool Locked(int level) { return Host.FindActive("Status " + level)?.GetComponent<RawImage>().texture == zamek; }
 
-	// J30: on the first start Level1 is unlocked and the others locked; completing Level1 shows it
+	// On the first start Level1 is unlocked and the others locked; completing Level1 shows it
 	// completed with its time and Level2 unlocked; restart reloads the level.
 	[Fact]
 	public void CompletingALevelUnlocksTheNextInTheMenu()
@@ -217,7 +216,7 @@ public class LevelTests
 		TestHost.NoErrors();
 	}
 
-	// J30: a locked level asks for a rewarded ad, inside a level from a fresh start (the next level
+	// A locked level asks for a rewarded ad, inside a level from a fresh start (the next level
 	// unlocks and OK starts it) and in the menu (the level unlocks and the OK dialog says so).
 	[Fact]
 	public void ARewardedAdUnlocksALockedLevelInALevelAndInTheMenu()
@@ -242,7 +241,7 @@ public class LevelTests
 		Assert.Null(Host.FindActive("Status 3"));
 	}
 
-	// J30 rules: with all levels done the total time shows their sum; "next" in the last level goes
+	// With all levels done the total time shows their sum; "next" in the last level goes
 	// back to the menu; replaying a level never turns a completed next level back to unlocked.
 	[Fact]
 	public void AllLevelsDoneShowTheTotalTimeAndTheLastLevelReturnsToTheMenu()
@@ -252,7 +251,7 @@ public class LevelTests
 		Play(1);
 		foreach (string next in new[] { "Level2", "Level3", "Levely" })
 		{
-			Finish(times[SceneManager.GetActiveScene().name[5] - '1']);
+			Finish(times[Active[5] - '1']);
 			Assert.True(Host.Click("Dalsi level"));
 			Host.Seconds(0.1f);
 			Assert.Equal(next, Active);
@@ -266,7 +265,7 @@ public class LevelTests
 		TestHost.NoErrors();
 	}
 
-	// J30 rules: a completed previous level unlocks the next for the display only, and the total
+	// A completed previous level unlocks the next for the display only, and the total
 	// time is dropped while any level is not done.
 	[Fact]
 	public void APreviousCompletionUnlocksTheDisplayOnlyAndNoTotalTimeUntilAllAreDone()

@@ -47,7 +47,7 @@ public class ProgressTests
 		PlayerPrefs.SetString("predchoziLitatka", string.Concat(GameScenes.Aircraft.Skip(1).Take(count).Select(a => "Litatko " + a + ";")));
 	}
 
-	// J9: a run of 100 points and five seconds without moving grants both once, with notice and sound,
+	// A run of 100 points and five seconds without moving grants both once, with notice and sound,
 	// saved encrypted; the service gets them once the achievements button has signed in, and never twice.
 	// The run with the last plane but the madness machine grants "Play with all planes".
 	[Fact]
@@ -75,7 +75,7 @@ public class ProgressTests
 		Host.Frame();
 		Assert.True(Host.Click("Achievementy tlacitko"));
 		Host.Seconds(1);
-		Assert.True(SkoreManager.prihlasen, string.Join("\n", Debug.log.Skip(Debug.log.Count - 25)));
+		Assert.True(SkoreManager.prihlasen);
 		Assert.Contains("achievements", PlayGamesPlatform.ShownUI);
 		Assert.Equal(100.0, PlayGamesPlatform.AchievementProgress[VoxelFly.GPGSIds.achievement_100_points]);
 		Assert.Equal(100.0, PlayGamesPlatform.AchievementProgress[VoxelFly.GPGSIds.achievement_no_move]);
@@ -93,7 +93,7 @@ public class ProgressTests
 		TestHost.NoErrors();
 	}
 
-	// J10: sign-in on the first launch and then automatically; a new best is uploaded on the next Menu
+	// Sign-in on the first launch and then automatically; a new best is uploaded on the next Menu
 	// load, a lower one is not; the score buttons show all tables or one.
 	[Fact]
 	public void BestScoresAreUploadedAndTheBoardsShown()
@@ -130,7 +130,7 @@ public class ProgressTests
 		TestHost.NoErrors();
 	}
 
-	// J11: the launch event once per scene, a button's click, the game-over event with the plane and the
+	// The launch event once per scene, a button's click, the game-over event with the plane and the
 	// score, the counted loads; on Android nothing goes to the web portals.
 	[Fact]
 	public void AnalyticsEventsCarryTheirValues()
@@ -151,7 +151,7 @@ public class ProgressTests
 		Assert.DoesNotContain(Analytics.Events, ev => ev.Name == "Spusteni Sceny");
 	}
 
-	// J12: on the IDNet platform the game-over score reaches the portal and its board shows, and an
+	// On the IDNet platform the game-over score reaches the portal and its board shows, and an
 	// achievement earned (the fifth plane) goes to the portal once, with no Play Games sign-in; the login
 	// button logs in, shows the name and sends the kept score, and logs out; the other buttons show theirs.
 	[Fact]
@@ -236,16 +236,16 @@ public class ProgressTests
 		TestHost.Start();
 		Host.Seconds(1);
 		SkoreManager sm = TestHost.Find<SkoreManager>();
-		SkoreManager.NejlepsiSkore cas = sm.nejlepsiSkore[0], madness = sm.nejlepsiSkore[1];
-		cas.pocetDesetinnychMist = SkoreManager.NejlepsiSkore.PocetDesetinnychMist.Dve;
+		SkoreManager.NejlepsiSkore highscore = sm.nejlepsiSkore[0], madness = sm.nejlepsiSkore[1];
+		highscore.pocetDesetinnychMist = SkoreManager.NejlepsiSkore.PocetDesetinnychMist.Dve;
 		madness.pocetDesetinnychMist = SkoreManager.NejlepsiSkore.PocetDesetinnychMist.Jedno;
 		madness.maximalniSkore = 100;
-		EncryptedPlayerPrefs.SetFloat(cas.encryptedPlayerPrefsSkore, 12.345f);
+		EncryptedPlayerPrefs.SetFloat(highscore.encryptedPlayerPrefsSkore, 12.345f);
 		EncryptedPlayerPrefs.SetFloat(madness.encryptedPlayerPrefsSkore, 12.5f);
 		PlayerPrefs.SetInt("nejlepsiSkore_odesli", 1);
 		sm.PosliSkore();
 		Host.Seconds(2);
-		Assert.Equal(new long[] { 1234 }, PlayGamesPlatform.ReportedScores[cas.idTabulkyAndroid]);
+		Assert.Equal(new long[] { 1234 }, PlayGamesPlatform.ReportedScores[highscore.idTabulkyAndroid]);
 		Assert.False(PlayGamesPlatform.ReportedScores.ContainsKey(madness.idTabulkyAndroid));
 		Assert.Equal(1, PlayerPrefs.GetInt("nejlepsiSkore_odesli"));
 

@@ -19,7 +19,7 @@ public class RunTests
 		return Engine;
 	}
 
-	// J2: the tutorial once, then the in-game panel; the aircraft flies and steers; a crash ends the
+	// The tutorial once, then the in-game panel; the aircraft flies and steers; a crash ends the
 	// run with the game-over panel, the best score is saved and kept by the next start.
 	[Fact]
 	public void ARunFliesSteersAndEndsInGameOverWithTheBestScoreKept()
@@ -33,7 +33,7 @@ public class RunTests
 		Assert.NotNull(Host.FindActive("Ingame"));
 		Engine e = Engine;
 		Assert.True(e.startHry);
-		Assert.Equal(0, PlayerPrefs.GetInt("Tutorial mobil_tutorial") - 1);
+		Assert.Equal(1, PlayerPrefs.GetInt("Tutorial mobil_tutorial"));
 
 		float x = e.transform.position.x;
 		Input.SetAxis("Horizontal", 1);
@@ -83,7 +83,7 @@ public class RunTests
 		Object.Instantiate(prefab, Aircraft.position + new Vector3(0, 0, distance), Quaternion.identity);
 	}
 
-	// J3: a bonus adds its points once; a trap starts one handicap for 5 s with its icon and counts.
+	// A bonus adds its points once; a trap starts one handicap for 5 s with its icon and counts.
 	[Fact]
 	public void ABonusCountsOnceAndATrapRunsOneHandicapForFiveSeconds()
 	{
@@ -134,7 +134,7 @@ public class RunTests
 		Assert.InRange(e.transform.position.y, 9.5f, 10.5f);
 	}
 
-	// J4: as the run goes on, new cars get their lights and new blocks the rain; a new run starts clear.
+	// As the run goes on, new cars get their lights and new blocks the rain; a new run starts clear.
 	[Fact]
 	public void TheEnvironmentChangesAsTheRunGoesOn()
 	{
@@ -161,7 +161,7 @@ public class RunTests
 		Assert.False(ZmenaProstredi.svetlaAut || ZmenaProstredi.dest);
 	}
 
-	// J5: Play Again starts a new run at once; Garage reloads into the garage panel. A crash counts once.
+	// Play Again starts a new run at once; Garage reloads into the garage panel. A crash counts once.
 	[Fact]
 	public void PlayAgainAndGarageAfterACrashThatCountsOnce()
 	{

@@ -32,7 +32,7 @@ public class ScreenTests
 	static ZS.PodminkyKombinace All(params ZS.PodminkyNegace[] p) { return new ZS.PodminkyKombinace { podminky = p }; }
 	static ZS.PodminkyNegace Is(ZS.Podminky p, bool not = false) { return new ZS.PodminkyNegace { podminka = p, negace = not }; }
 
-	// J17: one panel at a time with its highlight and sound; Cancel presses the panel's escape
+	// One panel at a time with its highlight and sound; Cancel presses the panel's escape
 	// button, which goes back to the previous panel; nothing switches while an ad shows.
 	[Fact]
 	public void MenuPanelsSwitchOneAtATimeAndCancelGoesBack()
@@ -57,7 +57,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J17: a pausing panel stops the game's time and the recording; the next panel resumes both.
+	// A pausing panel stops the game's time and the recording; the next panel resumes both.
 	[Fact]
 	public void PausePanelStopsTimeAndRecordingUntilThePlayerGoesOn()
 	{
@@ -82,7 +82,7 @@ public class ScreenTests
 		Assert.True(engine.position.z > z);
 	}
 
-	// J17, J19: in VR the trigger (the Cardboard viewer's, or the headset's button in SyvoNo) closes
+	// In VR the trigger (the Cardboard viewer's, or the headset's button in SyvoNo) closes
 	// the VR tutorial after its minimum time, then presses the escape button of a panel that says so.
 	[Theory]
 	[InlineData(VR_System.VR.Cardboard, "Tutorial VR")]
@@ -121,7 +121,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J18: a timed dialog hides by itself and is removed; an OK dialog waits for its button and
+	// A timed dialog hides by itself and is removed; an OK dialog waits for its button and
 	// runs its callback; Cancel closes a dialog but not the panel; a key or a touch closes a plain
 	// dialog after its first second; a scene load removes a dialog.
 	[Fact]
@@ -171,7 +171,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J18: in VR a timed dialog shows once for each eye, and an OK dialog is refused.
+	// In VR a timed dialog shows once for each eye, and an OK dialog is refused.
 	[Fact]
 	public void VrDialogIsShownTwiceSideBySide()
 	{
@@ -187,7 +187,7 @@ public class ScreenTests
 		Assert.Equal(0, Dialogs);
 	}
 
-	// J19: the touch tutorial shows after the delay with the game paused; a press before its
+	// The touch tutorial shows after the delay with the game paused; a press before its
 	// minimum time does nothing, one after it goes on to the in-game panel. With a gamepad its own
 	// tutorial shows at once and closes by itself; the next launch goes straight in.
 	[Fact]
@@ -234,7 +234,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J20: GUISchovejKdyz hides with OR on any condition, with AND only when the platform condition
+	// GUISchovejKdyz hides with OR on any condition, with AND only when the platform condition
 	// and the saved value both hold; it counts scene loads, shows a tip once and pauses until a press.
 	[Fact]
 	public void GuiSchovejKdyzCombinesCountsShowsOnceAndPauses()
@@ -268,7 +268,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J20: GUIZobrazSchovej ORs its groups of ANDed (optionally negated) conditions, acts on the met
+	// GUIZobrazSchovej ORs its groups of ANDed (optionally negated) conditions, acts on the met
 	// or the unmet lists, and only from the set scene load on.
 	[Fact]
 	public void GuiZobrazSchovejActsOnItsConditionGroupsFromTheSetLoad()
@@ -302,7 +302,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J20: GUIZobrazJednou shows only on the first launch: it pauses and hides helper objects until
+	// GUIZobrazJednou shows only on the first launch: it pauses and hides helper objects until
 	// a press, or hides by itself after its time; the next launch hides it at once.
 	[Fact]
 	public void GuiZobrazJednouShowsOnlyOnTheFirstLaunch()
@@ -329,7 +329,7 @@ public class ScreenTests
 		Assert.Equal(1, Time.timeScale);
 	}
 
-	// J20: GUITransform and GUIPozicePlatforma move, size or rotate a control only on their platform
+	// GUITransform and GUIPozicePlatforma move, size or rotate a control only on their platform
 	// (GUITransform always when it names none).
 	[Fact]
 	public void GuiTransformAndPozicePlatformaMoveControlsOnTheirPlatform()
@@ -361,7 +361,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J21: the animating, following, counting and copying components move and write what their
+	// The animating, following, counting and copying components move and write what their
 	// fields say, frame by frame.
 	[Fact]
 	public void SmallComponentsAnimateFollowCountAndCopy()
@@ -419,7 +419,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J21: highlights (in real or game time), objects set by name, tag, touch or mirroring, random
+	// Highlights (in real or game time), objects set by name, tag, touch or mirroring, random
 	// sounds and colours, the cube map capture and the port's textures do what their fields say.
 	[Fact]
 	public void SmallComponentsSelectSetPlayAndColour()
@@ -427,7 +427,8 @@ public class ScreenTests
 		TestHost.Start();
 		GameObject zpet = null, dalsi = null, stin = null, panel = null;
 		AudioSource zvuk = null, nahodny = null, zpozdeny = null;
-		Renderer auto = null, blok = null, port = null;
+		Renderer auto = null, blok = null;
+		MeshRenderer port = null;
 		RawImage obrazek = null;
 		Material sdileny = new Material((Shader)null), barevny = new Material((Shader)null), cihly = new Material((Shader)null);
 		Camera kamera = null;
@@ -470,7 +471,7 @@ public class ScreenTests
 			Add<PortZasobnik>(Go("Port zasobnik"), z => z.texture = textury);
 			port = Add<MeshRenderer>(Go("Port model"), r => r.sharedMaterial = sdileny);
 			obrazek = Add<RawImage>(Ui("Port obrazek", false));
-			Btn(null, "Port tlacitko", "PORT", Add<PortManager>(Go("Port"), p => { p.textureIndex = 1; p.meshRenderer.Add((MeshRenderer)port); p.rawImage.Add(obrazek); p.schovej.Add(panel); }), "Proved");
+			Btn(null, "Port tlacitko", "PORT", Add<PortManager>(Go("Port"), p => { p.textureIndex = 1; p.meshRenderer.Add(port); p.rawImage.Add(obrazek); p.schovej.Add(panel); }), "Proved");
 		});
 		Assert.False(stin.activeSelf);
 		Assert.Null(GameObject.FindWithTag("Enemy"));
@@ -513,7 +514,7 @@ public class ScreenTests
 		TestHost.NoErrors();
 	}
 
-	// J21: DontDestroy, VR_DontDestroy (reset after each load), KurzorManager and MelmeRaNastaveni
+	// DontDestroy, VR_DontDestroy (reset after each load), KurzorManager and MelmeRaNastaveni
 	// (its canvases off in the scenes without GUI) live across scene loads.
 	[Fact]
 	public void PersistentComponentsLiveAcrossSceneLoads()

@@ -33,7 +33,7 @@ public class SettingsTests
 		return e.transform.position.x - x;
 	}
 
-	// J13: the sensitivity slider is saved, kept by a restart and scales the steering.
+	// The sensitivity slider is saved, kept by a restart and scales the steering.
 	[Fact]
 	public void SensitivityIsSavedAndScalesTheSteering()
 	{
@@ -49,7 +49,7 @@ public class SettingsTests
 		TestHost.NoErrors();
 	}
 
-	// J13: the cockpit toggle puts the camera at the aircraft's camera point; the gyro toggle turns
+	// The cockpit toggle puts the camera at the aircraft's camera point; the gyro toggle turns
 	// tilt steering on at once and from the next start.
 	[Fact]
 	public void CockpitAndGyroTogglesTakeEffect()
@@ -72,7 +72,7 @@ public class SettingsTests
 		TestHost.NoErrors();
 	}
 
-	// J13: recording follows the toggle in the next run; an unsupported device gets a dialog and the
+	// Recording follows the toggle in the next run; an unsupported device gets a dialog and the
 	// toggle keeps its state.
 	[Fact]
 	public void RecordingToggleDecidesTheNextRun()
@@ -107,7 +107,7 @@ public class SettingsTests
 		TestHost.NoErrors();
 	}
 
-	// J14: the menu's collection plays; volume 0 stops it, a raise starts it again; a collection of
+	// The menu's collection plays; volume 0 stops it, a raise starts it again; a collection of
 	// several tracks goes on to the next one after the clip's length.
 	[Fact]
 	public void MusicFollowsItsTriggerAndTheVolume()
@@ -135,7 +135,7 @@ public class SettingsTests
 		TestHost.NoErrors();
 	}
 
-	// J15: lowering the quality sets Unity's level and antialiasing, stops the level's effects, hides
+	// Lowering the quality sets Unity's level and antialiasing, stops the level's effects, hides
 	// the objects that need more and swaps their materials; raising it brings them back.
 	[Fact]
 	public void QualityButtonsSetLevelEffectsObjectsAndMaterials()
@@ -170,7 +170,7 @@ public class SettingsTests
 		Assert.True(Host.FindActive("Oblaka").GetComponent<AnimaceTransform>().enabled);
 	}
 
-	// J16: no controller removes the highlights and the last input picks key or touch mode; a
+	// No controller removes the highlights and the last input picks key or touch mode; a
 	// joystick named with NVIDIA is a Shield and keeps key mode and highlights; keys press buttons
 	// (an arrow steps the garage, Space on the game-over panel plays again).
 	[Fact]
@@ -225,7 +225,7 @@ public class SettingsTests
 
 	static void Cancel() { Input.SetKey(KeyCode.Escape, true); Host.Frame(); Input.SetKey(KeyCode.Escape, false); Host.Frame(); }
 
-	// J16: Cancel on the main panel opens the quit dialog with its cancel button selected (the Cancel
+	// Cancel on the main panel opens the quit dialog with its cancel button selected (the Cancel
 	// that returns from the garage does not); cancel closes it and restores the selection, confirm quits.
 	[Fact]
 	public void CancelOpensTheQuitDialog()
@@ -250,7 +250,7 @@ public class SettingsTests
 		TestHost.NoErrors();
 	}
 
-	// J16: the canvas scaler and the camera angle follow the screen orientation.
+	// The canvas scaler and the camera angle follow the screen orientation.
 	[Fact]
 	public void CanvasAndCameraFollowTheOrientation()
 	{

@@ -1,4 +1,3 @@
-using System.Linq;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,7 +5,7 @@ using Xunit;
 
 public class StartTests
 {
-	// J1: Init sets up platform, controls, quality and VR, then Menu shows the main panel, the garage
+	// Init sets up platform, controls, quality and VR, then Menu shows the main panel, the garage
 	// of aircraft and the best-score text; the Init systems live on; a second start keeps the settings.
 	[Fact]
 	public void InitLoadsMenuWithItsPanelAndKeepsTheSystems()

@@ -1,4 +1,3 @@
-using System.Linq;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,7 +38,7 @@ public class VRTests
 		Host.StartGame();
 	}
 
-	// J25: on a device with a gyroscope in landscape-left the VR menu switches to Cardboard, saves it
+	// On a device with a gyroscope in landscape-left the VR menu switches to Cardboard, saves it
 	// and reloads the scene; the VR icon turns red; the menu button hides on a Shield.
 	[Fact]
 	public void VrMenuSwitchesToCardboardSavesItAndReloads()
@@ -65,7 +64,7 @@ public class VRTests
 		Assert.Null(Host.FindActive("VR tlacitko"));
 	}
 
-	// J26: in VR the scene's camera and event system give way to the rig, the GUI goes to world space
+	// In VR the scene's camera and event system give way to the rig, the GUI goes to world space
 	// at its "Menu" position, the cursor shows, scores stop loading, orientation is locked; Init shows
 	// its VR texts. A run left from its pause panel leaves one GUI. Switching VR off in the menu
 	// restores all of it.
@@ -122,7 +121,7 @@ public class VRTests
 		TestHost.NoErrors();
 	}
 
-	// J27: in VR the landscape warning shows while the device is not in landscape-left, until a
+	// In VR the landscape warning shows while the device is not in landscape-left, until a
 	// touch; in a run, the head turned left steers the aircraft left and the GUI rides with the Engine.
 	[Fact]
 	public void HeadTurnedLeftSteersLeftAndTheLandscapeWarningShowsUntilATouch()
@@ -152,8 +151,8 @@ public class VRTests
 		TestHost.NoErrors();
 	}
 
-	// J28: in no-buttons VR, looking at Play for its time (2 s, its own) fills its image and starts
-	// the run; looking at the settings button opens them, then at the slider steps it.
+	// In no-buttons VR, looking at Play for its time (2 s, its own) fills its image and starts
+	// the run.
 	[Fact]
 	public void GazeClicksAControlAfterItsTimeWithAFill()
 	{

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J31-J33 against the server stand-in, started in-process on a free port over a temp folder.
+// Against the server stand-in, started in-process on a free port over a temp folder.
 public class WebTests : IDisposable
 {
 	readonly string root = Path.Combine(Path.GetTempPath(), "merge-web", Guid.NewGuid().ToString("N"));
@@ -27,15 +27,14 @@ public class WebTests : IDisposable
 	// A PNG's signature and header: what the texture reads its size from.
 	public static byte[] Png(int w, int h)
 	{
-		byte[] b = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, (byte)w, 0, 0, 0, (byte)h, 8, 6, 0, 0, 0 };
-		return b;
+		return new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, (byte)w, 0, 0, 0, (byte)h, 8, 6, 0, 0, 0 };
 	}
 	void Icon(string name, int w, int h) { File.WriteAllBytes(Path.Combine(root, "selfpromo", name + ".png"), Png(w, h)); }
 	void List(params string[] rows) { File.WriteAllText(Path.Combine(root, "selfpromo", "selfpromo.txt"), string.Join("\n", rows) + "\n"); }
 	static string Row(string icon, string title, int page) { return "http://www.sample-studio.example/selfpromo/" + icon + ".png;" + title + ";About " + title + ";https://store.example/app" + page; }
 	static string Loading() { return Object.FindObjectsOfType<Text>().First(t => t.name == "Nacitani").text; }
 
-	// J31: the list and icons come from the server, a row with fewer than four fields and the
+	// The list and icons come from the server, a row with fewer than four fields and the
 	// excluded game are skipped, and an entry opens its page.
 	[Fact]
 	public void OtherGamesListsValidRowsWithIconsAndAnEntryOpensItsPage()
@@ -92,7 +91,7 @@ public class WebTests : IDisposable
 		Assert.Equal("NO INTERNET CONNECTION", Loading());
 	}
 
-	// J32: the rate button opens the store page and, as set, hides for good.
+	// The rate button opens the store page and, as set, hides for good.
 	[Fact]
 	public void RateButtonOpensTheStorePageAndHidesForGood()
 	{
@@ -111,7 +110,7 @@ public class WebTests : IDisposable
 		GameScenes.Page(arg == null ? new[] { "page", method } : new[] { "page", method, arg.ToString() });
 	}
 
-	// J33: the page's commands mute, pause, focus and limit content; an ad call sends its command.
+	// The page's commands mute, pause, focus and limit content; an ad call sends its command.
 	[Fact]
 	public void PageCommandsMutePauseFocusLimitAndCallAnAd()
 	{
